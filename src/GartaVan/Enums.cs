@@ -357,6 +357,7 @@ namespace GartaVan
         SWDUPLEX_MPTO,
         CARD_MPTO,
         SWDUPLEX,
+        NORMAL,
     };
 
     /// <summary>
@@ -1288,6 +1289,22 @@ namespace GartaVan
             REPEAT = 2,
             HALLSENSORDETECTION = 3,
             AUTOCOVERDETECTION = 4
+    }
+
+    /// <summary>
+    /// Repeat scan interval: INDEX_1 is 1 sec, then 2, 3, 4, 5, 10, 15, 20 and 30 sec.
+    /// </summary>
+    public enum REPEATSCAN
+    {
+        INDEX_1 = 0,
+        INDEX_2 = 1,
+        INDEX_3 = 2,
+        INDEX_4 = 3,
+        INDEX_5 = 4,
+        INDEX_10 = 5,
+        INDEX_15 = 6,
+        INDEX_20 = 7,
+        INDEX_30 = 8
     }
 
     /// <summary>

@@ -70,7 +70,7 @@ namespace GartaVan {
 				// English is selected instead.
 				languagesComboBox.SelectedValue = (int)language;
 			} catch {
-				languagesComboBox.SelectedValue = (int)OCR_LANGUAGES.ENGLISH;
+				languagesComboBox.SelectedValue = (int)OCR_LANGUAGES.English;
 			}
 			// The list position is stored, not the language code. The list is in display order and
 			// its codes have gaps, so position and code differ, and the Shown handler restores by
@@ -440,7 +440,7 @@ namespace GartaVan {
 			languagesComboBox.DataSource = languages;
 			// English is only the starting selection. The Shown handler replaces it with the
 			// stored list position.
-			languagesComboBox.SelectedValue = (int)OCR_LANGUAGES.ENGLISH;
+			languagesComboBox.SelectedValue = (int)OCR_LANGUAGES.English;
 
 			List<KeyValuePair<string, int>> fileFormats = new List<KeyValuePair<string, int>>();
 			fileFormats.Add(new KeyValuePair<string, int>("DOCX", (int)OCR_FILEFORMAT.DOCX));
@@ -486,16 +486,16 @@ namespace GartaVan {
 			List<KeyValuePair<string, int>> exportFormats = new List<KeyValuePair<string, int>>();
 			// Plain PDF must stay at index 0. pdfExportFormatComboBox_SelectedIndexChanged allows
 			// encryption only for that index.
-			exportFormats.Add(new KeyValuePair<string, int>("PDF", (int)PDFAComplianceModeEnum.PACM_None));
-			exportFormats.Add(new KeyValuePair<string, int>("PDF/A-1a", (int)PDFAComplianceModeEnum.PACM_PDF_A_1a));
-			exportFormats.Add(new KeyValuePair<string, int>("PDF/A-1b", (int)PDFAComplianceModeEnum.PACM_PDF_A_1b));
-			exportFormats.Add(new KeyValuePair<string, int>("PDF/A-2a", (int)PDFAComplianceModeEnum.PACM_PDF_A_2a));
-			exportFormats.Add(new KeyValuePair<string, int>("PDF/A-2u", (int)PDFAComplianceModeEnum.PACM_PDF_A_2u));
+			exportFormats.Add(new KeyValuePair<string, int>("PDF", (int)PDFAComplianceModeEnum.PCM_None));
+			exportFormats.Add(new KeyValuePair<string, int>("PDF/A-1a", (int)PDFAComplianceModeEnum.PCM_Pdfa_1a));
+			exportFormats.Add(new KeyValuePair<string, int>("PDF/A-1b", (int)PDFAComplianceModeEnum.PCM_Pdfa_1b));
+			exportFormats.Add(new KeyValuePair<string, int>("PDF/A-2a", (int)PDFAComplianceModeEnum.PCM_Pdfa_2a));
+			exportFormats.Add(new KeyValuePair<string, int>("PDF/A-2u", (int)PDFAComplianceModeEnum.PCM_Pdfa_2u));
 
 			pdfExportFormatComboBox.DisplayMember = "Key";
 			pdfExportFormatComboBox.ValueMember = "Value";
 			pdfExportFormatComboBox.DataSource = exportFormats;
-			pdfExportFormatComboBox.SelectedValue = (int)PDFAComplianceModeEnum.PACM_None;
+			pdfExportFormatComboBox.SelectedValue = (int)PDFAComplianceModeEnum.PCM_None;
 		}
 		/// <summary>
 		/// Show this window
@@ -757,7 +757,7 @@ namespace GartaVan {
 				int encoding = (int)pdfCompressionComboBox.SelectedValue;
 				switch ((PixelType)(Convert.ToUInt16(pdfColorModeComboBox.SelectedValue))) {
 					case PixelType.BlackWhite:
-						pdfJPEGQualityBestLabel.Enabled = pdfJPEGQualityLabel.Enabled = pdfJPEGQualityLeastLabel.Enabled = pdfJPEGQualityTrackBar.Enabled = (encoding == (int)BwPictureFormatsEnum.BWPF_Jpeg);
+						pdfJPEGQualityBestLabel.Enabled = pdfJPEGQualityLabel.Enabled = pdfJPEGQualityLeastLabel.Enabled = pdfJPEGQualityTrackBar.Enabled = (encoding == (int)BwPictureFormatsEnum.BWPF_JBIG2);
 						break;
 					case PixelType.RGB:
 					case PixelType.Gray:
@@ -774,7 +774,7 @@ namespace GartaVan {
 			// JPEG Quality
 			short encoding = Convert.ToInt16(pdfCompressionComboBox.SelectedValue);
 			if (pixelType == PixelType.BlackWhite) { // BW
-				pdfJPEGQualityBestLabel.Enabled = pdfJPEGQualityLabel.Enabled = pdfJPEGQualityLeastLabel.Enabled = pdfJPEGQualityTrackBar.Enabled = (encoding == (int)BwPictureFormatsEnum.BWPF_Jpeg);
+				pdfJPEGQualityBestLabel.Enabled = pdfJPEGQualityLabel.Enabled = pdfJPEGQualityLeastLabel.Enabled = pdfJPEGQualityTrackBar.Enabled = (encoding == (int)BwPictureFormatsEnum.BWPF_JBIG2);
 			} else {
 				pdfJPEGQualityBestLabel.Enabled = pdfJPEGQualityLabel.Enabled = pdfJPEGQualityLeastLabel.Enabled = pdfJPEGQualityTrackBar.Enabled =
 				(

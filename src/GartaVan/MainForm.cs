@@ -22,6 +22,10 @@ namespace GartaVan
     public partial class mainForm : Form
     {
         /////////////////////////////////////////////////////  TWAIN  /////////////////////////////////////////////////////
+        /// <summary>
+        /// Creates the TWAIN session and wires its events. Post-scan work runs in SourceDisabled,
+        /// and TransferError covers scans that end abnormally.
+        /// </summary>
         void SetupTwain()
         {
             // make an identity (normally you would do this at application startup)
@@ -91,19 +95,19 @@ namespace GartaVan
                         if (autoScanMenuItem.Checked && !autoScanMenuItem.Enabled)
                         {
                             autoScanMenuItem.Checked = false;
-                            Properties.Settings.Default.MAIN_ScanAdvanced = (int)SCAN_ADVANCED_FUNCTION.None;
+                            Properties.Settings.Default.MAIN_ScanAdvanced = (int)SCANADVANCED.NONE;
                             UpdateStatus(STATUSBLOCK.SCANMODE);
                         }
                         else if (HallSensorMenuItem.Checked && !HallSensorMenuItem.Enabled)
                         {
                             HallSensorMenuItem.Checked = false;
-                            Properties.Settings.Default.MAIN_ScanAdvanced = (int)SCAN_ADVANCED_FUNCTION.None;
+                            Properties.Settings.Default.MAIN_ScanAdvanced = (int)SCANADVANCED.NONE;
                             UpdateStatus(STATUSBLOCK.SCANMODE);
                         }
                         else if (AutoCoverSensorMenuItem.Checked && !AutoCoverSensorMenuItem.Enabled)
                         {
                             AutoCoverSensorMenuItem.Checked = false;
-                            Properties.Settings.Default.MAIN_ScanAdvanced = (int)SCAN_ADVANCED_FUNCTION.None;
+                            Properties.Settings.Default.MAIN_ScanAdvanced = (int)SCANADVANCED.NONE;
                             UpdateStatus(STATUSBLOCK.SCANMODE);
                         }
                     }
@@ -144,7 +148,7 @@ namespace GartaVan
                     // RGB.
                     Properties.Settings.Default.SCANNER_nBitDepth = Convert.ToInt32(GetCapabilityOneValue(CapabilityId.ICapBitDepth));
                     if (Properties.Settings.Default.SCANNER_nBitDepth == 1)
-                        imageType = PixelType.BW;
+                        imageType = PixelType.BlackWhite;
                     else if (Properties.Settings.Default.SCANNER_nBitDepth == 8)
                         imageType = PixelType.Gray;
                     FileFormatForm.pixelType = imageType;
@@ -218,13 +222,13 @@ namespace GartaVan
                         {
                             // An active auto or sensor mode excludes repeat scan.
                             repeatScanMenuItem.Checked = false;
-                            if (Properties.Settings.Default.MAIN_ScanAdvanced != (int)SCAN_ADVANCED_FUNCTION.AutoScan)
-                                Properties.Settings.Default.MAIN_ScanAdvanced = (int)SCAN_ADVANCED_FUNCTION.AutoScan;
+                            if (Properties.Settings.Default.MAIN_ScanAdvanced != (int)SCANADVANCED.AUTOPAPERDETECTION)
+                                Properties.Settings.Default.MAIN_ScanAdvanced = (int)SCANADVANCED.AUTOPAPERDETECTION;
                         }
                         else
                         {
-                            if (Properties.Settings.Default.MAIN_ScanAdvanced == (int)SCAN_ADVANCED_FUNCTION.AutoScan)
-                                Properties.Settings.Default.MAIN_ScanAdvanced = (int)SCAN_ADVANCED_FUNCTION.None;
+                            if (Properties.Settings.Default.MAIN_ScanAdvanced == (int)SCANADVANCED.AUTOPAPERDETECTION)
+                                Properties.Settings.Default.MAIN_ScanAdvanced = (int)SCANADVANCED.NONE;
                         }
                     }
                     else if (HallSensorMenuItem.Enabled && bScanSetup)
@@ -235,13 +239,13 @@ namespace GartaVan
                         if (HallSensorMenuItem.Checked)
                         {
                             repeatScanMenuItem.Checked = false;
-                            if (Properties.Settings.Default.MAIN_ScanAdvanced != (int)SCAN_ADVANCED_FUNCTION.HallSensorScan)
-                                Properties.Settings.Default.MAIN_ScanAdvanced = (int)SCAN_ADVANCED_FUNCTION.HallSensorScan;
+                            if (Properties.Settings.Default.MAIN_ScanAdvanced != (int)SCANADVANCED.HALLSENSORDETECTION)
+                                Properties.Settings.Default.MAIN_ScanAdvanced = (int)SCANADVANCED.HALLSENSORDETECTION;
                         }
                         else
                         {
-                            if (Properties.Settings.Default.MAIN_ScanAdvanced == (int)SCAN_ADVANCED_FUNCTION.HallSensorScan)
-                                Properties.Settings.Default.MAIN_ScanAdvanced = (int)SCAN_ADVANCED_FUNCTION.None;
+                            if (Properties.Settings.Default.MAIN_ScanAdvanced == (int)SCANADVANCED.HALLSENSORDETECTION)
+                                Properties.Settings.Default.MAIN_ScanAdvanced = (int)SCANADVANCED.NONE;
                         }
 
                     }
@@ -253,13 +257,13 @@ namespace GartaVan
                         if (AutoCoverSensorMenuItem.Checked)
                         {
                             repeatScanMenuItem.Checked = false;
-                            if (Properties.Settings.Default.MAIN_ScanAdvanced != (int)SCAN_ADVANCED_FUNCTION.CONFIDENT_DUPLEX_CHAPTERED_DOC)
-                                Properties.Settings.Default.MAIN_ScanAdvanced = (int)SCAN_ADVANCED_FUNCTION.CONFIDENT_DUPLEX_CHAPTERED_DOC;
+                            if (Properties.Settings.Default.MAIN_ScanAdvanced != (int)SCANADVANCED.AUTOCOVERDETECTION)
+                                Properties.Settings.Default.MAIN_ScanAdvanced = (int)SCANADVANCED.AUTOCOVERDETECTION;
                         }
                         else
                         {
-                            if (Properties.Settings.Default.MAIN_ScanAdvanced == (int)SCAN_ADVANCED_FUNCTION.CONFIDENT_DUPLEX_CHAPTERED_DOC)
-                                Properties.Settings.Default.MAIN_ScanAdvanced = (int)SCAN_ADVANCED_FUNCTION.None;
+                            if (Properties.Settings.Default.MAIN_ScanAdvanced == (int)SCANADVANCED.AUTOCOVERDETECTION)
+                                Properties.Settings.Default.MAIN_ScanAdvanced = (int)SCANADVANCED.NONE;
                         }
                     }
 
@@ -358,6 +362,8 @@ namespace GartaVan
                             }
                             catch
                             {
+                                // ShowDialog throws if the form is already visible. In that
+                                // case it is shown modelessly instead.
                                 utilitySettingForm.Show();
                             }
                         }
@@ -432,7 +438,7 @@ namespace GartaVan
                     FileNamingForm.IsAutoResetSuffix = false;
 
                     // One-pass scanning does not bring the main window to the front.
-                    if (Properties.Settings.Default.MAIN_ScanModeIndex != (int)SCAN_MODE.OnePass_SCAN)
+                    if (Properties.Settings.Default.MAIN_ScanModeIndex != 1)
                     {
                         Activate();
                     }
@@ -441,6 +447,8 @@ namespace GartaVan
                 }));
             };
 
+            // Setting CancelAll when a stop was requested cancels every remaining transfer in the
+            // batch.
             ntwain.TransferReady += (s, e) =>
             {
                 Log.Write("ntwain.TransferReady Start");
@@ -571,6 +579,11 @@ namespace GartaVan
         }
         /////////////////////////////////////////////////////  TWAIN  /////////////////////////////////////////////////////
 
+        /// <summary>
+        /// Returns false if the session cannot be created, if the DSM is already open (state 3 or
+        /// higher), or if no source exactly matches MDUtilities.twainDSName. The first matching
+        /// name becomes the default source.
+        /// </summary>
         bool InitTwain()
         {
             // The session is created once. This returns false if setup throws, if the session is
@@ -588,6 +601,7 @@ namespace GartaVan
 
             if (ntwain != null)
             {
+                // open the DSM
                 if (ntwain.State < 3)
                 {
                     // Windows Forms message loop hook ties TWAIN messages to this form's handle,
@@ -628,6 +642,8 @@ namespace GartaVan
             isOddPage = true;
 
             CheckForIllegalCrossThreadCalls = false;
+            // The worker reports progress and accepts cancellation. Its completion handler runs
+            // after DoWork ends.
             mWorker = new BackgroundWorker();
             mWorker.DoWork += new DoWorkEventHandler(worker_DoWork);
             mWorker.ProgressChanged += new ProgressChangedEventHandler(worker_ProgressChanged);
@@ -649,6 +665,7 @@ namespace GartaVan
             fileList = new List<string>();
             previewFileList = new List<string>();
             thumbnailList = new List<Bitmap>();
+            printHelper = new PrintHelper();
 
             if (FileFormatForm == null)
             {
@@ -668,6 +685,7 @@ namespace GartaVan
                 if (OCRSettingsForm == null)
                     ocrButton.Enabled = false;
             }
+            //Cloud
             if (CloudForm == null)
             {
                 CloudForm = new MDCloudForm();
@@ -678,7 +696,7 @@ namespace GartaVan
             {
                 TTSForm = new MDTTSForm();
                 if (TTSForm == null)
-                    TTSForm.Enabled = false;
+                    TTSButton.Enabled = false;
             }
         }
     }//End MainForm

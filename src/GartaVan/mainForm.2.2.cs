@@ -72,6 +72,7 @@ namespace GartaVan
                         Settings.Default.MAIN_FileFormatIndex == 4)
                 {
                     FileNamingForm.SetMethodCurrentSuffix((FILENAMINGMETHOD)Settings.Default.MAIN_FileNamingMethodIndex, suffix + 1);
+                    //update counting num
                     UpdateFileNamingControls();
                 }
             }
@@ -113,6 +114,7 @@ namespace GartaVan
         /// </summary>
         private void tiffMPTOHandle()
         {
+            // The form is created and placed here but not shown.
             utilitySettingForm = new UtilityForm(this, scanType);
             utilitySettingForm.descriptionLabel.Text = MDLocalize.GetString("Msg_MPTOScanComment");
             utilitySettingForm.StartPosition = FormStartPosition.CenterParent;
@@ -341,6 +343,8 @@ namespace GartaVan
                 #region Step02 : 暫存原本使用者設定的 Scan Mode 與 Auto Scan Mode，盤點前設為 0，盤點後回復
                 #region 暫存 Setting
                 int nScanMode = Settings.Default.MAIN_ScanModeIndex;
+                // The settings are overridden only long enough to write the scan file. The saved
+                // values are put back and written again below.
                 Settings.Default.MAIN_ScanModeIndex = 0;
 
                 int nScanAutoMode = Settings.Default.MAIN_ScanAdvanced;
@@ -514,7 +518,7 @@ namespace GartaVan
                     Args.bGetBarCodeFrame = 0;
             }
 
-            Args.nReserved = new Int16[49];
+            Args.nReserved = new Int16[47];
 
             if (!Directory.Exists(MDUtilities.DefaultBackupDirectory))
                 Directory.CreateDirectory(MDUtilities.DefaultBackupDirectory);
@@ -564,7 +568,7 @@ namespace GartaVan
 
             Args.bGetBarCodeFrame = 0;
 
-            Args.nReserved = new Int16[49];
+            Args.nReserved = new Int16[47];
 
             if (!Directory.Exists(MDUtilities.DefaultBackupDirectory))
                 Directory.CreateDirectory(MDUtilities.DefaultBackupDirectory);
@@ -596,6 +600,8 @@ namespace GartaVan
         private void scanSetupButton_Click(object sender, EventArgs e)
         {
             Log.Write("scanSetupButton_Click Start");
+            // The scan type NONE and bScanSetup mark this enable as the driver settings session,
+            // not a scan.
             scanType = SCAN_TYPE.NONE;
             bScanSetup = true;
             SaveUISettingsToFile(btnArgs2);
@@ -706,6 +712,11 @@ namespace GartaVan
                                         locationComboBox.Items.Count - 2,
                                         dlg.SelectedPath
                                     );
+                                    // The combo list is laid out as the default folder, saved
+                                    // folders, then Browse and Clear as the last two items. The
+                                    // new path goes in just before Browse, so it lands at Count -
+                                    // 3. For example, 3 items become 4 and the new path sits at
+                                    // index 1.
                                     Settings.Default.MAIN_ImageLocationIndex = locationComboBox.Items.Count - 3;
                                     calculateLocationTextLength();
                                 }
@@ -753,6 +764,8 @@ namespace GartaVan
             locationComboBox.Items.Clear();
             locationComboBox.Items.Add(MDUtilities.DefaultSaveDirectory);
             if (locations != null)
+                // The list is filled from the saved settings, not from the argument. The argument
+                // only decides whether saved locations are added.
                 foreach (string location in Settings.Default.MAIN_ImageLocations)
                     locationComboBox.Items.Add(location);
             locationComboBox.Items.Add(MDLocalize.GetString("SaveLocation_Browse"));
@@ -776,6 +789,7 @@ namespace GartaVan
                 case FILENAMINGMETHOD.BARCODE:
                     barcodeSuffixMenuItem.PerformClick();
                     break;
+                // Any value other than sequential, text or barcode selects date naming.
                 default:
                     dateSuffixMenuItem.PerformClick();
                     break;
@@ -789,6 +803,8 @@ namespace GartaVan
                 dateSuffixMenuItem.Checked =
                 textSuffixMenuItem.Checked =
                 barcodeSuffixMenuItem.Checked = false;
+            // The indices 0 to 3 must follow the FILENAMINGMETHOD order, because other code casts
+            // MAIN_FileNamingMethodIndex back to that enum.
             if(sender == sequentialMenuItem)
             {
                 Settings.Default.MAIN_FileNamingMethodIndex = (int)FILENAMINGMETHOD.SEQUENTIAL;
@@ -828,6 +844,8 @@ namespace GartaVan
             if (dr == DialogResult.OK)
             {
                 Settings.Default.MAIN_FileNamingMethodIndex = FileNamingForm.namingMethodTabControl.SelectedIndex;
+                // PerformClick sends this through fileNaming_SelectedChanged, so the menu checks
+                // and labels are refreshed as well.
                 SelectFileNamingMethod((FILENAMINGMETHOD)Settings.Default.MAIN_FileNamingMethodIndex);
             }
         }
@@ -848,6 +866,8 @@ namespace GartaVan
             string filename = null;
             if (FileNamingForm != null)
                 filename = FileNamingForm.GetNextFileNameForMethod((FILENAMINGMETHOD)Settings.Default.MAIN_FileNamingMethodIndex, bWithSubFolder, bAppendColorType);
+            // The labels are refreshed after every request, so the button shows the name the next
+            // scan will use.
             UpdateFileNamingControls();
             return filename;
         }

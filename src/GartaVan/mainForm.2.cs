@@ -38,17 +38,17 @@ namespace GartaVan
 			// A saved advanced mode the device cannot do is reset to normal before the mode is
 			// replayed below. PerformClick on a disabled item does nothing, so otherwise the
 			// setting would stay with no item checked.
-			if(!autoScanMenuItem.Enabled && Properties.Settings.Default.MAIN_ScanAdvanced == (int)SCAN_ADVANCED_MODE.AUTO_SCAN)
+			if(!autoScanMenuItem.Enabled && Properties.Settings.Default.MAIN_ScanAdvanced == (int)SCANADVANCED.AUTOPAPERDETECTION)
 			{
-				Properties.Settings.Default.MAIN_ScanAdvanced = (int)SCAN_ADVANCED_MODE.NORMAL_SCAN;
+				Properties.Settings.Default.MAIN_ScanAdvanced = (int)SCANADVANCED.NONE;
 			}
-			if (!HallSensorMenuItem.Enabled && Properties.Settings.Default.MAIN_ScanAdvanced == (int)SCAN_ADVANCED_MODE.HALL_SENSOR)
+			if (!HallSensorMenuItem.Enabled && Properties.Settings.Default.MAIN_ScanAdvanced == (int)SCANADVANCED.HALLSENSORDETECTION)
 			{
-				Properties.Settings.Default.MAIN_ScanAdvanced = (int)SCAN_ADVANCED_MODE.NORMAL_SCAN;
+				Properties.Settings.Default.MAIN_ScanAdvanced = (int)SCANADVANCED.NONE;
 			}
-			if (!AutoCoverSensorMenuItem.Enabled && Properties.Settings.Default.MAIN_ScanAdvanced == (int)SCAN_ADVANCED_MODE.AUTOCOVERSENSOR_SCAN)
+			if (!AutoCoverSensorMenuItem.Enabled && Properties.Settings.Default.MAIN_ScanAdvanced == (int)SCANADVANCED.AUTOCOVERDETECTION)
 			{
-				Properties.Settings.Default.MAIN_ScanAdvanced = (int)SCAN_ADVANCED_MODE.NORMAL_SCAN;
+				Properties.Settings.Default.MAIN_ScanAdvanced = (int)SCANADVANCED.NONE;
 			}
 			// Index 2 has no case. It and any unknown value take the default branch, which
 			// rewrites the setting to REPEATSCAN.INDEX_3 and checks the 3 sec item.
@@ -92,19 +92,19 @@ namespace GartaVan
 					repeatScanMenuItem.Text = MDLocalize.GetString("Main_Menu_RepeatScan") + " " + MDLocalize.GetString("Main_Menu_Repeat3Sec");
 					break;
 			}
-			if (Properties.Settings.Default.MAIN_ScanAdvanced == (int)SCAN_ADVANCED_MODE.AUTO_SCAN)
+			if (Properties.Settings.Default.MAIN_ScanAdvanced == (int)SCANADVANCED.AUTOPAPERDETECTION)
 			{
 				autoScanMenuItem.PerformClick();
 			}
-			else if (Properties.Settings.Default.MAIN_ScanAdvanced == (int)SCAN_ADVANCED_MODE.HALL_SENSOR)
+			else if (Properties.Settings.Default.MAIN_ScanAdvanced == (int)SCANADVANCED.HALLSENSORDETECTION)
 			{
 				HallSensorMenuItem.PerformClick();
 			}
-			else if (Properties.Settings.Default.MAIN_ScanAdvanced == (int)SCAN_ADVANCED_MODE.AUTOCOVERSENSOR_SCAN)
+			else if (Properties.Settings.Default.MAIN_ScanAdvanced == (int)SCANADVANCED.AUTOCOVERDETECTION)
 			{
 				AutoCoverSensorMenuItem.PerformClick();
 			}
-			else if (Properties.Settings.Default.MAIN_ScanAdvanced == (int)SCAN_ADVANCED_MODE.REPEAT_SCAN)
+			else if (Properties.Settings.Default.MAIN_ScanAdvanced == (int)SCANADVANCED.REPEAT)
 			{
 				// Unchecked first so the replayed click always starts from the same state.
 				repeatScanMenuItem.Checked = false;
@@ -121,7 +121,7 @@ namespace GartaVan
 			}
 			else
 			{
-				Properties.Settings.Default.MAIN_ScanAdvanced = (int)SCAN_ADVANCED_MODE.NORMAL_SCAN;
+				Properties.Settings.Default.MAIN_ScanAdvanced = (int)SCANADVANCED.NONE;
 				TWOneValue value = new TWOneValue();
 				value.Item = Convert.ToUInt32(false);
 				value.ItemType = ItemType.UInt8;
@@ -304,6 +304,7 @@ namespace GartaVan
 			FileFormatForm.pixelType = pt;
 			OCRSettingsForm.pixelType = pt;
 
+			UpdateStatus(GartaVan.STATUSBLOCK.SCANMODE);
 			UpdateStatus(GartaVan.STATUSBLOCK.FILEFORMAT);
 			UpdateStatus(GartaVan.STATUSBLOCK.FILENAME);
 		}
@@ -441,7 +442,7 @@ namespace GartaVan
 
 						if (ZJFIO == System.IntPtr.Zero)
 						{
-							ZJFIO = FIOCreate((int)FIO_FORMAT.FIO_FORMAT_TIF, System.IntPtr.Zero);
+							ZJFIO = FIOCreate((int)FIO_FMT.FIO_FMT_TIF, System.IntPtr.Zero);
 							if (ZJFIO == System.IntPtr.Zero)
 								Console.WriteLine("Create FIO failure.");
 						}
@@ -450,7 +451,7 @@ namespace GartaVan
 						if (ret != 1)
 							Console.WriteLine("FIO begin write failure.");
 
-						ret = FIOSetValueInt32(ZJFIO, (int)FIO_VALUE_TYPE.FIO_VALUE_COMPRESSION, (int)FIOCompress);
+						ret = FIOSetValueInt32(ZJFIO, (int)FIO_ATTR.FIO_ATTR_TIFF_COMPRESS_FMT, (int)FIOCompress);
 						if (ret != 1)
 							Console.WriteLine("FIO set tiff compress failure.");
 
@@ -614,7 +615,7 @@ namespace GartaVan
 
 					if (ZJFIO == System.IntPtr.Zero)
 					{
-						ZJFIO = FIOCreate((int)FIO_FORMAT.FIO_FORMAT_JPG, System.IntPtr.Zero);
+						ZJFIO = FIOCreate((int)FIO_FMT.FIO_FMT_JPG, System.IntPtr.Zero);
 						if (ZJFIO == System.IntPtr.Zero)
 							Console.WriteLine("Create FIO failure.");
 					}
@@ -623,7 +624,7 @@ namespace GartaVan
 					if (ret != 1)
 						Console.WriteLine("FIO begin write failure.");
 
-					ret = FIOSetValueInt32(ZJFIO, (int)FIO_VALUE_TYPE.FIO_VALUE_JPEG_QUALITY, (int)FileFormatForm.GetJPEG_Quality());
+					ret = FIOSetValueInt32(ZJFIO, (int)FIO_ATTR.FIO_ATTR_JPEG_COMPRESS_QUANT, (int)FileFormatForm.GetJPEG_Quality());
 					if (ret != 1)
 						Console.WriteLine("FIO set jpeg compress failure.");
 
@@ -656,7 +657,7 @@ namespace GartaVan
 
 					if (ZJFIO == System.IntPtr.Zero)
 					{
-						ZJFIO = FIOCreate((int)FIO_FORMAT.FIO_FORMAT_PNG, System.IntPtr.Zero);
+						ZJFIO = FIOCreate((int)FIO_FMT.FIO_FMT_IPP_PNG, System.IntPtr.Zero);
 						if (ZJFIO == System.IntPtr.Zero)
 							Console.WriteLine("Create FIO failure.");
 					}
@@ -665,7 +666,7 @@ namespace GartaVan
 					if (ret != 1)
 						Console.WriteLine("FIO begin write failure.");
 
-					ret = FIOSetValueInt32(ZJFIO, (int)FIO_VALUE_TYPE.FIO_VALUE_JPEG_QUALITY, (int)FileFormatForm.GetJPEG_Quality());
+					ret = FIOSetValueInt32(ZJFIO, (int)FIO_ATTR.FIO_ATTR_JPEG_COMPRESS_QUANT, (int)FileFormatForm.GetJPEG_Quality());
 					if (ret != 1)
 						Console.WriteLine("FIO set jpeg compress failure.");
 

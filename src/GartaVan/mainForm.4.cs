@@ -112,6 +112,56 @@ namespace GartaVan
         }
 
         /// <summary>
+        /// Refreshes one block of the status bar from the current settings and menu texts.
+        /// </summary>
+        private void UpdateStatus(STATUSBLOCK block)
+        {
+            switch (block)
+            {
+                case STATUSBLOCK.SCANMODE:
+                    ToolStripMenuItem modeItem = normalScanMenuItem;
+                    if (Settings.Default.MAIN_ScanModeIndex == (int)SCAN_MODE.BOOK_SCAN)
+                        modeItem = bookScanMenuItem;
+                    else if (Settings.Default.MAIN_ScanModeIndex == (int)SCAN_MODE.CARD_SCAN)
+                        modeItem = cardScanMenuItem;
+                    else if (Settings.Default.MAIN_ScanModeIndex == (int)SCAN_MODE.SOFT_DUPLEX_SCAN)
+                        modeItem = softDuplexScanMenuItem;
+                    string modeText = modeItem.Text;
+                    switch ((SCANADVANCED)Settings.Default.MAIN_ScanAdvanced)
+                    {
+                        case SCANADVANCED.AUTOPAPERDETECTION:
+                            modeText += " / " + autoScanMenuItem.Text;
+                            break;
+                        case SCANADVANCED.REPEAT:
+                            modeText += " / " + repeatScanMenuItem.Text;
+                            break;
+                        case SCANADVANCED.HALLSENSORDETECTION:
+                            modeText += " / " + HallSensorMenuItem.Text;
+                            break;
+                        case SCANADVANCED.AUTOCOVERDETECTION:
+                            modeText += " / " + AutoCoverSensorMenuItem.Text;
+                            break;
+                    }
+                    scanModeStatusLabel.Image = modeItem.Image;
+                    scanModeStatusLabel.Text = modeText;
+                    break;
+                case STATUSBLOCK.PROGRESS:
+                    progressStatusBar.Visible = progressStatusBar.Value > 0 && progressStatusBar.Value < progressStatusBar.Maximum;
+                    break;
+                case STATUSBLOCK.FILENAME:
+                    string name = GetCurrentFileName(true, true);
+                    fileNameStatusLabel.Text = name == null ? locationComboBox.Text : Path.Combine(locationComboBox.Text, name + formatStr);
+                    break;
+                case STATUSBLOCK.FILEFORMAT:
+                    ToolStripMenuItem[] formatItems = { bmpMenuItem, jpegMenuItem, jpeg2KMenuItem, pdfMenuItem, pdfMultiplePagesMenuItem, tiffMenuItem, tiffMultiplePagesMenuItem, fastjpegMenuItem };
+                    int index = Settings.Default.MAIN_FileFormatIndex;
+                    string formatText = (index >= 0 && index < formatItems.Length) ? formatItems[index].Text : jpegMenuItem.Text;
+                    fileFormatStatusLabel.Text = formatText + ", " + Settings.Default.SCANNER_nBitDepth + " bit";
+                    break;
+            }
+        }
+
+        /// <summary>
         /// This returns the first GDI+ encoder for the format, or null when none is installed.
         /// Callers must handle null.
         /// </summary>

@@ -12,7 +12,6 @@ namespace GartaVan
 	using NTwain.Data;
 	using ImageMagick;
 	using System.IO.Compression;
-	using LogClass;
 	using System.Net.NetworkInformation;
 
 	public partial class mainForm : System.Windows.Forms.Form

@@ -28,16 +28,11 @@ namespace GartaVan
         [DllImport("MIITTS.dll", EntryPoint = "MII_TTSAPP_Dlg", ExactSpelling = true)]
         public static extern IntPtr OpenTTSUI(uint key, bool bAutoPlay, string szResPath);
 
-        MDFileNamingForm FileNamingForm;
-        MDFileFormatForm FileFormatForm;
-        MDCloudForm CloudForm;
-        MDTTSForm TTSForm;
 
         public long currentSuffix = 0x01;   // hidden long suffix data of file naming.
         public int iBlankPageCounts = 0;    // count of pages removed because they were detected as blank.
         
 
-        bool isEscapePress = false;
         /// <summary>
         /// Saves the bitmap by extension: ".tif" and ".jpg" are matched case-sensitively, and any
         /// other extension is written as BMP. Returns true on success and false on any exception.
@@ -228,6 +223,10 @@ namespace GartaVan
 
         #region Esc to exit scanning
 
+        /// <summary>
+        /// Space and Return both start a scan with null sender and args, so scanButton_ButtonClick
+        /// must not depend on them.
+        /// </summary>
         private void mainForm_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
             if (e.KeyCode == System.Windows.Forms.Keys.Escape)
@@ -236,6 +235,8 @@ namespace GartaVan
                 // This only sets a flag; the scanning loop has to poll it. Suppressing the key
                 // keeps Escape from reaching other controls.
                 isEscapePress = true;
+                // Escape only raises a flag for the scan loop to read; suppressing the key stops
+                // it from reaching other controls.
                 e.SuppressKeyPress = true;
             }
             else if (e.KeyCode == System.Windows.Forms.Keys.Space)
@@ -261,6 +262,8 @@ namespace GartaVan
                 // the worker does not enumerate the list view itself.
                 var cloudItemsArray = new System.Collections.ArrayList();
 
+                // Checked items are collected on the UI thread before the worker starts, so later
+                // check changes do not affect this copy.
                 for (int i = 0; i < jThumbnailView.Items.Count; i++)
                 {
                     System.Windows.Forms.ListViewItem item = jThumbnailView.Items[i];
@@ -530,10 +533,15 @@ namespace GartaVan
 
         private void displayModeToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            // The menu check state is the single source for the real-time display setting.
             displayModeToolStripMenuItem.Checked = !displayModeToolStripMenuItem.Checked;
             Properties.Settings.Default.MAIN_ScanRealTimeDisplay = displayModeToolStripMenuItem.Checked;
         }
 
+        /// <summary>
+        /// Checking this selects advanced scan scheme 3 and turns off repeat scan. Unchecking
+        /// resets the scheme to 0.
+        /// </summary>
         private void HallSensorMenuItem_Click(object sender, EventArgs e)
         {
             HallSensorMenuItem.Checked = !HallSensorMenuItem.Checked;
@@ -546,9 +554,14 @@ namespace GartaVan
             }
             else
                 Properties.Settings.Default.MAIN_ScanAdvanced = 0;
+            // The status bar is refreshed so the shown scan mode matches the new scheme.
             UpdateStatus(STATUSBLOCK.SCANMODE);
         }
 
+        /// <summary>
+        /// Checking this selects advanced scan scheme 4 and turns off repeat scan. Unchecking
+        /// resets the scheme to 0 even if another scheme was set since.
+        /// </summary>
         private void AutoCoverSensorMenuItem_Click(object sender, EventArgs e)
         {
             AutoCoverSensorMenuItem.Checked = !AutoCoverSensorMenuItem.Checked;
