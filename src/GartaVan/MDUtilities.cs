@@ -280,6 +280,11 @@ namespace GartaVan
         public static bool CheckAppRunningStatus()
         {
             Process currentProc = Process.GetCurrentProcess();
+            // Under Mono another instance's ProcessName is the runtime's ("mono-sgen"), so the
+            // instances are counted from their command lines instead.
+            if (Type.GetType("Mono.Runtime") != null)
+                return Directory.GetDirectories("/proc").Count(d => File.Exists(d + "/cmdline")
+                    && File.ReadAllText(d + "/cmdline").Contains(MDUtilities.twainAPName + ".exe")) > 1;
             if (IsProcessOpen(MDUtilities.twainAPName))
             {
                 if (Process.GetProcessesByName(currentProc.ProcessName).Length > 1)
