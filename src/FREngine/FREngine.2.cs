@@ -70,14 +70,6 @@ namespace FREngine
         GPF_Auto = 0x20
     }
 
-    [ComImport, Guid("11001003-0000-1056-976E-008048D53AE3"), TypeIdentifier]
-    public interface IBlock
-    {
-        [return: MarshalAs(UnmanagedType.Interface)]
-        [DispId(0x15)]
-        BarcodeBlock GetAsBarcodeBlock();
-    }
-
     [ComImport, Guid("11001000-0000-1056-976E-008048D53AE3"), TypeIdentifier]
     public interface IEngine
     {

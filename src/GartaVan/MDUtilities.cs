@@ -283,7 +283,7 @@ namespace GartaVan
             // Under Mono another instance's ProcessName is the runtime's ("mono-sgen"), so the
             // instances are counted from their command lines instead.
             if (Type.GetType("Mono.Runtime") != null)
-                return Directory.GetDirectories("/proc").Count(d => File.Exists(d + "/cmdline")
+                return Directory.GetDirectories("/proc").Count(d => Path.GetFileName(d).All(char.IsDigit) && File.Exists(d + "/cmdline")
                     && File.ReadAllText(d + "/cmdline").Contains(MDUtilities.twainAPName + ".exe")) > 1;
             if (IsProcessOpen(MDUtilities.twainAPName))
             {

@@ -1,0 +1,94 @@
+using System;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace GartaVan.Tests
+{
+    /// <summary>
+    /// Starts the program's main window once, as Program.Main does, on a UI thread of its own, with the
+    /// scanner stand-in's folder (Feeder/ and scanner.ini) in a temporary directory. Tests act on the
+    /// window through Ui (runs on the UI thread and waits) or Post (does not wait, for calls that open a
+    /// modal dialog), and wait for results with WaitFor.
+    /// </summary>
+    public static class App
+    {
+        public static readonly string ScannerDir = Path.Combine(Path.GetTempPath(), "GartaVanTests", "Scanner");
+        public static readonly string FeederDir = Path.Combine(ScannerDir, "Feeder");
+        static mainForm window;
+
+        public static mainForm Window
+        {
+            get
+            {
+                if (window == null)
+                {
+                    Directory.CreateDirectory(FeederDir);
+                    Environment.SetEnvironmentVariable("GARTAVAN_SCANNER_DIR", ScannerDir);
+                    var started = new ManualResetEvent(false);
+                    var ui = new Thread(() =>
+                    {
+                        window = new mainForm(new string[0]);
+                        window.Shown += (s, e) => started.Set();
+                        Application.Run(window);
+                    });
+                    ui.SetApartmentState(ApartmentState.STA);
+                    ui.IsBackground = true;
+                    ui.Start();
+                    Assert.True(started.WaitOne(60000), "the main window did not open");
+                }
+                return window;
+            }
+        }
+
+        public static T Ui<T>(Func<mainForm, T> action)
+        {
+            return (T)Window.Invoke(new Func<T>(() => action(window)));
+        }
+
+        public static void Ui(Action<mainForm> action)
+        {
+            Window.Invoke(new Action(() => action(window)));
+        }
+
+        public static void Post(Action<mainForm> action)
+        {
+            Window.BeginInvoke(new Action(() => action(window)));
+        }
+
+        public static void WaitFor(Func<mainForm, bool> condition, int seconds = 60)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!Ui(condition))
+            {
+                Assert.True(DateTime.Now < end, "timed out");
+                Thread.Sleep(100);
+            }
+        }
+
+        /// <summary>The open form of type T (a dialog the program showed), or null.</summary>
+        public static T OpenForm<T>() where T : Form
+        {
+            return Ui(w =>
+            {
+                foreach (Form f in Application.OpenForms)
+                    if (f is T)
+                        return (T)f;
+                return null;
+            });
+        }
+
+        /// <summary>Puts the pages into the scanner's feeder (and nothing else) and writes scanner.ini.</summary>
+        public static void LoadFeeder(string ini, params System.Drawing.Bitmap[] pages)
+        {
+            foreach (string f in Directory.GetFiles(FeederDir))
+                File.Delete(f);
+            for (int i = 0; i < pages.Length; i++)
+                pages[i].Save(Path.Combine(FeederDir, string.Format("page{0:D3}.png", i)));
+            File.WriteAllText(Path.Combine(ScannerDir, "scanner.ini"), ini);
+        }
+    }
+}
