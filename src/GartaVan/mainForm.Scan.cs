@@ -214,9 +214,11 @@ namespace GartaVan
             if (xPelsPerMeter > 0 && yPelsPerMeter > 0)
                 param.image.SetResolution(xPelsPerMeter * 0.0254f, yPelsPerMeter * 0.0254f);
 
-            string fileName = GetCurrentFileName(true, true).Replace('\\', Path.DirectorySeparatorChar);
+            // The folders are written with backslashes; the image writers get the path with this
+            // system's separator (the same path on Windows).
+            string fileName = GetCurrentFileName(true, true);
             GetNextFileName(true, true);
-            param.saveFilePath = locationComboBox.Text + Path.DirectorySeparatorChar + fileName + formatStr;
+            param.saveFilePath = (locationComboBox.Text + Path.DirectorySeparatorChar + fileName + formatStr).Replace('\\', Path.DirectorySeparatorChar);
             MDUtilities.CheckAndCreateDirectory(Path.GetDirectoryName(param.saveFilePath));
 
             // Only the first page of a multi-page file gets an item; its path becomes the file's.
@@ -232,7 +234,7 @@ namespace GartaVan
             {
                 Point thumbNailSize = MDUtilities.CalculateThumbNailWidthHeight(param.image.Width, param.image.Height, true);
                 thumbnail = (Bitmap)param.image.GetThumbnailImage(thumbNailSize.X, thumbNailSize.Y, null, IntPtr.Zero);
-                previewPath = Path.Combine(MDUtilities.DefaultBackupDirectory, Path.GetFileNameWithoutExtension(param.saveFilePath)) + ".jpg";
+                previewPath = (Path.Combine(MDUtilities.DefaultBackupDirectory, Path.GetFileNameWithoutExtension(param.saveFilePath)) + ".jpg").Replace('\\', Path.DirectorySeparatorChar);
                 preview.Save(previewPath, ImageFormat.Jpeg);
             }
 
@@ -566,7 +568,8 @@ namespace GartaVan
 
             using (Bitmap rgb = new Bitmap(width, height, PixelFormat.Format24bppRgb))
             {
-                rgb.SetResolution(page.HorizontalResolution, page.VerticalResolution);
+                if (page.HorizontalResolution > 0 && page.VerticalResolution > 0)
+                    rgb.SetResolution(page.HorizontalResolution, page.VerticalResolution);
                 using (Graphics g = Graphics.FromImage(rgb))
                     g.DrawImage(page, 0, 0, width, height);
                 BitmapData data = rgb.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);

@@ -123,7 +123,7 @@ namespace FREngine
                     xml.WriteStartElement("page");
                     xml.WriteAttributeString("width", page.Bitmap.Width.ToString(CultureInfo.InvariantCulture));
                     xml.WriteAttributeString("height", page.Bitmap.Height.ToString(CultureInfo.InvariantCulture));
-                    xml.WriteAttributeString("resolution", ((int)page.Bitmap.HorizontalResolution).ToString(CultureInfo.InvariantCulture));
+                    xml.WriteAttributeString("resolution", Math.Round(page.Bitmap.HorizontalResolution).ToString(CultureInfo.InvariantCulture));
                     foreach (IGrouping<string, TextLine> block in page.Lines.GroupBy(line => line.Paragraph))
                     {
                         xml.WriteStartElement("block");
