@@ -281,10 +281,10 @@ namespace GartaVan
         {
             Process currentProc = Process.GetCurrentProcess();
             // Under Mono another instance's ProcessName is the runtime's ("mono-sgen"), so the
-            // instances are counted from their command lines instead.
+            // instances are the runtime's processes whose command line names this program.
             if (Type.GetType("Mono.Runtime") != null)
-                return Directory.GetDirectories("/proc").Count(d => Path.GetFileName(d).All(char.IsDigit) && File.Exists(d + "/cmdline")
-                    && File.ReadAllText(d + "/cmdline").Contains(MDUtilities.twainAPName + ".exe")) > 1;
+                return Directory.GetDirectories("/proc").Count(d => Path.GetFileName(d).All(char.IsDigit) && File.Exists(d + "/comm")
+                    && File.ReadAllText(d + "/comm").StartsWith("mono") && File.ReadAllText(d + "/cmdline").Contains(MDUtilities.twainAPName + ".exe")) > 1;
             if (IsProcessOpen(MDUtilities.twainAPName))
             {
                 if (Process.GetProcessesByName(currentProc.ProcessName).Length > 1)
