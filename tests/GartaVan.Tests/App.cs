@@ -29,16 +29,26 @@ namespace GartaVan.Tests
                     Directory.CreateDirectory(FeederDir);
                     Environment.SetEnvironmentVariable("GARTAVAN_SCANNER_DIR", ScannerDir);
                     var started = new ManualResetEvent(false);
+                    Exception failure = null;
                     var ui = new Thread(() =>
                     {
-                        window = new mainForm(new string[0]);
-                        window.Shown += (s, e) => started.Set();
-                        Application.Run(window);
+                        try
+                        {
+                            window = new mainForm(new string[0]);
+                            window.Shown += (s, e) => started.Set();
+                            Application.Run(window);
+                        }
+                        catch (Exception ex)
+                        {
+                            failure = ex;
+                            started.Set();
+                        }
                     });
                     ui.SetApartmentState(ApartmentState.STA);
                     ui.IsBackground = true;
                     ui.Start();
                     Assert.True(started.WaitOne(60000), "the main window did not open");
+                    Assert.Null(failure);
                 }
                 return window;
             }
@@ -67,6 +77,13 @@ namespace GartaVan.Tests
                 Assert.True(DateTime.Now < end, "timed out");
                 Thread.Sleep(100);
             }
+        }
+
+        /// <summary>A control or other private field of the main window (the designer's fields are private).</summary>
+        public static T Field<T>(string name)
+        {
+            return (T)typeof(mainForm).GetField(name, System.Reflection.BindingFlags.Instance
+                | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(Window);
         }
 
         /// <summary>The open form of type T (a dialog the program showed), or null.</summary>
