@@ -414,8 +414,9 @@ namespace GartaVan
                     Log.Write(String.Format("BarcodePreviewHandle : Not do EnableScan cause ntwain.State =  {0}", ntwain.State));
                 #endregion
 
+                waitForBarcodePreview();
                 #region 盤點後回復使用者原本設定的 DPI
-                // The restore runs as soon as Enable returns, on both success and failure. A
+                // The restore runs once the preview has ended, on both success and failure. A
                 // TwainException thrown earlier skips all of these restores.
                 result = ntwain.CurrentSource.Capabilities.ICapXResolution.SetValue(usrSetDPI); ;
                 result = ntwain.CurrentSource.Capabilities.ICapYResolution.SetValue(usrSetDPI);
