@@ -410,6 +410,9 @@ namespace GartaVan
                             case FILE_FORMAT.TIFFMP:
                                 tiffMultiplePagesMenuItem.PerformClick();
                                 break;
+                            case FILE_FORMAT.FASTJPEG:
+                                fastjpegMenuItem.PerformClick();
+                                break;
                             default:
                                 jpegMenuItem.PerformClick();
                                 break;
@@ -523,7 +526,7 @@ namespace GartaVan
                     {
                         // If an MPTO pass failed with nothing captured, the utility form is closed
                         // and dropped, and only the blank page count is reported.
-                        if (multipagesBitmap != null || imagesQueue.Count > 0)
+                        if (multipagesBitmap != null || imagesQueue.Count > 0 || sortFileList.Count > 0)
                         {
                             try
                             {

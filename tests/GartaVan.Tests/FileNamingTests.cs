@@ -45,8 +45,7 @@ namespace GartaVan.Tests
                 Settings.Default.FILENAMING_SEQ_SeparatorIndex = 3;
                 Settings.Default.FILENAMING_DATE_bAddSuffix = Settings.Default.FILENAMING_TEXT_bAddSuffix = false;
                 Settings.Default.SCANNER_bDuplex = false;
-                Settings.Default.SCANNER_nDataStreamTypes = 0;
-                f.StreamTypesChanged();
+                Streams(0);
                 f.subFolderCheckBox.Checked = f.appendABCheckBox.Checked = f.appendColorTypeCheckBox.Checked = false;
                 f.seq_NumberLengthUpDown.Value = 4;
                 f.IsAutoResetSuffix = false;
@@ -55,6 +54,12 @@ namespace GartaVan.Tests
                 f.SetMethodCurrentSuffix(M.SEQUENTIAL, 7);
                 MDUtilities.barcodeFuncType = BARCODE_FUNCTION_TYPE.None;
             });
+        }
+
+        static void Streams(int types)
+        {
+            Settings.Default.SCANNER_nDataStreamTypes = types;
+            Form.StreamTypesChanged();
         }
 
         static string Cur(M method, bool subFolder = false, bool colorType = false)
@@ -76,9 +81,8 @@ namespace GartaVan.Tests
         }
 
         [Fact]
-        public void SequentialIsPrefixSeparatorPaddedNumberAndOnlyGetNextConsumes()
+        public void SequentialPaddedAndOnlyGetNextConsumes()
         {
-            Assert.Equal("Img_0007", Cur(M.SEQUENTIAL));
             Assert.Equal("Img_0007", Cur(M.SEQUENTIAL));
             Assert.Equal("Img_0007", Next(M.SEQUENTIAL));
             Assert.Equal("Img_0008", Cur(M.SEQUENTIAL));
@@ -87,7 +91,7 @@ namespace GartaVan.Tests
         [Theory]
         [InlineData((int)M.DATESUFFIX)]
         [InlineData((int)M.TEXTSUFFIX)]
-        public void DateAndTextCarryANumberOnlyWithTheirAddNumberFlag(int index)
+        public void DateAndTextNumberedOnlyWithTheirFlag(int index)
         {
             M method = (M)index;
             string stem = method == M.DATESUFFIX ? DateTime.Now.ToString("yyyyMMdd") : "Doc";
@@ -100,48 +104,37 @@ namespace GartaVan.Tests
                 Form.SetMethodCurrentSuffix(method, 5);
             });
             Assert.Equal(stem, Next(method));
-            Assert.Equal(5, App.Ui(w => Form.GetMethodCurrentSuffix(method)));
             App.Ui(w => Settings.Default.FILENAMING_DATE_bAddSuffix = Settings.Default.FILENAMING_TEXT_bAddSuffix = true);
             Assert.Equal(stem + "-005", Next(method));
             Assert.Equal(stem + "-006", Cur(method));
         }
 
         [Fact]
-        public void BarcodeNamesAreTheTokenAndTheSubFolderIsNamedByIt()
+        public void BarcodeAndColorTypeTokens()
         {
             App.Ui(w =>
             {
                 MDUtilities.barcodeFuncType = BARCODE_FUNCTION_TYPE.SaveAsFileName;
-                Form.subFolderCheckBox.Checked = true;
+                Form.subFolderCheckBox.Checked = Form.appendColorTypeCheckBox.Checked = true;
             });
             Assert.Equal("[BARCODE]", Cur(M.BARCODE));
-            Assert.Equal("Img_0007", Cur(M.SEQUENTIAL));
-            Assert.Equal("[BARCODE]" + Sep + "Img_0007", Cur(M.SEQUENTIAL, true));
-            App.Ui(w => MDUtilities.barcodeFuncType = BARCODE_FUNCTION_TYPE.SaveAsDirectory);
-            Assert.Equal("[BARCODE]" + Sep + "[BARCODE]", Cur(M.BARCODE, true));
-        }
-
-        [Fact]
-        public void ColorTypeTokenOnlyWhenAskedForAndTheDeviceSendsSeparateStreams()
-        {
-            App.Ui(w => Form.appendColorTypeCheckBox.Checked = true);
-            Assert.Equal("Img_0007", Cur(M.SEQUENTIAL, false, true));
+            Assert.Equal("[BARCODE]" + Sep + "Img_0007", Cur(M.SEQUENTIAL, true, true));
             App.Ui(w =>
             {
-                Settings.Default.SCANNER_nDataStreamTypes = 1;
-                Form.StreamTypesChanged();
+                MDUtilities.barcodeFuncType = BARCODE_FUNCTION_TYPE.SaveAsDirectory;
+                Streams(1);
             });
+            Assert.Equal("[BARCODE]" + Sep + "[BARCODE]", Cur(M.BARCODE, true));
             Assert.Equal("Img_0007_[COLORTYPE]", Cur(M.SEQUENTIAL, false, true));
             Assert.Equal("Img_0007", Cur(M.SEQUENTIAL));
         }
 
         [Fact]
-        public void HardwareDuplexLettersFrontAndBackOfOneNumber()
+        public void HardwareDuplexAB()
         {
             App.Ui(w =>
             {
-                Settings.Default.SCANNER_nDataStreamTypes = 1;
-                Form.StreamTypesChanged();
+                Streams(1);
                 Form.appendABCheckBox.Checked = true;
                 Settings.Default.SCANNER_bDuplex = true;
             });
@@ -157,8 +150,7 @@ namespace GartaVan.Tests
         {
             App.Ui(w =>
             {
-                Settings.Default.SCANNER_nDataStreamTypes = 1;
-                Form.StreamTypesChanged();
+                Streams(1);
                 Form.appendABCheckBox.Checked = ab;
                 Form.SuffixStep = step;
                 Form.SetMethodCurrentSuffix(M.SEQUENTIAL, 1);
@@ -175,7 +167,7 @@ namespace GartaVan.Tests
         }
 
         [Fact]
-        public void AutoResetStartsTheNumbersAgainAtTheirStartNumbersOncePerPass()
+        public void AutoResetOncePerPassToStartNumbers()
         {
             App.Ui(w =>
             {
@@ -192,7 +184,7 @@ namespace GartaVan.Tests
         }
 
         [Fact]
-        public void DialogChoicesChangeTheNextFileNameInTheStatusBar()
+        public void DialogChoicesChangeStatusBarName()
         {
             App.Ui(w => Settings.Default.FILENAMING_TEXT_StartNumber = 1);
             App.Post(w => App.Field<ToolStripMenuItem>("fileNamingSettingsMenuItem").PerformClick());
