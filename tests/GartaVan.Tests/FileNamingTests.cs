@@ -40,7 +40,6 @@ namespace GartaVan.Tests
             App.Ui(w =>
             {
                 MDFileNamingForm f = Form;
-                App.Field<ToolStripMenuItem>("sequentialMenuItem").PerformClick();
                 Settings.Default.FILENAMING_SEQ_Prefix = "Img";
                 Settings.Default.FILENAMING_SEQ_SeparatorIndex = 3;
                 Settings.Default.FILENAMING_DATE_bAddSuffix = Settings.Default.FILENAMING_TEXT_bAddSuffix = false;
@@ -53,6 +52,7 @@ namespace GartaVan.Tests
                 f.ResetABString();
                 f.SetMethodCurrentSuffix(M.SEQUENTIAL, 7);
                 MDUtilities.barcodeFuncType = BARCODE_FUNCTION_TYPE.None;
+                App.Field<ToolStripMenuItem>("sequentialMenuItem").PerformClick();
             });
         }
 

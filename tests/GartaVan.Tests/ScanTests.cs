@@ -18,6 +18,11 @@ namespace GartaVan.Tests
         public void Dispose()
         {
             Setup("", 0);
+            App.Ui(w =>
+            {
+                App.Field<ToolStripComboBox>("locationComboBox").SelectedIndex = 0;
+                App.Field<ToolStripMenuItem>("jpegMenuItem").PerformClick();
+            });
             if (Directory.Exists(dir))
                 Directory.Delete(dir, true);
         }
