@@ -505,6 +505,7 @@ namespace GartaVan
         {
             // Setting DialogResult ends a modal ShowDialog, which closes the window and runs
             // FormClosed.
+            parentForm.StopScan();
             this.DialogResult = DialogResult.OK;
         }
 

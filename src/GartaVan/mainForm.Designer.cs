@@ -138,6 +138,7 @@ namespace GartaVan
             //
             this.normalScanMenuItem.Image = global::GartaVan.Properties.Resources.NormalScan;
             this.normalScanMenuItem.Name = "normalScanMenuItem";
+            this.normalScanMenuItem.Click += new System.EventHandler(this.scanMode_SelectedChanged);
             this.normalScanMenuItem.Text = "Normal Scan";
             this.bookScanMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.leftToRightMenuItem,
@@ -145,21 +146,28 @@ namespace GartaVan
             this.upwardMenuItem});
             this.bookScanMenuItem.Image = global::GartaVan.Properties.Resources.BookScan;
             this.bookScanMenuItem.Name = "bookScanMenuItem";
+            this.bookScanMenuItem.Click += new System.EventHandler(this.scanMode_SelectedChanged);
             this.bookScanMenuItem.Text = "Book Scan";
             this.leftToRightMenuItem.Name = "leftToRightMenuItem";
+            this.leftToRightMenuItem.Click += new System.EventHandler(this.bookScanMode_SelectedChanged);
             this.leftToRightMenuItem.Text = "Left to Right";
             this.rightToLeftMenuItem.Name = "rightToLeftMenuItem";
+            this.rightToLeftMenuItem.Click += new System.EventHandler(this.bookScanMode_SelectedChanged);
             this.rightToLeftMenuItem.Text = "Right to Left";
             this.upwardMenuItem.Name = "upwardMenuItem";
+            this.upwardMenuItem.Click += new System.EventHandler(this.bookScanMode_SelectedChanged);
             this.upwardMenuItem.Text = "Upward";
             this.cardScanMenuItem.Image = global::GartaVan.Properties.Resources.CardScan;
             this.cardScanMenuItem.Name = "cardScanMenuItem";
+            this.cardScanMenuItem.Click += new System.EventHandler(this.scanMode_SelectedChanged);
             this.cardScanMenuItem.Text = "Card Scan";
             this.softDuplexScanMenuItem.Image = global::GartaVan.Properties.Resources.DuplexScan;
             this.softDuplexScanMenuItem.Name = "softDuplexScanMenuItem";
+            this.softDuplexScanMenuItem.Click += new System.EventHandler(this.scanMode_SelectedChanged);
             this.softDuplexScanMenuItem.Text = "Software Duplex Scan";
             this.toolStripSeparator1.Name = "toolStripSeparator1";
             this.autoScanMenuItem.Name = "autoScanMenuItem";
+            this.autoScanMenuItem.Click += new System.EventHandler(this.autoScanMenuItem_Click);
             this.autoScanMenuItem.Text = "Auto Scan";
             this.repeatScanMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.repeat1secMenuItem,
@@ -172,24 +180,34 @@ namespace GartaVan
             this.repeat20secMenuItem,
             this.repeat30secMenuItem});
             this.repeatScanMenuItem.Name = "repeatScanMenuItem";
+            this.repeatScanMenuItem.Click += new System.EventHandler(this.repeatScanMenuItem_Click);
             this.repeatScanMenuItem.Text = "Repeat Scan";
             this.repeat1secMenuItem.Name = "repeat1secMenuItem";
+            this.repeat1secMenuItem.Click += new System.EventHandler(this.repeatInterval_SelectedChanged);
             this.repeat1secMenuItem.Text = "1 sec";
             this.repeat2secMenuItem.Name = "repeat2secMenuItem";
+            this.repeat2secMenuItem.Click += new System.EventHandler(this.repeatInterval_SelectedChanged);
             this.repeat2secMenuItem.Text = "2 sec";
             this.repeat3secMenuItem.Name = "repeat3secMenuItem";
+            this.repeat3secMenuItem.Click += new System.EventHandler(this.repeatInterval_SelectedChanged);
             this.repeat3secMenuItem.Text = "3 sec";
             this.repeat4secMenuItem.Name = "repeat4secMenuItem";
+            this.repeat4secMenuItem.Click += new System.EventHandler(this.repeatInterval_SelectedChanged);
             this.repeat4secMenuItem.Text = "4 sec";
             this.repeat5secMenuItem.Name = "repeat5secMenuItem";
+            this.repeat5secMenuItem.Click += new System.EventHandler(this.repeatInterval_SelectedChanged);
             this.repeat5secMenuItem.Text = "5 sec";
             this.repeat10secMenuItem.Name = "repeat10secMenuItem";
+            this.repeat10secMenuItem.Click += new System.EventHandler(this.repeatInterval_SelectedChanged);
             this.repeat10secMenuItem.Text = "10 sec";
             this.repeat15secMenuItem.Name = "repeat15secMenuItem";
+            this.repeat15secMenuItem.Click += new System.EventHandler(this.repeatInterval_SelectedChanged);
             this.repeat15secMenuItem.Text = "15 sec";
             this.repeat20secMenuItem.Name = "repeat20secMenuItem";
+            this.repeat20secMenuItem.Click += new System.EventHandler(this.repeatInterval_SelectedChanged);
             this.repeat20secMenuItem.Text = "20 sec";
             this.repeat30secMenuItem.Name = "repeat30secMenuItem";
+            this.repeat30secMenuItem.Click += new System.EventHandler(this.repeatInterval_SelectedChanged);
             this.repeat30secMenuItem.Text = "30 sec";
             this.HallSensorMenuItem.Name = "HallSensorMenuItem";
             this.HallSensorMenuItem.Text = "Hall Sensor Scan";
@@ -427,6 +445,7 @@ namespace GartaVan
             // repeatScanTimer
             //
             this.repeatScanTimer.Interval = 1000;
+            this.repeatScanTimer.Tick += new System.EventHandler(this.repeatScanTimer_Tick);
             //
             // mainForm
             //

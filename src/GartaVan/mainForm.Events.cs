@@ -551,6 +551,7 @@ namespace GartaVan
                 // turning either on clears repeat scan.
                 Properties.Settings.Default.MAIN_ScanAdvanced = 3;
                 repeatScanMenuItem.Checked = false;
+                autoScanMenuItem.Checked = AutoCoverSensorMenuItem.Checked = false;
             }
             else
                 Properties.Settings.Default.MAIN_ScanAdvanced = 0;
@@ -569,6 +570,7 @@ namespace GartaVan
             {
                 Properties.Settings.Default.MAIN_ScanAdvanced = 4;
                 repeatScanMenuItem.Checked = false;
+                autoScanMenuItem.Checked = HallSensorMenuItem.Checked = false;
             }
             else
                 Properties.Settings.Default.MAIN_ScanAdvanced = 0;

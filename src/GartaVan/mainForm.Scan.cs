@@ -115,6 +115,8 @@ namespace GartaVan
                     enableAutoPaperSensor(true);
                 if (scanType != SCAN_TYPE.BOOK_MANUAL)
                     startRepeatScanTimer();
+                // No pass runs before the dialog opens; the first tick or its scan button starts one.
+                isScanDone = true;
                 BookScan(scanType);
             }
             else if (mode == SCAN_MODE.SOFT_DUPLEX_SCAN)
