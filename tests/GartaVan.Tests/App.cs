@@ -101,6 +101,7 @@ namespace GartaVan.Tests
         /// <summary>Puts the pages into the scanner's feeder (and nothing else) and writes scanner.ini.</summary>
         public static void LoadFeeder(string ini, params System.Drawing.Bitmap[] pages)
         {
+            Directory.CreateDirectory(FeederDir);
             foreach (string f in Directory.GetFiles(FeederDir))
                 File.Delete(f);
             for (int i = 0; i < pages.Length; i++)
