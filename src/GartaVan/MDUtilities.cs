@@ -23,8 +23,8 @@ namespace GartaVan
     /// </summary>
     public static class MDUtilities
     {
-        public static string DefaultSaveDirectory = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures) + @"\Torviza ScanWizard DI (AP)";
-        public static string DefaultBackupDirectory = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\Torviza ScanWizard DI (AP)";
+        public static string DefaultSaveDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyPictures), "Torviza ScanWizard DI (AP)");
+        public static string DefaultBackupDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Torviza ScanWizard DI (AP)");
 
         public static int thumbNailSize = 120;
         public static int previewSize = 1000;

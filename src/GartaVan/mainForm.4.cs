@@ -865,6 +865,9 @@ namespace GartaVan
                 }
                 else
                     fileImage = Image.FromFile(imagePath);
+                // A TIFF without resolution tags (libgdiplus writes none) reads as 0 dpi; GDI+ reads it as 96.
+                if (fileImage.HorizontalResolution <= 0 || fileImage.VerticalResolution <= 0)
+                    ((Bitmap)fileImage).SetResolution(96f, 96f);
 
                 if (fileImage.GetFrameCount(FrameDimension.Page) > 1)
                 {

@@ -257,6 +257,7 @@ namespace GartaVan
             this.toolStripSeparator3.Name = "toolStripSeparator3";
             this.fileFormatSettingsMenuItem.Name = "fileFormatSettingsMenuItem";
             this.fileFormatSettingsMenuItem.Text = "Settings...";
+            this.fileFormatSettingsMenuItem.Click += new System.EventHandler(this.fileFormatSettingsMenuItem_Click);
             //
             // fileNamingButton
             //
@@ -330,15 +331,19 @@ namespace GartaVan
             this.selectAllButton.Image = global::GartaVan.Properties.Resources.SelectAll;
             this.selectAllButton.Name = "selectAllButton";
             this.selectAllButton.ToolTipText = "Select All";
+            this.selectAllButton.Click += new System.EventHandler(this.selectAllButton_Click);
             this.selectNoneButton.Image = global::GartaVan.Properties.Resources.SelectNone;
             this.selectNoneButton.Name = "selectNoneButton";
             this.selectNoneButton.ToolTipText = "Select None";
+            this.selectNoneButton.Click += new System.EventHandler(this.selectNoneButton_Click);
             this.invertSelectButton.Image = global::GartaVan.Properties.Resources.InvertSelection;
             this.invertSelectButton.Name = "invertSelectButton";
             this.invertSelectButton.ToolTipText = "Invert Selection";
+            this.invertSelectButton.Click += new System.EventHandler(this.invertSelectButton_Click);
             this.deleteButton.Image = global::GartaVan.Properties.Resources.Delete;
             this.deleteButton.Name = "deleteButton";
             this.deleteButton.ToolTipText = "Delete";
+            this.deleteButton.Click += new System.EventHandler(this.deleteButton_Click);
             this.rotateButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             this.rotateButton.Name = "rotateButton";
             this.rotateButton.Text = "Rotate";
@@ -348,9 +353,11 @@ namespace GartaVan
             this.largeImageViewButton.Image = global::GartaVan.Properties.Resources.LargeImage;
             this.largeImageViewButton.Name = "largeImageViewButton";
             this.largeImageViewButton.ToolTipText = "Large Thumbnails";
+            this.largeImageViewButton.Click += new System.EventHandler(this.largeImageViewButton_Click);
             this.smallImageViewButton.Image = global::GartaVan.Properties.Resources.SmallImage;
             this.smallImageViewButton.Name = "smallImageViewButton";
             this.smallImageViewButton.ToolTipText = "Small Thumbnails";
+            this.smallImageViewButton.Click += new System.EventHandler(this.smallImageViewButton_Click);
             this.toolStripSeparator7.Name = "toolStripSeparator7";
             this.ocrButton.Image = global::GartaVan.Properties.Resources.OCR;
             this.ocrButton.Name = "ocrButton";
@@ -392,6 +399,8 @@ namespace GartaVan
             this.jThumbnailView.Name = "jThumbnailView";
             this.jThumbnailView.TabIndex = 0;
             this.jThumbnailView.View = System.Windows.Forms.View.LargeIcon;
+            this.jThumbnailView.ItemChecked += new System.Windows.Forms.ItemCheckedEventHandler(this.jThumbnailView_ItemChecked);
+            this.jThumbnailView.SelectedIndexChanged += new System.EventHandler(this.jThumbnailView_SelectedIndexChanged);
             //
             // imageViewPictureBox
             //
@@ -442,6 +451,7 @@ namespace GartaVan
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Load += new System.EventHandler(this.mainForm_Load);
             this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.mainForm_KeyDown);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.mainForm_FormClosing);
             this.mainToolStrip.ResumeLayout(false);
             this.mainToolStrip.PerformLayout();
             this.pageToolStrip.ResumeLayout(false);
