@@ -10,8 +10,14 @@ using Xunit;
 
 namespace GartaVan.Tests
 {
-    public class PageActionTests
+    public class PageActionTests : IDisposable
     {
+        // The other tests expect the JPEG format the window starts with.
+        public void Dispose()
+        {
+            App.Ui(f => App.Field<ToolStripMenuItem>("jpegMenuItem").PerformClick());
+        }
+
         // Scans landscape pages (noisy, so JPEG quality shows in the size) in the format of the
         // menu item, into a fresh folder, and returns that folder.
         static string Scan(string formatItem, int pages)
