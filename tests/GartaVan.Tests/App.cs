@@ -98,6 +98,14 @@ namespace GartaVan.Tests
             });
         }
 
+        /// <summary>Applies scanner.ini as the user does, through Scan Setup (the stand-in's driver dialog).</summary>
+        public static void ScanSetup()
+        {
+            Ui(w => typeof(mainForm).GetMethod("scanSetupButton_Click", System.Reflection.BindingFlags.Instance
+                | System.Reflection.BindingFlags.NonPublic).Invoke(w, new object[] { null, EventArgs.Empty }));
+            WaitFor(w => Field<ToolStripSplitButton>("scanButton").Enabled);
+        }
+
         /// <summary>Puts the pages into the scanner's feeder (and nothing else) and writes scanner.ini.</summary>
         public static void LoadFeeder(string ini, params System.Drawing.Bitmap[] pages)
         {

@@ -33,6 +33,7 @@ namespace GartaVan.Tests
         {
             string dir = Setup(function, subFolder, combine);
             App.LoadFeeder("Feeder=1\nDuplex=0\nBitDepth=24\nDpi=200\n", pages);
+            App.ScanSetup();
             int before = App.Ui(f => f.jThumbnailView.Items.Count);
             App.Post(f => App.Field<ToolStripSplitButton>("scanButton").PerformButtonClick());
             App.WaitFor(f => f.jThumbnailView.Items.Count == Math.Min(before + pages.Length, 500) && App.Field<ToolStripSplitButton>("scanButton").Enabled);

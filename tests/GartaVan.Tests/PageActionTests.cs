@@ -35,6 +35,7 @@ namespace GartaVan.Tests
             }).ToArray();
             int before = App.Ui(f => f.jThumbnailView.Items.Count);
             App.LoadFeeder("Feeder=1\nDuplex=0\nBitDepth=24\nDpi=200\n", bitmaps);
+            App.ScanSetup();
             App.Ui(f =>
             {
                 Settings.Default.MAIN_ScanModeIndex = (int)SCAN_MODE.NORMAL_SCAN;
