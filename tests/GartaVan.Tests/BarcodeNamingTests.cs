@@ -31,8 +31,8 @@ namespace GartaVan.Tests
         // the folder's files, relative, in name order.
         static string[] Scan(BARCODE_FUNCTION_TYPE function, bool subFolder, bool combine, params Bitmap[] pages)
         {
-            string dir = Setup(function, subFolder, combine);
-            App.LoadFeeder("Feeder=1\nDuplex=0\nBitDepth=24\nDpi=200\n", pages);
+            string dir = Setup(function, subFolder);
+            App.LoadFeeder("Feeder=1\nDuplex=0\nBitDepth=24\nDpi=200\nCombineImage=" + (combine ? "1" : "0") + "\n", pages);
             App.ScanSetup();
             int before = App.Ui(f => f.jThumbnailView.Items.Count);
             App.Post(f => App.Field<ToolStripSplitButton>("scanButton").PerformButtonClick());
@@ -40,7 +40,7 @@ namespace GartaVan.Tests
             return Files(dir);
         }
 
-        static string Setup(BARCODE_FUNCTION_TYPE function, bool subFolder, bool combine)
+        static string Setup(BARCODE_FUNCTION_TYPE function, bool subFolder)
         {
             string dir = Path.Combine(Path.GetTempPath(), "GartaVanTests", "Barcode" + Guid.NewGuid().ToString("N").Substring(0, 6));
             Directory.CreateDirectory(dir);
@@ -48,7 +48,6 @@ namespace GartaVan.Tests
             {
                 Settings.Default.MAIN_ScanModeIndex = (int)SCAN_MODE.NORMAL_SCAN;
                 Settings.Default.MAIN_ScanAdvanced = (int)SCANADVANCED.NONE;
-                Settings.Default.SCANNER_bCombineImage = combine;
                 MDUtilities.barcodeFuncType = function;
                 MDUtilities.barcodeString = string.Empty;
                 App.Field<MDFileNamingForm>("FileNamingForm").subFolderCheckBox.Checked = subFolder;
@@ -142,7 +141,7 @@ namespace GartaVan.Tests
         [Fact]
         public void FramePreviewScansOnePageAt200DpiAndRestoresTheSettings()
         {
-            Setup(BARCODE_FUNCTION_TYPE.SaveAsFileName, false, false);
+            Setup(BARCODE_FUNCTION_TYPE.SaveAsFileName, false);
             App.LoadFeeder("Feeder=1\n", Page("F1"), Page("F2"));
             int before = App.Ui(f => f.jThumbnailView.Items.Count);
             App.Ui(f =>
