@@ -355,12 +355,15 @@ namespace GartaVan
             this.ocrButton.Image = global::GartaVan.Properties.Resources.OCR;
             this.ocrButton.Name = "ocrButton";
             this.ocrButton.ToolTipText = "OCR";
+            this.ocrButton.Click += new System.EventHandler(this.ocrButton_Click);
             this.emailButton.Image = global::GartaVan.Properties.Resources.Email;
             this.emailButton.Name = "emailButton";
             this.emailButton.ToolTipText = "E-mail";
+            this.emailButton.Click += new System.EventHandler(this.emailButton_Click);
             this.printButton.Image = global::GartaVan.Properties.Resources.Print;
             this.printButton.Name = "printButton";
             this.printButton.ToolTipText = "Print";
+            this.printButton.Click += new System.EventHandler(this.printButton_Click);
             this.cloudButton.Image = global::GartaVan.Properties.Resources.Cloud;
             this.cloudButton.Name = "cloudButton";
             this.cloudButton.ToolTipText = "Cloud";
