@@ -160,9 +160,7 @@ namespace GartaVan.Tests
         [Fact]
         public void PrintingTheCheckedPagesPrintsEachAsItsOwnJob()
         {
-            // Mono prints, even to a preview, only when a printer is installed (CUPS).
-            if (PrinterSettings.InstalledPrinters.Count == 0)
-                return;
+            // Mono prints, even to a preview, only when a printer is installed: .ci/run sets up a CUPS PDF queue.
             string page = ScannedPage("print");
             var printed = new List<string>();
             App.Ui(w =>
