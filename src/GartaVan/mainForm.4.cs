@@ -560,7 +560,7 @@ namespace GartaVan
                                 // WaitForInputIdle() without a timeout blocks until the started
                                 // program is idle. It throws InvalidOperationException for a
                                 // program with no message loop.
-                                while (!p.WaitForInputIdle())
+                                while (!waitForApplicationIdle(p))
                                 {
                                 }
 
@@ -644,7 +644,7 @@ namespace GartaVan
                             {
                                 psi.Arguments = "\"" + fileNameOCRed + "\"";
                                 Process p = Process.Start(psi);
-                                while (!p.WaitForInputIdle())
+                                while (!waitForApplicationIdle(p))
                                 {
                                 }
 
@@ -691,7 +691,7 @@ namespace GartaVan
                             {
                                 psi.Arguments = "\"" + file + "\"";
                                 Process p = Process.Start(psi);
-                                while (!p.WaitForInputIdle())
+                                while (!waitForApplicationIdle(p))
                                 {
 
                                 }
