@@ -348,7 +348,7 @@ namespace GartaVan
 				{
 					// When the button settings parse, a scan starts at once. Otherwise a message
 					// is shown, TWAIN is cleaned up, and the process exits.
-					if (analysisBtnSettingData(btnArgs2))
+					if (readButtonSettingData(btnArgs2))
 					{
 						createButtonScanFolder();
 						setButtonSettingToUI();

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Windows.Forms;
 
 namespace GartaVan
@@ -22,6 +23,23 @@ namespace GartaVan
             {
             }
             return true;
+        }
+
+        /// <summary>
+        /// The button record of a Scan launch: a record that ends early or cannot be opened counts
+        /// as unreadable, like a missing one (EndOfStreamException is an IOException).
+        /// </summary>
+        private bool readButtonSettingData(string btnSettingFile)
+        {
+            try
+            {
+                return analysisBtnSettingData(btnSettingFile);
+            }
+            catch (IOException ex)
+            {
+                Log.Write(string.Format("readButtonSettingData : {0}", ex.Message));
+                return false;
+            }
         }
     }
 }
