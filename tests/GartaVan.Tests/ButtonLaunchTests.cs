@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Windows.Forms;
 using Xunit;
 
 namespace GartaVan.Tests
@@ -86,6 +87,27 @@ namespace GartaVan.Tests
             Assert.Equal("/usr/bin/viewer", new string(b.stScantoSetting.szAppFullPath).TrimEnd('\0'));
             Assert.True(b.stScantoSetting.bSendtoApplication);
             Assert.False(App.Ui(f => (bool)read.Invoke(f, new object[] { record })));
+        }
+
+        [Fact]
+        public void SpaceStartsAScanAndEscapeStopsItAfterThePageInTransfer()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "GartaVanTests", "Keys" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            App.LoadFeeder("", new Bitmap(300, 400), new Bitmap(300, 400), new Bitmap(300, 400), new Bitmap(300, 400));
+            MethodInfo keyDown = typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic);
+            App.Ui(f =>
+            {
+                ToolStripComboBox location = App.Field<ToolStripComboBox>("locationComboBox");
+                location.Items.Insert(location.Items.Count - 2, folder);
+                location.SelectedIndex = location.Items.Count - 3;
+                App.Field<ToolStripMenuItem>("jpegMenuItem").PerformClick();
+                keyDown.Invoke(f, new object[] { new KeyEventArgs(Keys.Space) });
+                keyDown.Invoke(f, new object[] { new KeyEventArgs(Keys.Escape) });
+            });
+            App.WaitFor(f => App.Field<ToolStripSplitButton>("scanButton").Enabled);
+
+            Assert.Single(Directory.GetFiles(folder, "*.jpg"));
         }
     }
 }
