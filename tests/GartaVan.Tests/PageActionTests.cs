@@ -81,7 +81,8 @@ namespace GartaVan.Tests
                 remove.Controls.OfType<RadioButton>().Last().PerformClick();
                 remove.Controls.OfType<Button>().First().PerformClick();
             });
-            App.WaitFor(f => App.OpenForm<UtilityForm>() == null);
+            // The handler ends by recounting the checked pages, which turns Delete off.
+            App.WaitFor(f => App.OpenForm<UtilityForm>() == null && !App.Field<ToolStripButton>("deleteButton").Enabled);
 
             Assert.Equal(new[] { false, true, false }, files.Select(File.Exists));
             Assert.True(Settings.Default.MAIN_IsRemoveThumbnailAndFile);
