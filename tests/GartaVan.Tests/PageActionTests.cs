@@ -20,7 +20,7 @@ namespace GartaVan.Tests
 
         // Scans landscape pages (noisy, so JPEG quality shows in the size) in the format of the
         // menu item, into a fresh folder, and returns that folder.
-        static string Scan(string formatItem, int pages)
+        static string Scan(string formatItem, int pages, Action settings = null)
         {
             string dir = Path.Combine(Path.GetTempPath(), "GartaVanTests", "Actions" + Guid.NewGuid().ToString("N").Substring(0, 6));
             Directory.CreateDirectory(dir);
@@ -36,6 +36,9 @@ namespace GartaVan.Tests
             int before = App.Ui(f => f.jThumbnailView.Items.Count);
             App.LoadFeeder("Feeder=1\nDuplex=0\nBitDepth=24\nDpi=200\n", bitmaps);
             App.ScanSetup();
+            // After scan setup, which ends as a pass does and so clears a one-scan PDF password.
+            if (settings != null)
+                settings();
             App.Ui(f =>
             {
                 Settings.Default.MAIN_ScanModeIndex = (int)SCAN_MODE.NORMAL_SCAN;
@@ -191,12 +194,11 @@ namespace GartaVan.Tests
             Assert.Equal(1, Settings.Default.FILEFORMAT_JPEG_Quality);
 
             // The password set in the dialog encrypts the next PDF, and only that scan's.
-            FormatSettings(form =>
+            string pdf = Directory.GetFiles(Scan("pdfMenuItem", 1, () => FormatSettings(form =>
             {
                 form.PDF_ImageEncryptionState = true;
                 form.PDF_EncryptionPassword = form.PDF_VerifyPassword = "secret1";
-            });
-            string pdf = Directory.GetFiles(Scan("pdfMenuItem", 1)).Single();
+            }))).Single();
             Assert.StartsWith("0 ", Run("qpdf", "--requires-password \"" + pdf + "\""));
             // 3 is qpdf's "succeeded with warnings"; a wrong password gives 2.
             Assert.Matches("^[03] ", Run("qpdf", "--password=secret1 --check \"" + pdf + "\""));
