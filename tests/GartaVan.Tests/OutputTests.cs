@@ -160,7 +160,9 @@ namespace GartaVan.Tests
         [Fact]
         public void PrintingTheCheckedPagesPrintsEachAsItsOwnJob()
         {
-            // Mono prints, even to a preview, only when a printer is installed: .ci/run sets up a CUPS PDF queue.
+            // Mono prints, even to a preview, only when a printer is installed (.ci/run sets up a CUPS PDF queue).
+            if (PrinterSettings.InstalledPrinters.Count == 0)
+                return;
             string page = ScannedPage("print");
             var printed = new List<string>();
             App.Ui(w =>
