@@ -11,7 +11,7 @@ namespace GartaVan.Tests
         {
             mainForm w = App.Window;
             Assert.Equal("Normal Scan", App.Ui(f => App.Field<ToolStripStatusLabel>("scanModeStatusLabel").Text));
-            Assert.Contains(App.Ui(f => App.Field<MDFileNamingForm>("FileNamingForm").GetCurrentFileNameForMethod(FILENAMINGMETHOD.SEQUENTIAL, false, false)),
+            Assert.Contains(App.Ui(f => App.Field<MDFileNamingForm>("FileNamingForm").GetCurrentFileNameForMethod((FILENAMINGMETHOD)Settings.Default.MAIN_FileNamingMethodIndex, false, false)),
                 App.Ui(f => App.Field<ToolStripStatusLabel>("fileNameStatusLabel").Text));
             Assert.StartsWith("JPEG", App.Ui(f => App.Field<ToolStripStatusLabel>("fileFormatStatusLabel").Text));
             // The stand-in scanner reports book, card and software duplex scanning, so their items show.
