@@ -84,14 +84,13 @@ namespace GartaVan
         private void repeatInterval_SelectedChanged(object sender, EventArgs e)
         {
             ToolStripMenuItem[] items = { repeat1secMenuItem, repeat2secMenuItem, repeat3secMenuItem, repeat4secMenuItem, repeat5secMenuItem, repeat10secMenuItem, repeat15secMenuItem, repeat20secMenuItem, repeat30secMenuItem };
-            int[] seconds = { 1, 2, 3, 4, 5, 10, 15, 20, 30 };
             int index = Array.IndexOf(items, sender);
             if (index < 0)
                 return;
             foreach (ToolStripMenuItem item in items)
                 item.Checked = item == sender;
             Settings.Default.MAIN_RepeatScanIndex = index;
-            repeatScanMenuItem.Text = MDLocalize.GetString("Main_Menu_RepeatScan") + " " + MDLocalize.GetString("Main_Menu_Repeat" + seconds[index] + "Sec");
+            repeatScanMenuItem.Text = MDLocalize.GetString("Main_Menu_RepeatScan") + " " + MDLocalize.GetString("Main_Menu_Repeat" + repeatScanSeconds[index] + "Sec");
             UpdateStatus(STATUSBLOCK.SCANMODE);
         }
 

@@ -164,6 +164,9 @@ namespace GartaVan
                 normalScanHandle();
         }
 
+        // The repeat intervals in seconds, by MAIN_RepeatScanIndex (REPEATSCAN order).
+        private static readonly int[] repeatScanSeconds = { 1, 2, 3, 4, 5, 10, 15, 20, 30 };
+
         /// <summary>
         /// Starts repeatScanTimer at the chosen repeat interval (1, 2, 3, 4, 5, 10, 15, 20 or 30 s
         /// for MAIN_RepeatScanIndex 0 to 8), or every second for the auto modes.
@@ -172,11 +175,10 @@ namespace GartaVan
         {
             if (repeatScanTimer == null)
                 return;
-            int[] seconds = { 1, 2, 3, 4, 5, 10, 15, 20, 30 };
             int index = Settings.Default.MAIN_RepeatScanIndex;
             bool isRepeat = scanType == SCAN_TYPE.REPEAT || scanType == SCAN_TYPE.BOOK_REPEAT;
             repeatScanTimer.Stop();
-            repeatScanTimer.Interval = isRepeat && index >= 0 && index < seconds.Length ? seconds[index] * 1000 : 1000;
+            repeatScanTimer.Interval = isRepeat && index >= 0 && index < repeatScanSeconds.Length ? repeatScanSeconds[index] * 1000 : 1000;
             repeatScanTimer.Start();
         }
         #endregion
