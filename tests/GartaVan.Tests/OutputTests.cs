@@ -37,7 +37,9 @@ namespace GartaVan.Tests
             {
                 App.Field<List<string>>("fileList").Clear();
                 App.Field<List<Bitmap>>("thumbnailList").Clear();
+                App.Field<List<string>>("previewFileList").Clear();
                 App.Field<List<string>>("fileList").Add(page);
+                App.Field<List<string>>("previewFileList").Add(page);
                 App.Field<List<Bitmap>>("thumbnailList").Add(new Bitmap(page).GetThumbnailImage(120, 80, null, IntPtr.Zero) as Bitmap);
                 w.jThumbnailView.ReLoadItems(App.Field<List<string>>("fileList").ToArray(), App.Field<List<Bitmap>>("thumbnailList"));
                 w.jThumbnailView.Items[0].Checked = true;

@@ -131,6 +131,7 @@ namespace GartaVan.Tests
             string path = App.Ui(f =>
             {
                 ListViewItem last = f.jThumbnailView.Items[f.jThumbnailView.Items.Count - 1];
+                f.jThumbnailView.SelectedItems.Clear();
                 last.Selected = true;
                 Assert.True(f.imageViewPictureBox.Image.Width > f.imageViewPictureBox.Image.Height);
                 App.Field<ToolStripButton>("rotateButton").PerformClick();
