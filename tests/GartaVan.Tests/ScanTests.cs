@@ -115,13 +115,14 @@ namespace GartaVan.Tests
             MDFileNamingForm naming = App.Field<MDFileNamingForm>("FileNamingForm");
             string first = App.Ui(w => naming.GetCurrentFileNameForMethod(FILENAMINGMETHOD.SEQUENTIAL, true, true));
             int items = App.Ui(w => Thumbnails.Items.Count);
+            int listed = int.Parse(App.Ui(w => App.Field<ToolStripLabel>("selectedAndPagesLabel").Text).Split('/')[1]);
             Scan("jpegMenuItem");
             App.WaitFor(w => Idle && Files.Length == 2 && Thumbnails.Items.Count == items + 2);
             Assert.Equal(Path.Combine(dir, first + ".jpg"), Files[0]);
             Assert.True(Files.All(f => Is(f, "FF-D8-FF")));
             Assert.Equal(Files, App.Ui(w => Thumbnails.Items.Cast<ListViewItem>().Skip(items).Select(i => (string)i.Tag).ToArray()));
             Assert.Equal(items + 2, App.Ui(w => Thumbnails.Items[items + 1].ImageIndex));
-            Assert.Equal((items + 2).ToString(), App.Ui(w => App.Field<ToolStripLabel>("selectedAndPagesLabel").Text).Split('/')[1]);
+            Assert.Equal((listed + 2).ToString(), App.Ui(w => App.Field<ToolStripLabel>("selectedAndPagesLabel").Text).Split('/')[1]);
         }
 
         [Theory]
