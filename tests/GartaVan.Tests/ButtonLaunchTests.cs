@@ -95,6 +95,7 @@ namespace GartaVan.Tests
             string folder = Path.Combine(Path.GetTempPath(), "GartaVanTests", "Keys" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             App.LoadFeeder("", new Bitmap(300, 400), new Bitmap(300, 400), new Bitmap(300, 400), new Bitmap(300, 400));
+            App.ScanSetup();
             MethodInfo keyDown = typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic);
             App.Ui(f =>
             {
@@ -102,6 +103,8 @@ namespace GartaVan.Tests
                 location.Items.Insert(location.Items.Count - 2, folder);
                 location.SelectedIndex = location.Items.Count - 3;
                 App.Field<ToolStripMenuItem>("jpegMenuItem").PerformClick();
+                App.Field<ToolStripMenuItem>("normalScanMenuItem").PerformClick();
+                App.Field<ToolStripMenuItem>("sequentialMenuItem").PerformClick();
                 keyDown.Invoke(f, new object[] { new KeyEventArgs(Keys.Space) });
                 keyDown.Invoke(f, new object[] { new KeyEventArgs(Keys.Escape) });
             });
