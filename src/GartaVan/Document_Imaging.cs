@@ -456,7 +456,7 @@ namespace GartaVan
         {
             // The window is hidden, not closed, so FormClosed post-processing does not run yet.
             // The window can be shown again for the next batch.
-            this.Hide();
+            HideForNextPass();
 
             if (scanType == SCAN_TYPE.NORMAL_MPTO)
                 parentForm.normalScanHandle();
@@ -495,9 +495,21 @@ namespace GartaVan
             manualScanButton.Left = scanCompletedButton.Left - CONTROL_SPACING - manualScanButton.Width; 
         }
 
+        /// <summary>
+        /// Hides the modal window as .NET ends a hidden dialog: Mono keeps the last ShowDialog's
+        /// result (and a hidden window with a result raises FormClosed), and gives the windows the
+        /// dialog disabled back only when it closes.
+        /// </summary>
+        private void HideForNextPass()
+        {
+            this.DialogResult = DialogResult.None;
+            this.Hide();
+            parentForm.Enabled = true;
+        }
+
         private void swDuplexScanButton_Click(object sender, EventArgs e)
         {
-            this.Hide();
+            HideForNextPass();
             parentForm.normalScanHandle();
         }
 

@@ -372,7 +372,6 @@ namespace GartaVan
                 using (TWCapability twCapability = new TWCapability(MICapability.ICAP_FASTJPEGENABLE, value))
                     ntwain.CurrentSource.DGControl.Capability.MiiSetCurrent(twCapability);
             }
-            SetFileNamingSuffixStep();
             UpdateStatus(STATUSBLOCK.FILEFORMAT);
         }
         #endregion

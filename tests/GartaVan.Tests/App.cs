@@ -79,6 +79,26 @@ namespace GartaVan.Tests
             }
         }
 
+        /// <summary>
+        /// Clicks the control as the mouse does: a button-down and a button-up message through the
+        /// window system's queue, so the message loop (and a modal dialog's loop) sees them as it
+        /// sees a user's click. A click run through Invoke never returns to Mono's modal loop, which
+        /// then misses that its dialog was hidden.
+        /// </summary>
+        public static void Click(Control control)
+        {
+            Type xplatUI = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
+            Type msg = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
+            System.Reflection.MethodInfo post = xplatUI.GetMethod("PostMessage", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic,
+                null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null);
+            Ui(w =>
+            {
+                IntPtr handle = control.Handle, point = (IntPtr)(2 << 16 | 2);
+                post.Invoke(null, new object[] { handle, Enum.ToObject(msg, 0x201), (IntPtr)1, point });
+                post.Invoke(null, new object[] { handle, Enum.ToObject(msg, 0x202), IntPtr.Zero, point });
+            });
+        }
+
         /// <summary>A control or other private field of the main window (the designer's fields are private).</summary>
         public static T Field<T>(string name)
         {

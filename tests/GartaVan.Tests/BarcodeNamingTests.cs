@@ -143,6 +143,7 @@ namespace GartaVan.Tests
         {
             Setup(BARCODE_FUNCTION_TYPE.SaveAsFileName, false);
             App.LoadFeeder("Feeder=1\n", Page("F1"), Page("F2"));
+            App.ScanSetup();
             int before = App.Ui(f => f.jThumbnailView.Items.Count);
             App.Ui(f =>
             {
