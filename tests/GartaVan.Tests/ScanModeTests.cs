@@ -32,13 +32,14 @@ namespace GartaVan.Tests
         }
 
         /// <summary>
-        /// The scanner's settings applied through Scan Setup, then the mode, the advanced item (or
+        /// The scanner's settings (those other tests change first, as the driver keeps them)
+        /// applied through Scan Setup, then the mode, the advanced item (or
         /// none), the format and sequential names into an empty folder, all through the menus.
         /// </summary>
         static void Prepare(string ini, int pages, string mode, string advanced, string format = "jpegMenuItem")
         {
             Assert.NotNull(App.Window);
-            App.LoadFeeder("Dpi=50\n" + ini, Pages(pages));
+            App.LoadFeeder("Dpi=50\nFeeder=1\nDuplex=0\nBitDepth=24\nCombineImage=0\nDataStreamTypes=0\n" + ini, Pages(pages));
             App.Ui(w => App.Field<ToolStripButton>("scanSetupButton").PerformClick());
             App.WaitFor(w => App.Field<ToolStripSplitButton>("scanButton").Enabled);
             if (Directory.Exists(SaveDir))
