@@ -384,31 +384,9 @@ namespace GartaVan
 
             //OCR Language Setting
             FREngine.LanguageDatabase textlang = myOCR.engineLoader.Engine.CreateLanguageDatabase();
-            string ocr_lang = null;
-            OCR_LANGUAGES lang = TTSForm.GetLanguage();
             // East Asian languages are paired with English for mixed text; every other value is
             // passed by its enum name.
-            switch (lang)
-            {
-                case OCR_LANGUAGES.ChinesePRC:
-                    ocr_lang = "ChinesePRC,English";
-                    break;
-                case OCR_LANGUAGES.ChineseTaiwan:
-                    ocr_lang = "ChineseTaiwan,English";
-                    break;
-                case OCR_LANGUAGES.Cplusplus:
-                    ocr_lang = "C++";
-                    break;
-                case OCR_LANGUAGES.Japanese:
-                    ocr_lang = "Japanese,English";
-                    break;
-                case OCR_LANGUAGES.Korean:
-                    ocr_lang = "Korean,English";
-                    break;
-                default:
-                    ocr_lang = lang.ToString();
-                    break;
-            }
+            string ocr_lang = GetOCRLanguageName(TTSForm.GetLanguage());
             pSettings.textLanguage = textlang.CreateCompoundTextLanguage(ocr_lang);
 
 

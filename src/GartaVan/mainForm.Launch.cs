@@ -9,8 +9,8 @@ namespace GartaVan
     {
         /// <summary>
         /// Waits until an application started by a button job is ready for input. A program with
-        /// no message loop, one that has already ended or was handed to a running one (null), and any program under Mono (whose
-        /// WaitForInputIdle answers false at once) count as ready.
+        /// no message loop, one that has already ended or was handed to a running one (null), and
+        /// any program under Mono (whose WaitForInputIdle answers false at once) count as ready.
         /// </summary>
         private static bool waitForApplicationIdle(Process p)
         {

@@ -149,8 +149,8 @@ namespace GartaVan
         }
 
         /// <summary>
-        /// The engine's language names, as the read-aloud task gives them: East Asian languages
-        /// with English for mixed text.
+        /// The engine's language names for OCR and read aloud: East Asian languages with English
+        /// for mixed text.
         /// </summary>
         private static string GetOCRLanguageName(OCR_LANGUAGES lang)
         {
