@@ -18,7 +18,6 @@ namespace GartaVan
         /// Text of each FILENAMINGSEPARATOR value, in enum order.
         /// </summary>
         private static readonly string[] separators = { "-", ".", " ", "_", "" };
-        private static readonly char[] illegalNameChars = { '\\', '/', ':', '*', '?', '"', '<', '>', '|' };
 
         private mainForm owner;
         /// <summary>
@@ -314,12 +313,6 @@ namespace GartaVan
 
         private void okButton_Click(object sender, EventArgs e)
         {
-            if (seq_PrefixTextBox.Text.IndexOfAny(illegalNameChars) >= 0 || text_TextTextBox.Text.IndexOfAny(illegalNameChars) >= 0)
-            {
-                MessageBox.Show(MDLocalize.GetString("Msg_FileNamingIllegalChars"), MDUtilities.twainAPName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                return;
-            }
-
             // A changed start number starts that method's numbering again from it.
             if (seq_StartNumberUpDown.Value != Settings.Default.FILENAMING_SEQ_StartNumber)
                 SetMethodCurrentSuffix(FILENAMINGMETHOD.SEQUENTIAL, (long)seq_StartNumberUpDown.Value);

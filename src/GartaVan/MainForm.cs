@@ -450,8 +450,6 @@ namespace GartaVan
                 }));
             };
 
-            // Setting CancelAll when a stop was requested cancels every remaining transfer in the
-            // batch.
             ntwain.TransferReady += (s, e) =>
             {
                 Log.Write("ntwain.TransferReady Start");
@@ -589,9 +587,6 @@ namespace GartaVan
         /// </summary>
         bool InitTwain()
         {
-            // The session is created once. This returns false if setup throws, if the session is
-            // already at state 3 or higher, or if no source name equals MDUtilities.twainDSName
-            // exactly. In that last case the session stays open without a default source.
             if (ntwain == null)
                 try
                 {

@@ -557,9 +557,8 @@ namespace GartaVan
                                 // is started per file, 500 ms apart.
                                 psi.Arguments = "\"" + file + "\"";
                                 Process p = Process.Start(psi);
-                                // WaitForInputIdle() without a timeout blocks until the started
-                                // program is idle. It throws InvalidOperationException for a
-                                // program with no message loop.
+                                // Waits until the started program is idle; a program with no
+                                // message loop is not waited for.
                                 while (!waitForApplicationIdle(p))
                                 {
                                 }

@@ -235,13 +235,10 @@ namespace GartaVan
                 // This only sets a flag; the scanning loop has to poll it. Suppressing the key
                 // keeps Escape from reaching other controls.
                 isEscapePress = true;
-                // Escape only raises a flag for the scan loop to read; suppressing the key stops
-                // it from reaching other controls.
                 e.SuppressKeyPress = true;
             }
             else if (e.KeyCode == System.Windows.Forms.Keys.Space)
             {
-                // Space and Return both start a scan, the same as clicking the scan button.
                 scanButton_ButtonClick(null, null);
             }
             else if (e.KeyCode == System.Windows.Forms.Keys.Return)
@@ -258,8 +255,6 @@ namespace GartaVan
 
             if (res == DialogResult.OK)
             {
-                // Checked items are collected on the UI thread before the worker thread starts, so
-                // the worker does not enumerate the list view itself.
                 var cloudItemsArray = new System.Collections.ArrayList();
 
                 // Checked items are collected on the UI thread before the worker starts, so later
@@ -384,8 +379,6 @@ namespace GartaVan
 
             //OCR Language Setting
             FREngine.LanguageDatabase textlang = myOCR.engineLoader.Engine.CreateLanguageDatabase();
-            // East Asian languages are paired with English for mixed text; every other value is
-            // passed by its enum name.
             string ocr_lang = GetOCRLanguageName(TTSForm.GetLanguage());
             pSettings.textLanguage = textlang.CreateCompoundTextLanguage(ocr_lang);
 

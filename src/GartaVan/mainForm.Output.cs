@@ -27,21 +27,6 @@ namespace GartaVan
             public IntPtr lpFiles;
         }
 
-        /// <summary>
-        /// A recipient. The message is handed over with none, so the user fills in the address in
-        /// the mail client.
-        /// </summary>
-        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-        private class MapiRecipDesc
-        {
-            public int ulReserved;
-            public int ulRecipClass;
-            public string lpszName;
-            public string lpszAddress;
-            public int ulEIDSize;
-            public IntPtr lpEntryID;
-        }
-
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         private class MapiFileDesc
         {

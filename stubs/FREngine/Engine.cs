@@ -272,20 +272,15 @@ namespace FREngine
         private static HashSet<string> installed;
 
         /// <summary>
-        /// Takes comma-separated language names, also with a "Tesseract" prefix or in any case.
+        /// Takes comma-separated language names.
         /// </summary>
         public TextLanguage CreateCompoundTextLanguage(string languageNames)
         {
             Dictionary<string, string> map = Map.Split(' ').Select(pair => pair.Split(':'))
-                .ToDictionary(pair => pair[0], pair => pair[1], StringComparer.OrdinalIgnoreCase);
+                .ToDictionary(pair => pair[0], pair => pair[1]);
             List<string> codes = new List<string>();
-            foreach (string part in (languageNames ?? "").Split(','))
+            foreach (string name in languageNames.Split(','))
             {
-                string name = part.Trim();
-                if (name.StartsWith("Tesseract", StringComparison.OrdinalIgnoreCase))
-                {
-                    name = name.Substring("Tesseract".Length);
-                }
                 string code;
                 if (!map.TryGetValue(name, out code) || !InstalledLanguages().Contains(code))
                 {

@@ -163,8 +163,7 @@ namespace GartaVan.Tests
         public void PrintingTheCheckedPagesPrintsEachAsItsOwnJob()
         {
             // Mono prints, even to a preview, only when a printer is installed (.ci/run sets up a CUPS PDF queue).
-            if (PrinterSettings.InstalledPrinters.Count == 0)
-                return;
+            Assert.NotEqual(0, PrinterSettings.InstalledPrinters.Count);
             string page = ScannedPage("print");
             var printed = new List<string>();
             App.Ui(w =>

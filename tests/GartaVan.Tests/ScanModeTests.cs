@@ -200,8 +200,10 @@ namespace GartaVan.Tests
         {
             Prepare("BlankPageCount=2\n", 1, "normalScanMenuItem", null);
             Scan();
-            App.WaitFor(w => Application.OpenForms.Cast<Form>().Any(f => f.Text == MDUtilities.twainAPName && f != w));
-            App.Ui(w => Application.OpenForms.Cast<Form>().First(f => f.Text == MDUtilities.twainAPName && f != w).Close());
+            App.WaitFor(w => Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm"));
+            Form box = App.Ui(w => Application.OpenForms.Cast<Form>().First(f => f.GetType().Name == "MessageBoxForm"));
+            Assert.EndsWith(MDLocalize.GetString("Msg_BlankPageCount") + "2", (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
+            App.Ui(w => box.Close());
             App.WaitFor(w => App.Field<ToolStripSplitButton>("scanButton").Enabled);
         }
 

@@ -121,7 +121,7 @@ namespace GartaVan.Tests
             Assert.Equal(Path.Combine(dir, first + ".jpg"), Files[0]);
             Assert.True(Files.All(f => Is(f, "FF-D8-FF")));
             Assert.Equal(Files, App.Ui(w => Thumbnails.Items.Cast<ListViewItem>().Skip(items).Select(i => (string)i.Tag).ToArray()));
-            Assert.Equal(items + 2, App.Ui(w => Thumbnails.Items[items + 1].ImageIndex));
+            Assert.Equal(2, App.Ui(w => App.Field<System.Collections.Generic.List<string>>("previewFileList").Skip(items).Count(File.Exists)));
             Assert.Equal((listed + 2).ToString(), App.Ui(w => App.Field<ToolStripLabel>("selectedAndPagesLabel").Text).Split('/')[1]);
         }
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using GartaVan.Properties;
 using Xunit;
@@ -10,14 +11,18 @@ namespace GartaVan.Tests
         public void MainWindowOpensWithSettingsRestoredAndStatusFilled()
         {
             mainForm w = App.Window;
-            Assert.Equal("Normal Scan", App.Ui(f => App.Field<ToolStripStatusLabel>("scanModeStatusLabel").Text));
+            // The window is shared: the status bar shows whichever mode and format the menus hold now.
+            string[] modes = { "normalScanMenuItem", "bookScanMenuItem", "cardScanMenuItem", "softDuplexScanMenuItem" };
+            string[] formats = { "bmpMenuItem", "jpegMenuItem", "jpeg2KMenuItem", "pdfMenuItem", "pdfMultiplePagesMenuItem", "tiffMenuItem", "tiffMultiplePagesMenuItem", "fastjpegMenuItem" };
+            Assert.StartsWith(App.Ui(f => modes.Select(App.Field<ToolStripMenuItem>).Single(i => i.Checked).Text),
+                App.Ui(f => App.Field<ToolStripStatusLabel>("scanModeStatusLabel").Text));
             Assert.Contains(App.Ui(f => App.Field<MDFileNamingForm>("FileNamingForm").GetCurrentFileNameForMethod((FILENAMINGMETHOD)Settings.Default.MAIN_FileNamingMethodIndex, false, false)),
                 App.Ui(f => App.Field<ToolStripStatusLabel>("fileNameStatusLabel").Text));
-            Assert.StartsWith("JPEG", App.Ui(f => App.Field<ToolStripStatusLabel>("fileFormatStatusLabel").Text));
+            Assert.StartsWith(App.Ui(f => formats.Select(App.Field<ToolStripMenuItem>).Single(i => i.Checked).Text) + ",",
+                App.Ui(f => App.Field<ToolStripStatusLabel>("fileFormatStatusLabel").Text));
             // The stand-in scanner reports book, card and software duplex scanning, so their items show.
             Assert.True(App.Ui(f => App.Field<ToolStripMenuItem>("bookScanMenuItem").Available));
             Assert.True(App.Ui(f => App.Field<ToolStripMenuItem>("cardScanMenuItem").Available));
-            Assert.Equal((int)SCAN_MODE.NORMAL_SCAN, Settings.Default.MAIN_ScanModeIndex);
         }
     }
 }
