@@ -155,7 +155,9 @@ namespace GartaVan
 
             if (IsNumbered(method))
                 name += (name.Length > 0 ? sep : "") + currentSuffix[(int)method].ToString("D" + Math.Max(length, 1));
-            if (IsAppendAB())
+            // The back pass of a software duplex scan carries its "B" even without the A/B
+            // option, so that the backs do not take the fronts' names.
+            if (IsAppendAB() || bBackSide)
                 name += bBackSide ? "B" : "A";
             if (bAppendColorType && appendColorTypeCheckBox.Checked && appendColorTypeCheckBox.Enabled)
                 name += sep + MDUtilities.colorTypePattern;

@@ -212,6 +212,9 @@ namespace GartaVan
                         Log.Write("normalScanHandle : EnableScan() != ReturnCode.Success");
                         isScanDone = true;
                         enabledUI(true);
+                        // A Continue/Done session whose next pass cannot start ends as Done ends it.
+                        if (utilitySettingForm != null && !utilitySettingForm.Visible)
+                            utilitySettingForm.UtilityForm_FormClosed(null, null);
                         // If enabling fails in button-scan mode, the application exits. It posts
                         // only when thumbnails exist.
                         if (btn_Status != BTNSTATUS.BTNSTATUS_NONE)
@@ -261,6 +264,7 @@ namespace GartaVan
                         Log.Write("bookScanHandle : EnableScan() != ReturnCode.Success");
                         isScanDone = true;
                         enabledUI(true);
+                        utilitySettingForm.Enabled = true;
                     }
                 }
                 else
@@ -276,6 +280,7 @@ namespace GartaVan
                 MessageBox.Show(exc.Message);
                 ntwain.ForceStepDown(4);
                 enabledUI(true);
+                utilitySettingForm.Enabled = true;
             }
         }
         #endregion

@@ -149,6 +149,35 @@ namespace GartaVan.Tests
         }
 
         [Fact]
+        public void SoftDuplexToSinglePagesNamesEachBackAfterItsFront()
+        {
+            Prepare("Feeder=1\nSoftDuplex=1\n", 2, "softDuplexScanMenuItem", null);
+            MDFileNamingForm naming = App.Field<MDFileNamingForm>("FileNamingForm");
+            string first = App.Ui(w => naming.GetCurrentFileNameForMethod(FILENAMINGMETHOD.SEQUENTIAL, false, false));
+            long suffix = App.Ui(w => naming.GetMethodCurrentSuffix(FILENAMINGMETHOD.SEQUENTIAL));
+            Scan();
+            UtilityForm dialog = Click("manualScanButton");
+            App.WaitFor(w => dialog.IsFrontSideScanned && dialog.Visible);
+            App.LoadFeeder("Dpi=50\n", Pages(2, 60).Reverse().ToArray());
+            Click("manualScanButton");
+            App.WaitFor(w => Directory.GetFiles(SaveDir).Length == 4 && App.Field<ToolStripSplitButton>("scanButton").Enabled);
+            Assert.Equal(new[] { first, first + "B" }, Saved().Take(2).Select(Path.GetFileNameWithoutExtension).ToArray());
+            Assert.Equal(new[] { 30, 60, 60, 90 }, Grays(Saved()).Select(g => (g + 15) / 30 * 30).ToArray());
+            Assert.Equal(suffix + 2, App.Ui(w => naming.GetMethodCurrentSuffix(FILENAMINGMETHOD.SEQUENTIAL)));
+        }
+
+        [Fact]
+        public void BookScanWithNothingOnTheGlassLeavesTheDialogUsable()
+        {
+            Prepare("Feeder=0\nBookScan=1\n", 0, "bookScanMenuItem", null);
+            Scan();
+            Click("manualScanButton");
+            Click("scanCompletedButton");
+            App.WaitFor(w => App.OpenForm<UtilityForm>() == null && App.Field<ToolStripSplitButton>("scanButton").Enabled);
+            Assert.Empty(Saved());
+        }
+
+        [Fact]
         public void CardScanToOneMultiPageFileContinuesUntilDone()
         {
             Prepare("CardScan=1\n", 2, "cardScanMenuItem", null, "tiffMultiplePagesMenuItem");
