@@ -31,10 +31,9 @@ namespace FREngine
             switch (format)
             {
                 case FileExportFormatEnum.FEF_PDF:
-                    WritePdf(path, exportParams as PDFExportParams ?? new PDFExportParams(), pages);
+                    WritePdf(path, (PDFExportParams)exportParams, pages);
                     break;
                 case FileExportFormatEnum.FEF_TextUnicodeDefaults:
-                case FileExportFormatEnum.FEF_TextVersion10Defaults:
                     WriteText(path, exportParams as TextExportParams ?? new TextExportParams(), pages);
                     break;
                 case FileExportFormatEnum.FEF_RTF:
@@ -72,10 +71,6 @@ namespace FREngine
             if (exportParams.EncodingType == TextEncodingTypeEnum.TET_UTF16)
             {
                 encoding = Encoding.Unicode;
-            }
-            else if (exportParams.EncodingType == TextEncodingTypeEnum.TET_Simple)
-            {
-                encoding = Encoding.Default;
             }
             IEnumerable<string> texts = pages.Select(page => string.Join("\r\n\r\n", Paragraphs(page).Select(lines => string.Join("\r\n", lines))));
             File.WriteAllText(path, string.Join("\r\n\f", texts) + "\r\n", encoding);
@@ -139,13 +134,6 @@ namespace FREngine
                             xml.WriteString(line.Text);
                             xml.WriteEndElement();
                         }
-                        xml.WriteEndElement();
-                    }
-                    foreach (string barcode in page.Barcodes)
-                    {
-                        xml.WriteStartElement("block");
-                        xml.WriteAttributeString("type", "barcode");
-                        xml.WriteString(barcode);
                         xml.WriteEndElement();
                     }
                     xml.WriteEndElement();
@@ -269,7 +257,7 @@ namespace FREngine
 
         /// <summary>
         /// Each page is its image at the source resolution and/or its text: ImageOnly is the image,
-        /// TextOnly and TextWithPictures the visible text, the other modes the text hidden under the
+        /// TextOnly the visible text, the other modes the text hidden under the
         /// image (searchable).
         /// </summary>
         private static void WritePdf(string path, PDFExportParams exportParams, IList<FRPage> pages)
@@ -279,7 +267,7 @@ namespace FREngine
                 GlobalFontSettings.FontResolver = new FileFontResolver();
             }
             PDFExportModeEnum mode = exportParams.TextExportMode;
-            bool image = mode != PDFExportModeEnum.PEM_TextOnly && mode != PDFExportModeEnum.PEM_TextWithPictures;
+            bool image = mode != PDFExportModeEnum.PEM_TextOnly;
             PdfDocument document = new PdfDocument();
             foreach (FRPage page in pages)
             {
@@ -409,7 +397,7 @@ namespace FREngine
         }
 
         /// <summary>
-        /// Every font asked for is DejaVu Sans (Debian's fonts-dejavu-core), else Arial on Windows.
+        /// Every font asked for is DejaVu Sans (Debian's fonts-dejavu-core).
         /// </summary>
         private class FileFontResolver : IFontResolver
         {
@@ -420,8 +408,7 @@ namespace FREngine
 
             public byte[] GetFont(string faceName)
             {
-                string[] files = { "/usr/share/fonts/truetype/dejavu/DejaVuSans.ttf", Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Fonts), "arial.ttf") };
-                return File.ReadAllBytes(files.First(File.Exists));
+                return File.ReadAllBytes("/usr/share/fonts/truetype/dejavu/DejaVuSans.ttf");
             }
         }
     }

@@ -28,7 +28,6 @@ namespace NTwain.Data
     public enum PixelType : ushort
     {
         BlackWhite = 0,
-        BW = 0,
         Gray = 1,
         RGB = 2
     }
@@ -46,16 +45,7 @@ namespace NTwain.Data
         CapDuplexEnabled = 0x1013,
         ICapXResolution = 0x1118,
         ICapYResolution = 0x1119,
-        ICapBitDepth = 0x112B,
-        // Vendor capabilities of the scanner's driver.
-        MiiCapCombineImage = 0x83FA,
-        MiiCapEnableScanner = 0x83FE,
-        MiiCapDuplexMode = 0x8424,
-        MiiCapDataStreamTypes = 0x8428,
-        MiiCapSupportAUTO = 0x8429,
-        MiiCapDetectedBlankPageCount = 0x842B,
-        MiiCapSupportDoorSensor = 0x845C,
-        MiiCapSupportBookSensor = 0x845F
+        ICapBitDepth = 0x112B
     }
 
     /// <summary>TWAIN fixed-point number: Whole is the low word of the 32-bit item, Frac the high word.</summary>

@@ -20,7 +20,8 @@ namespace NTwain
     /// </summary>
     internal class Scanner
     {
-        internal const CapabilityId BlankCountId = CapabilityId.MiiCapDetectedBlankPageCount;
+        // The driver's vendor capability: blank pages detected (and removed) in the last pass.
+        internal const CapabilityId BlankCountId = (CapabilityId)0x842B;
 
         static readonly Dictionary<string, ushort[]> Keys = new Dictionary<string, ushort[]>(StringComparer.OrdinalIgnoreCase)
         {
@@ -40,12 +41,6 @@ namespace NTwain
             { "CombineImage", new ushort[] { 0x83FA } },
             { "ScanMode", new ushort[] { 0x83FE } },
             { "ColorFree", new ushort[] { 0x843D } }
-        };
-
-        // What the device reports about itself; the application cannot set these.
-        static readonly HashSet<ushort> ReadOnly = new HashSet<ushort>
-        {
-            0x8429, 0x842B, 0x845C, 0x845F, 0x8600, 0x8602, 0x8603, 0x8604, 0x8605
         };
 
         static readonly string[] ImageExtensions = { ".bmp", ".png", ".jpg", ".jpeg", ".tif", ".tiff", ".gif" };
@@ -120,7 +115,7 @@ namespace NTwain
                     continue;
                 }
                 int value;
-                if (!TryParse(text, out value))
+                if (!int.TryParse(text, out value))
                     continue;
                 if (key.Equals("BlankPageCount", StringComparison.OrdinalIgnoreCase))
                     BlankPageCount = Math.Max(0, value);
@@ -132,16 +127,6 @@ namespace NTwain
                     foreach (ushort id in Keys[key])
                         caps[(CapabilityId)id] = value;
             }
-        }
-
-        static bool TryParse(string text, out int value)
-        {
-            string t = text.ToLowerInvariant();
-            if (t == "true" || t == "on" || t == "yes")
-                t = "1";
-            else if (t == "false" || t == "off" || t == "no")
-                t = "0";
-            return int.TryParse(t, out value);
         }
 
         static bool Valid(CapabilityId id, int value)
@@ -160,7 +145,7 @@ namespace NTwain
 
         internal ReturnCode Set(CapabilityId id, int value)
         {
-            if (!caps.ContainsKey(id) || ReadOnly.Contains((ushort)id) || !Valid(id, value))
+            if (!caps.ContainsKey(id) || !Valid(id, value))
                 return ReturnCode.Failure;
             caps[id] = value;
             return ReturnCode.Success;

@@ -71,16 +71,11 @@ namespace System.Windows.Media.Imaging
             if (pixelWidth <= 0 || pixelHeight <= 0 || (bits != 1 && bits != 8))
                 throw new ArgumentException("Unsupported size or pixel format " + pixelFormat);
             int rowBytes = (pixelWidth * bits + 7) / 8;
-            byte[] data = pixels as byte[];
-            if (data == null)
-            {
-                data = new byte[Buffer.ByteLength(pixels)];
-                Buffer.BlockCopy(pixels, 0, data, 0, data.Length);
-            }
+            byte[] data = (byte[])pixels;
             if (stride < rowBytes || data.Length < (long)stride * (pixelHeight - 1) + rowBytes)
                 throw new ArgumentException("The buffer is too small for the stride and size.", nameof(pixels));
 
-            byte[] levels = (palette ?? (bits == 1 ? BitmapPalettes.BlackAndWhite : BitmapPalettes.Gray256)).Levels;
+            byte[] levels = palette.Levels;
             byte[] gray = new byte[pixelWidth * pixelHeight];
             for (int y = 0; y < pixelHeight; y++)
             {
@@ -133,15 +128,11 @@ namespace System.Windows.Media.Imaging
 
         internal override void Write(Stream stream)
         {
-            // CCITT codes only black and white, so those pages are made 1-bit first. Default
-            // picks CCITT group 4 when every page is 1-bit and LZW otherwise; Rle is PackBits.
+            // CCITT codes only black and white, so those pages are made 1-bit first; Rle is PackBits.
             bool bilevel = Compression == TiffCompressOption.Ccitt3 || Compression == TiffCompressOption.Ccitt4;
             string scheme;
             switch (Compression)
             {
-                case TiffCompressOption.None:
-                    scheme = null;
-                    break;
                 case TiffCompressOption.Ccitt3:
                     scheme = "g3";
                     break;
@@ -154,11 +145,8 @@ namespace System.Windows.Media.Imaging
                 case TiffCompressOption.Rle:
                     scheme = "packbits";
                     break;
-                case TiffCompressOption.Zip:
-                    scheme = "zip";
-                    break;
                 default:
-                    scheme = Frames.All(f => f.Format.BitsPerPixel == 1) ? "g4" : "lzw";
+                    scheme = null;
                     break;
             }
             byte[] plain = Uncompressed(bilevel);
