@@ -189,6 +189,19 @@ namespace NTwain
                 ThreadPool.QueueUserWorkItem(o => action());
         }
 
+        /// <summary>
+        /// The time the scanner takes to feed the next page. Each page is posted to the window only
+        /// when it is over, from another thread, so the window's queue runs empty between pages and
+        /// its message loop reads keys and clicks and paints there, as it does with a real scanner.
+        /// </summary>
+        const int FeedMilliseconds = 40;
+
+        /// <summary>Posts the batch's next step once the next page has been fed.</summary>
+        void PostNext(Batch b)
+        {
+            System.Threading.Tasks.Task.Delay(FeedMilliseconds).ContinueWith(t => Post(b.Hwnd, () => Step(b)));
+        }
+
         /// <summary>ShowUI: the driver's dialog is its settings file; it ends with no transfer.</summary>
         internal void ShowUI(Scanner scanner, IntPtr hwnd)
         {
@@ -220,7 +233,7 @@ namespace NTwain
             scanner.Set(CapabilityId.CapXferCount, -1);
             scanner.Report(Scanner.BlankCountId, scanner.BlankPageCount);
             State = 5;
-            Post(hwnd, () => Step(batch));
+            PostNext(batch);
         }
 
         void Step(Batch b)
@@ -248,7 +261,7 @@ namespace NTwain
             {
                 b.Blanks++;
                 b.Scanner.Report(Scanner.BlankCountId, b.Scanner.BlankPageCount + b.Blanks);
-                Post(b.Hwnd, () => Step(b));
+                PostNext(b);
                 return;
             }
 
@@ -291,7 +304,7 @@ namespace NTwain
             if (b.Generation != generation)
                 return;
             State = 6;
-            Post(b.Hwnd, () => Step(b));
+            PostNext(b);
         }
 
         void Disable()

@@ -99,6 +99,95 @@ namespace GartaVan.Tests
             });
         }
 
+        [System.Runtime.InteropServices.DllImport("libX11.so.6")]
+        static extern IntPtr XOpenDisplay(IntPtr name);
+        [System.Runtime.InteropServices.DllImport("libX11.so.6")]
+        static extern int XCloseDisplay(IntPtr display);
+        [System.Runtime.InteropServices.DllImport("libX11.so.6")]
+        static extern IntPtr XDefaultRootWindow(IntPtr display);
+        [System.Runtime.InteropServices.DllImport("libX11.so.6")]
+        static extern byte XKeysymToKeycode(IntPtr display, IntPtr keysym);
+        [System.Runtime.InteropServices.DllImport("libX11.so.6")]
+        static extern int XSendEvent(IntPtr display, IntPtr window, bool propagate, IntPtr eventMask, ref XKeyEvent keyEvent);
+        [System.Runtime.InteropServices.DllImport("libX11.so.6")]
+        static extern int XFlush(IntPtr display);
+
+        /// <summary>Xlib's XKeyEvent, padded to the size of the XEvent union (24 longs).</summary>
+        [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 24 * 8)]
+        struct XKeyEvent
+        {
+            public int type;
+            public IntPtr serial;
+            public int send_event;
+            public IntPtr display;
+            public IntPtr window;
+            public IntPtr root;
+            public IntPtr subwindow;
+            public IntPtr time;
+            public int x, y, x_root, y_root;
+            public uint state;
+            public uint keycode;
+            public int same_screen;
+        }
+
+        /// <summary>
+        /// Presses and releases the key as the keyboard does: the X server queues a key press and a
+        /// key release for the main window, which the message loop reads, as it reads a user's key,
+        /// only when it has nothing else to run, and gives to the focused control; the form sees the
+        /// key first (KeyPreview). A message posted through Mono's own queue would instead be run
+        /// in turn with the calls posted to the window. When no control of the main window has the
+        /// keyboard focus (Mono leaves none after some dialogs close), the window is given it first,
+        /// as a user clicks into it.
+        /// </summary>
+        public static void Press(Keys key)
+        {
+            long keysym;
+            switch (key)
+            {
+                case Keys.Escape: keysym = 0xff1b; break;
+                case Keys.Return: keysym = 0xff0d; break;
+                case Keys.Space: keysym = 0x20; break;
+                default: throw new ArgumentException("no keysym for " + key);
+            }
+            System.Reflection.MethodInfo getFocus = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI")
+                .GetMethod("GetFocus", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+            IntPtr window = Ui(w =>
+            {
+                Control focused = Control.FromHandle((IntPtr)getFocus.Invoke(null, null));
+                if (focused == null || focused.FindForm() != w)
+                {
+                    w.Activate();
+                    w.Focus();
+                }
+                return w.Handle;
+            });
+            Assert.True(Ui(w => (IntPtr)getFocus.Invoke(null, null)) != IntPtr.Zero, "no window has the keyboard focus");
+            IntPtr display = XOpenDisplay(IntPtr.Zero);
+            Assert.True(display != IntPtr.Zero, "no X display");
+            try
+            {
+                XKeyEvent e = new XKeyEvent
+                {
+                    display = display,
+                    window = window,
+                    root = XDefaultRootWindow(display),
+                    x = 2, y = 2, x_root = 2, y_root = 2,
+                    keycode = XKeysymToKeycode(display, (IntPtr)keysym),
+                    same_screen = 1
+                };
+                // With no event mask, the event goes to the client that made the window: the program.
+                e.type = 2;
+                Assert.True(XSendEvent(display, window, false, IntPtr.Zero, ref e) != 0, "the key press was not sent");
+                e.type = 3;
+                Assert.True(XSendEvent(display, window, false, IntPtr.Zero, ref e) != 0, "the key release was not sent");
+                XFlush(display);
+            }
+            finally
+            {
+                XCloseDisplay(display);
+            }
+        }
+
         /// <summary>A control or other private field of the main window (the designer's fields are private).</summary>
         public static T Field<T>(string name)
         {

@@ -89,14 +89,22 @@ namespace GartaVan.Tests
             Assert.False(App.Ui(f => (bool)read.Invoke(f, new object[] { record })));
         }
 
+        /// <summary>
+        /// Space starts a pass of several pages and Escape, pressed while the pages come in, stops it
+        /// after the page in transfer: both keys reach the window as a user's do, through the window
+        /// system's queue, which the message loop reads only between the scanner's pages.
+        /// </summary>
         [Fact]
         public void SpaceStartsAScanAndEscapeStopsItAfterThePageInTransfer()
         {
+            const int feeder = 12;
             string folder = Path.Combine(Path.GetTempPath(), "GartaVanTests", "Keys" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
-            App.LoadFeeder("", new Bitmap(300, 400), new Bitmap(300, 400), new Bitmap(300, 400), new Bitmap(300, 400));
+            Bitmap[] pages = new Bitmap[feeder];
+            for (int i = 0; i < feeder; i++)
+                pages[i] = new Bitmap(600, 800);
+            App.LoadFeeder("Feeder=1\nDuplex=0\nBitDepth=24\nCombineImage=0\nDataStreamTypes=0\n", pages);
             App.ScanSetup();
-            MethodInfo keyDown = typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic);
             App.Ui(f =>
             {
                 ToolStripComboBox location = App.Field<ToolStripComboBox>("locationComboBox");
@@ -104,13 +112,22 @@ namespace GartaVan.Tests
                 location.SelectedIndex = location.Items.Count - 3;
                 App.Field<ToolStripMenuItem>("jpegMenuItem").PerformClick();
                 App.Field<ToolStripMenuItem>("normalScanMenuItem").PerformClick();
+                foreach (string name in new[] { "autoScanMenuItem", "repeatScanMenuItem", "HallSensorMenuItem", "AutoCoverSensorMenuItem" })
+                    if (App.Field<ToolStripMenuItem>(name).Checked)
+                        App.Field<ToolStripMenuItem>(name).PerformClick();
                 App.Field<ToolStripMenuItem>("sequentialMenuItem").PerformClick();
-                keyDown.Invoke(f, new object[] { new KeyEventArgs(Keys.Space) });
-                keyDown.Invoke(f, new object[] { new KeyEventArgs(Keys.Escape) });
             });
+
+            App.Press(Keys.Space);
+            App.WaitFor(f => Directory.GetFiles(folder, "*.jpg").Length >= 1);
+            App.Press(Keys.Escape);
+            int atEscape = Directory.GetFiles(folder, "*.jpg").Length;
             App.WaitFor(f => App.Field<ToolStripSplitButton>("scanButton").Enabled);
 
-            Assert.Single(Directory.GetFiles(folder, "*.jpg"));
+            int saved = Directory.GetFiles(folder, "*.jpg").Length;
+            Assert.True(saved < feeder, string.Format("Escape did not stop the pass: all {0} pages were saved", saved));
+            // The page in transfer when the key is read is still saved, the next ones are not.
+            Assert.InRange(saved, atEscape, atEscape + 2);
         }
     }
 }

@@ -186,16 +186,6 @@ namespace GartaVan.Tests
         }
 
         [Fact]
-        public void EscapeStopsThePass()
-        {
-            Prepare("", 4, "normalScanMenuItem", null);
-            Scan();
-            App.Post(w => typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(w, new object[] { new KeyEventArgs(Keys.Escape) }));
-            App.WaitFor(w => App.Field<ToolStripSplitButton>("scanButton").Enabled);
-            Assert.InRange(Directory.GetFiles(SaveDir).Length, 1, 2);
-        }
-
-        [Fact]
         public void RemovedBlankPagesAreCountedInAMessage()
         {
             Prepare("BlankPageCount=2\n", 1, "normalScanMenuItem", null);
