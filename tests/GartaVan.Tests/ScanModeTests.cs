@@ -160,7 +160,8 @@ namespace GartaVan.Tests
             App.WaitFor(w => dialog.IsFrontSideScanned && dialog.Visible);
             App.LoadFeeder("Dpi=50\n", Pages(2, 60).Reverse().ToArray());
             Click("manualScanButton");
-            App.WaitFor(w => Directory.GetFiles(SaveDir).Length == 4 && App.Field<ToolStripSplitButton>("scanButton").Enabled);
+            // The session ends (the step back to 1) after the last back is saved.
+            App.WaitFor(w => Directory.GetFiles(SaveDir).Length == 4 && naming.SuffixStep == 1);
             Assert.Equal(new[] { first, first + "B" }, Saved().Take(2).Select(Path.GetFileNameWithoutExtension).ToArray());
             Assert.Equal(new[] { 30, 60, 60, 90 }, Grays(Saved()).Select(g => (g + 15) / 30 * 30).ToArray());
             Assert.Equal(suffix + 2, App.Ui(w => naming.GetMethodCurrentSuffix(FILENAMINGMETHOD.SEQUENTIAL)));
