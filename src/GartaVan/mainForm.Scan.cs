@@ -238,8 +238,6 @@ namespace GartaVan
             {
                 Point thumbNailSize = MDUtilities.CalculateThumbNailWidthHeight(param.image.Width, param.image.Height, true);
                 thumbnail = (Bitmap)param.image.GetThumbnailImage(thumbNailSize.X, thumbNailSize.Y, null, IntPtr.Zero);
-                previewPath = (Path.Combine(MDUtilities.DefaultBackupDirectory, Path.GetFileNameWithoutExtension(param.saveFilePath)) + ".jpg").Replace('\\', Path.DirectorySeparatorChar);
-                preview.Save(previewPath, ImageFormat.Jpeg);
             }
 
             if (format == FILE_FORMAT.FASTJPEG)
@@ -262,6 +260,12 @@ namespace GartaVan
                     File.Move(param.saveFilePath, barcodePath);
                     param.saveFilePath = barcodePath;
                 }
+            }
+            // The preview is kept under the page's final name (a barcode name is known only now).
+            if (thumbnail != null)
+            {
+                previewPath = (Path.Combine(MDUtilities.DefaultBackupDirectory, Path.GetFileNameWithoutExtension(param.saveFilePath)) + ".jpg").Replace('\\', Path.DirectorySeparatorChar);
+                preview.Save(previewPath, ImageFormat.Jpeg);
             }
             MDUtilities.fileSizeToCheck = new FileInfo(param.saveFilePath).Length;
 
@@ -373,6 +377,8 @@ namespace GartaVan
                     ntwain.CurrentSource.DGControl.Capability.MiiSetCurrent(twCapability);
             }
             UpdateStatus(STATUSBLOCK.FILEFORMAT);
+            // The next file name on the status bar carries the format's extension.
+            UpdateStatus(STATUSBLOCK.FILENAME);
         }
         #endregion
 

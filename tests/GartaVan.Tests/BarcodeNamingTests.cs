@@ -77,6 +77,36 @@ namespace GartaVan.Tests
         }
 
         [Fact]
+        public void AHeadingAboveTheBarcodeIsNotReadAsABarcode()
+        {
+            // Read with "try harder", this heading gave a UPC-E code 15394774, which named the page.
+            var page = new Bitmap(700, 600);
+            page.SetResolution(200, 200);
+            using (Graphics g = Graphics.FromImage(page))
+            using (var font = new Font("DejaVu Sans", 32))
+            {
+                g.Clear(Color.White);
+                g.DrawString("Delivery note", font, Brushes.Black, 60, 40);
+                var writer = new ZXing.BarcodeWriter { Format = ZXing.BarcodeFormat.CODE_128, Options = new ZXing.Common.EncodingOptions { Width = 500, Height = 120 } };
+                g.DrawImage(writer.Write("INV-2001"), 100, 350);
+            }
+            Assert.Equal(new[] { "INV-2001.jpg" }, Scan(BARCODE_FUNCTION_TYPE.SaveAsFileName, false, false, page));
+        }
+
+        [Fact]
+        public void EachPagesPreviewIsKeptUnderItsOwnName()
+        {
+            int before = App.Ui(f => f.jThumbnailView.Items.Count);
+            Scan(BARCODE_FUNCTION_TYPE.SaveAsFileName, false, false, Page("PV-1"), Page("PV-2", "PV-X"));
+            string[] previews = App.Ui(f => App.Field<System.Collections.Generic.List<string>>("previewFileList").Skip(before).ToArray());
+            Assert.Equal(new[] { "PV-1.jpg", "PV-2.jpg" }, previews.Select(Path.GetFileName).ToArray());
+            // The second page is the taller one.
+            using (var first = Image.FromFile(previews[0]))
+            using (var second = Image.FromFile(previews[1]))
+                Assert.True(first.Height < second.Height);
+        }
+
+        [Fact]
         public void FolderModeFilesPagesIntoBarcodeFoldersAndAPageWithoutOneFollowsTheLast()
         {
             Assert.Equal(new[] { Sub("A1", "A1(1).jpg"), Sub("A1", "A1.jpg"), Sub("B2", "B2.jpg") },

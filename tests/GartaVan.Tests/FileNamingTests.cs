@@ -184,6 +184,17 @@ namespace GartaVan.Tests
         }
 
         [Fact]
+        public void AnotherFileFormatChangesTheStatusBarNamesExtension()
+        {
+            App.Ui(w => App.Field<ToolStripMenuItem>("jpegMenuItem").PerformClick());
+            App.Ui(w => App.Field<ToolStripMenuItem>("sequentialMenuItem").PerformClick());
+            App.Ui(w => App.Field<ToolStripMenuItem>("tiffMenuItem").PerformClick());
+            string name = App.Ui(w => App.Field<ToolStripStatusLabel>("fileNameStatusLabel").Text);
+            App.Ui(w => App.Field<ToolStripMenuItem>("jpegMenuItem").PerformClick());
+            Assert.Equal("Img_0007.tif", Path.GetFileName(name));
+        }
+
+        [Fact]
         public void DialogChoicesChangeStatusBarName()
         {
             App.Ui(w => Settings.Default.FILENAMING_TEXT_StartNumber = 1);
