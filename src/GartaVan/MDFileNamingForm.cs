@@ -304,12 +304,21 @@ namespace GartaVan
 
         /// <summary>
         /// mainForm may have changed the add-number settings since the last time, so the dialog
-        /// always opens on the saved values.
+        /// always opens on the saved values. It selects the tab while the dialog is hidden, which
+        /// under Mono leaves the page on show when the dialog last closed; only the selected page
+        /// is shown.
         /// </summary>
         private void MDFileNamingForm_VisibleChanged(object sender, EventArgs e)
         {
             if (Visible)
+            {
                 LoadSettings();
+                foreach (TabPage page in namingMethodTabControl.TabPages)
+                    if (page == namingMethodTabControl.SelectedTab)
+                        page.Show();
+                    else
+                        page.Hide();
+            }
         }
 
         private void okButton_Click(object sender, EventArgs e)
