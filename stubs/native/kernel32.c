@@ -1,6 +1,6 @@
 /* Stand-in for the Windows kernel32 functions the program imports: GetPrivateProfileInt
    (reads the INI file) and GetTickCount. Built as libkernel32.so, which Mono loads for
-   DllImport("kernel32"). Strings are UTF-16 (CharSet.Unicode). */
+   DllImport("kernel32"). Strings are UTF-16 (CharSet.Unicode, so Mono binds the W name). */
 #include <ctype.h>
 #include <stdio.h>
 #include <strings.h>
@@ -93,11 +93,6 @@ int GetPrivateProfileIntW(const uint16_t *section, const uint16_t *key, int def,
     free(k);
     free(f);
     return result;
-}
-
-int GetPrivateProfileInt(const uint16_t *section, const uint16_t *key, int def, const uint16_t *file)
-{
-    return GetPrivateProfileIntW(section, key, def, file);
 }
 
 /* Milliseconds since the system started (wraps after 49.7 days, as on Windows). */

@@ -1,6 +1,6 @@
 /* Stand-in for Simple MAPI's MAPISendMail (mapi32), the Windows way to hand a message to the
-   user's mail client. It writes the message (recipients, subject, body, each attachment in
-   base64 with its file name) as an unsent .eml draft, which mail clients open, into the folder
+   user's mail client. It writes the message (subject, body, each attachment in base64 with
+   its file name) as an unsent .eml draft, which mail clients open, into the folder
    named by GARTAVAN_MAIL_DIR (default $HOME/GartaVanMail), named by the time. Built as
    libmapi32.so; strings are UTF-8 (ANSI marshalling), structures have the Windows x64 layout. */
 #include <errno.h>
@@ -15,14 +15,6 @@
 
 typedef struct
 {
-    uint32_t ulReserved, ulRecipClass;
-    char *lpszName, *lpszAddress;
-    uint32_t ulEIDSize;
-    void *lpEntryID;
-} MapiRecipDesc;
-
-typedef struct
-{
     uint32_t ulReserved, flFlags, nPosition;
     char *lpszPathName, *lpszFileName;
     void *lpFileType;
@@ -33,9 +25,9 @@ typedef struct
     uint32_t ulReserved;
     char *lpszSubject, *lpszNoteText, *lpszMessageType, *lpszDateReceived, *lpszConversationID;
     uint32_t flFlags;
-    MapiRecipDesc *lpOriginator;
+    void *lpOriginator; /* with nRecipCount and lpRecips: unset by the program, kept for the layout */
     uint32_t nRecipCount;
-    MapiRecipDesc *lpRecips;
+    void *lpRecips;
     uint32_t nFileCount;
     MapiFileDesc *lpFiles;
 } MapiMessage;
@@ -72,35 +64,10 @@ static void put_word(FILE *out, const char *s)
     fputs(s, out);
 }
 
-static void put_recipients(FILE *out, const MapiMessage *m, uint32_t recipClass, const char *header)
-{
-    int count = 0;
-    for (uint32_t i = 0; i < m->nRecipCount; i++)
-    {
-        const MapiRecipDesc *r = &m->lpRecips[i];
-        const char *address = r->lpszAddress != NULL ? r->lpszAddress : r->lpszName;
-        if (r->ulRecipClass != recipClass || address == NULL)
-            continue;
-        if (strncasecmp(address, "SMTP:", 5) == 0)
-            address += 5;
-        fprintf(out, count++ == 0 ? "%s: " : ",\r\n ", header);
-        if (r->lpszName != NULL && strcmp(r->lpszName, address) != 0)
-        {
-            put_word(out, r->lpszName);
-            fputc(' ', out);
-        }
-        fprintf(out, "<%s>", address);
-    }
-    if (count > 0)
-        fputs("\r\n", out);
-}
-
 static const char *content_type(const char *name)
 {
     static const char *types[][2] = {
-        { ".pdf", "application/pdf" }, { ".tif", "image/tiff" }, { ".tiff", "image/tiff" },
-        { ".jpg", "image/jpeg" }, { ".jpeg", "image/jpeg" }, { ".png", "image/png" },
-        { ".bmp", "image/bmp" }, { ".txt", "text/plain" }, { ".rtf", "application/rtf" } };
+        { ".pdf", "application/pdf" }, { ".tif", "image/tiff" }, { ".jpg", "image/jpeg" }, { ".bmp", "image/bmp" } };
     const char *dot = strrchr(name, '.');
     for (size_t i = 0; dot != NULL && i < sizeof types / sizeof types[0]; i++)
         if (strcasecmp(dot, types[i][0]) == 0)
@@ -110,15 +77,14 @@ static const char *content_type(const char *name)
 
 static int put_attachment(FILE *out, const MapiFileDesc *file, const char *boundary)
 {
-    char *path = unix_path(strdup(file->lpszPathName != NULL ? file->lpszPathName : ""));
+    char *path = unix_path(strdup(file->lpszPathName));
     FILE *in = path != NULL ? fopen(path, "rb") : NULL;
     if (in == NULL)
     {
         free(path);
         return 0;
     }
-    const char *slash = strrchr(path, '/');
-    const char *name = file->lpszFileName != NULL && *file->lpszFileName != 0 ? file->lpszFileName : (slash ? slash + 1 : path);
+    const char *name = file->lpszFileName;
     fprintf(out, "--%s\r\nContent-Type: %s\r\nContent-Transfer-Encoding: base64\r\nContent-Disposition: attachment; filename=\"",
         boundary, content_type(name));
     put_word(out, name);
@@ -181,18 +147,6 @@ uint32_t MAPISendMail(uintptr_t session, uintptr_t uiParam, const MapiMessage *m
     strftime(date, sizeof date, "%a, %d %b %Y %H:%M:%S %z", localtime(&now));
     snprintf(boundary, sizeof boundary, "=_GartaVan_%ld_%d", (long)now, (int)getpid());
     fprintf(out, "X-Unsent: 1\r\nDate: %s\r\n", date);
-    if (m->lpOriginator != NULL && m->lpOriginator->lpszAddress != NULL)
-    {
-        MapiMessage from = { 0 };
-        MapiRecipDesc sender = *m->lpOriginator;
-        sender.ulRecipClass = 0;
-        from.nRecipCount = 1;
-        from.lpRecips = &sender;
-        put_recipients(out, &from, 0, "From");
-    }
-    put_recipients(out, m, 1, "To");
-    put_recipients(out, m, 2, "Cc");
-    put_recipients(out, m, 3, "Bcc");
     fputs("Subject: ", out);
     put_word(out, m->lpszSubject != NULL ? m->lpszSubject : "");
     fprintf(out, "\r\nMIME-Version: 1.0\r\nContent-Type: multipart/mixed; boundary=\"%s\"\r\n\r\n", boundary);

@@ -13,7 +13,8 @@
 
 extern char **environ;
 
-/* Reads the text (UTF-16 with a BOM, or UTF-8) into a temporary UTF-8 file. */
+/* Reads the text (UTF-16LE with a BOM, as the OCR text export writes it) into a temporary
+   UTF-8 file. */
 static int copy_as_utf8(const char *path, char *tempPath)
 {
     FILE *f = fopen(path, "rb");
@@ -25,25 +26,7 @@ static int copy_as_utf8(const char *path, char *tempPath)
     uint8_t *buf = malloc((size_t)len + 2);
     int ok = buf != NULL && fread(buf, 1, (size_t)len, f) == (size_t)len;
     fclose(f);
-    char *text = NULL;
-    if (ok && len >= 2 && (buf[0] == 0xFF || buf[0] == 0xFE) && (buf[1] ^ buf[0]) == 0x01)
-    {
-        uint16_t *units = (uint16_t *)(buf + 2);
-        long n = (len - 2) / 2;
-        for (long i = 0; buf[0] == 0xFE && i < n; i++)
-            units[i] = (uint16_t)((units[i] >> 8) | (units[i] << 8));
-        text = utf16_to_utf8(units, n);
-    }
-    else if (ok)
-    {
-        int skip = len >= 3 && memcmp(buf, "\xEF\xBB\xBF", 3) == 0 ? 3 : 0;
-        text = malloc((size_t)(len - skip) + 1);
-        if (text != NULL)
-        {
-            memcpy(text, buf + skip, (size_t)(len - skip));
-            text[len - skip] = 0;
-        }
-    }
+    char *text = ok && len >= 2 ? utf16_to_utf8((uint16_t *)(buf + 2), (len - 2) / 2) : NULL;
     free(buf);
     int fd = text != NULL ? mkstemp(tempPath) : -1;
     ok = fd >= 0 && write(fd, text, strlen(text)) == (ssize_t)strlen(text);

@@ -1,7 +1,8 @@
 /* Stand-in for the Windows user32 functions the program imports: RegisterWindowMessage,
    GetSystemMenu and InsertMenu. Built as libuser32.so (DllImport("user32")), strings UTF-16
-   (CharSet.Unicode). Mono's X11 windows have no system menu, so GetSystemMenu hands out a
-   placeholder handle and InsertMenu accepts items for it without showing them. */
+   (CharSet.Unicode, so Mono binds the W names). Mono's X11 windows have no system menu, so
+   GetSystemMenu hands out a placeholder handle and InsertMenu accepts items for it without
+   showing them. */
 #include <pthread.h>
 #include "common.h"
 
@@ -56,11 +57,6 @@ uint32_t RegisterWindowMessageW(const uint16_t *name)
     return id;
 }
 
-uint32_t RegisterWindowMessage(const uint16_t *name)
-{
-    return RegisterWindowMessageW(name);
-}
-
 #define SYSTEM_MENU ((intptr_t)0x5953u)
 
 /* Windows returns no menu when asked to revert the system menu to its default. */
@@ -76,9 +72,4 @@ int InsertMenuW(intptr_t menu, int position, int flags, int id, const uint16_t *
     (void)id;
     (void)text;
     return menu == SYSTEM_MENU;
-}
-
-int InsertMenu(intptr_t menu, int position, int flags, int id, const uint16_t *text)
-{
-    return InsertMenuW(menu, position, flags, id, text);
 }

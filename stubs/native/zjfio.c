@@ -1,9 +1,9 @@
 /* Stand-in for the scanner vendor's image writer (the FIO* functions the program calls in
    saveImage). Built as libZJFIO.so (DllImport("ZJFIO.dll")). It writes the packed DIB it is
-   handed (BITMAPINFOHEADER, palette, bottom-up rows; 1, 4, 8, 24 or 32 bits) as TIFF with the
-   compression set (one page per FIODoWrite until FIOEndWrite), JPEG with the quality set,
-   PNG or BMP, through libtiff, libjpeg and libpng. Functions return 1 on success, 0 on
-   failure; paths are UTF-16 (CharSet.Unicode). */
+   handed (BITMAPINFOHEADER, rising gray palette, bottom-up rows; 1, 8 or 24 bits) as TIFF
+   uncompressed or LZW (one page per FIODoWrite until FIOEndWrite), JPEG with the quality set
+   or PNG, through libtiff, libjpeg and libpng. Functions return 1 on success, 0 on
+   failure; paths are UTF-16 (CharSet.Unicode, so Mono binds FIOBeginWriteW). */
 #include <setjmp.h>
 #include <stdio.h>
 #include <jpeglib.h>
@@ -11,12 +11,12 @@
 #include <tiffio.h>
 #include "common.h"
 
-enum { FMT_TIF = 0x00, FMT_BMP = 0x02, FMT_JPG = 0x04, FMT_IPP_JPG = 0x08, FMT_IPP_PNG = 0x20 };
-enum { ATTR_FILE_FMT = 0, ATTR_JPEG_QUANT = 1, ATTR_TIFF_COMPRESS = 2, ATTR_JPEG_MODE = 4 };
+enum { FMT_TIF = 0x00, FMT_JPG = 0x04, FMT_IPP_PNG = 0x20 };
+enum { ATTR_JPEG_QUANT = 1, ATTR_TIFF_COMPRESS = 2 };
 
 typedef struct
 {
-    int format, compression, quality, progressive, pages;
+    int format, compression, quality, pages;
     char *path;
     TIFF *tiff;
 } Writer;
@@ -27,12 +27,11 @@ typedef struct
     double dpiX, dpiY;
     const uint8_t *palette; /* B, G, R, reserved per entry */
     const uint8_t *bits;
-    int gray;                /* palette is a gray ramp: 1 ascending (0 black), -1 descending */
 } Dib;
 
 static int read_dib(const uint8_t *p, Dib *d)
 {
-    uint32_t size, compression, used;
+    uint32_t size, compression;
     int32_t w, h, ppmX, ppmY;
     uint16_t bpp;
     memcpy(&size, p, 4);
@@ -42,33 +41,17 @@ static int read_dib(const uint8_t *p, Dib *d)
     memcpy(&compression, p + 16, 4);
     memcpy(&ppmX, p + 24, 4);
     memcpy(&ppmY, p + 28, 4);
-    memcpy(&used, p + 32, 4);
-    if (size < 40 || w <= 0 || h <= 0 || compression != 0 || (bpp != 1 && bpp != 4 && bpp != 8 && bpp != 24 && bpp != 32))
+    if (size < 40 || w <= 0 || h <= 0 || compression != 0 || (bpp != 1 && bpp != 8 && bpp != 24))
         return 0;
     d->width = w;
     d->height = h;
     d->bpp = bpp;
     d->stride = (w * bpp + 31) / 32 * 4;
-    d->colors = bpp <= 8 ? (used != 0 && used < (1u << bpp) ? (int)used : 1 << bpp) : 0;
+    d->colors = bpp <= 8 ? 1 << bpp : 0;
     d->dpiX = ppmX > 0 ? ppmX * 0.0254 : 200;
     d->dpiY = ppmY > 0 ? ppmY * 0.0254 : d->dpiX;
     d->palette = p + size;
     d->bits = d->palette + d->colors * 4;
-    d->gray = 0;
-    if (bpp <= 8 && d->colors == 1 << bpp)
-    {
-        int up = 1, down = 1;
-        for (int i = 0; i < d->colors; i++)
-        {
-            const uint8_t *c = d->palette + i * 4;
-            int v = i * 255 / (d->colors - 1);
-            if (c[0] != c[1] || c[1] != c[2])
-                up = down = 0;
-            up &= abs(c[0] - v) <= 1;
-            down &= abs(c[0] - (255 - v)) <= 1;
-        }
-        d->gray = up ? 1 : (down ? -1 : 0);
-    }
     return 1;
 }
 
@@ -102,26 +85,10 @@ static void expand_row(const Dib *d, int y, uint8_t *out, int channels)
     }
 }
 
-static int tiff_compression(int fio, int bpp, int gray)
-{
-    switch (fio)
-    {
-        case 0: return COMPRESSION_NONE;
-        case 1: return COMPRESSION_PACKBITS;
-        case 2: return bpp == 1 ? COMPRESSION_CCITTRLE : COMPRESSION_LZW;
-        case 3: case 4: return bpp == 1 ? COMPRESSION_CCITTFAX3 : COMPRESSION_LZW;
-        case 5: return bpp == 1 ? COMPRESSION_CCITTFAX4 : COMPRESSION_LZW;
-        case 6: return (bpp > 8 || (bpp == 8 && gray == 1)) ? COMPRESSION_JPEG : COMPRESSION_LZW;
-        case 9: return COMPRESSION_ADOBE_DEFLATE;
-        default: return COMPRESSION_LZW;
-    }
-}
-
 static int write_tiff_page(Writer *w, const Dib *d)
 {
     TIFF *t = w->tiff;
-    int compression = tiff_compression(w->compression, d->bpp, d->gray);
-    int rgb = d->bpp > 8 || (compression == COMPRESSION_JPEG && d->gray == 0);
+    int rgb = d->bpp > 8;
     TIFFSetField(t, TIFFTAG_IMAGEWIDTH, d->width);
     TIFFSetField(t, TIFFTAG_IMAGELENGTH, d->height);
     TIFFSetField(t, TIFFTAG_SUBFILETYPE, FILETYPE_PAGE);
@@ -131,26 +98,8 @@ static int write_tiff_page(Writer *w, const Dib *d)
     TIFFSetField(t, TIFFTAG_XRESOLUTION, (float)d->dpiX);
     TIFFSetField(t, TIFFTAG_YRESOLUTION, (float)d->dpiY);
     TIFFSetField(t, TIFFTAG_RESOLUTIONUNIT, RESUNIT_INCH);
-    TIFFSetField(t, TIFFTAG_COMPRESSION, compression);
-    if (compression == COMPRESSION_CCITTFAX3 && w->compression == 4)
-        TIFFSetField(t, TIFFTAG_GROUP3OPTIONS, GROUP3OPT_2DENCODING);
-    if (compression == COMPRESSION_JPEG)
-        TIFFSetField(t, TIFFTAG_JPEGQUALITY, w->quality);
-    uint16_t *map = NULL;
-    if (rgb)
-        TIFFSetField(t, TIFFTAG_PHOTOMETRIC, PHOTOMETRIC_RGB);
-    else if (d->gray != 0)
-        TIFFSetField(t, TIFFTAG_PHOTOMETRIC, d->gray > 0 ? PHOTOMETRIC_MINISBLACK : PHOTOMETRIC_MINISWHITE);
-    else
-    {
-        int n = 1 << d->bpp;
-        map = calloc((size_t)n * 3, sizeof(uint16_t));
-        for (int i = 0; i < d->colors; i++)
-            for (int c = 0; c < 3; c++)
-                map[c * n + i] = (uint16_t)(d->palette[i * 4 + 2 - c] * 257);
-        TIFFSetField(t, TIFFTAG_PHOTOMETRIC, PHOTOMETRIC_PALETTE);
-        TIFFSetField(t, TIFFTAG_COLORMAP, map, map + n, map + 2 * n);
-    }
+    TIFFSetField(t, TIFFTAG_COMPRESSION, w->compression == 0 ? COMPRESSION_NONE : COMPRESSION_LZW);
+    TIFFSetField(t, TIFFTAG_PHOTOMETRIC, rgb ? PHOTOMETRIC_RGB : PHOTOMETRIC_MINISBLACK);
     TIFFSetField(t, TIFFTAG_ROWSPERSTRIP, TIFFDefaultStripSize(t, 0));
     uint8_t *line = malloc((size_t)d->width * 3 + d->stride);
     int ok = line != NULL;
@@ -163,7 +112,6 @@ static int write_tiff_page(Writer *w, const Dib *d)
         ok = TIFFWriteScanline(t, line, (uint32_t)y, 0) == 1;
     }
     free(line);
-    free(map);
     return ok && TIFFWriteDirectory(t);
 }
 
@@ -183,7 +131,7 @@ static int write_jpeg(Writer *w, const Dib *d, FILE *f)
 {
     struct jpeg_compress_struct c;
     struct jpeg_failure err;
-    int channels = d->gray != 0 ? 1 : 3;
+    int channels = d->bpp <= 8 ? 1 : 3;
     uint8_t *volatile line = malloc((size_t)d->width * 3);
     c.err = jpeg_std_error(&err.mgr);
     err.mgr.error_exit = jpeg_fail;
@@ -201,8 +149,6 @@ static int write_jpeg(Writer *w, const Dib *d, FILE *f)
     c.in_color_space = channels == 1 ? JCS_GRAYSCALE : JCS_RGB;
     jpeg_set_defaults(&c);
     jpeg_set_quality(&c, w->quality, TRUE);
-    if (w->progressive)
-        jpeg_simple_progression(&c);
     c.density_unit = 1;
     c.X_density = (UINT16)(d->dpiX + 0.5);
     c.Y_density = (UINT16)(d->dpiY + 0.5);
@@ -231,31 +177,15 @@ static int write_png(const Dib *d, FILE *f)
         return 0;
     }
     png_init_io(png, f);
-    int type = d->bpp > 8 ? PNG_COLOR_TYPE_RGB : (d->gray != 0 ? PNG_COLOR_TYPE_GRAY : PNG_COLOR_TYPE_PALETTE);
-    png_set_IHDR(png, info, (png_uint_32)d->width, (png_uint_32)d->height, d->bpp > 8 ? 8 : d->bpp, type,
-        PNG_INTERLACE_NONE, PNG_COMPRESSION_TYPE_DEFAULT, PNG_FILTER_TYPE_DEFAULT);
-    if (type == PNG_COLOR_TYPE_PALETTE)
-    {
-        png_color colors[256];
-        for (int i = 0; i < d->colors; i++)
-        {
-            colors[i].red = d->palette[i * 4 + 2];
-            colors[i].green = d->palette[i * 4 + 1];
-            colors[i].blue = d->palette[i * 4];
-        }
-        png_set_PLTE(png, info, colors, d->colors);
-    }
+    png_set_IHDR(png, info, (png_uint_32)d->width, (png_uint_32)d->height, d->bpp > 8 ? 8 : d->bpp,
+        d->bpp > 8 ? PNG_COLOR_TYPE_RGB : PNG_COLOR_TYPE_GRAY, PNG_INTERLACE_NONE, PNG_COMPRESSION_TYPE_DEFAULT, PNG_FILTER_TYPE_DEFAULT);
     png_set_pHYs(png, info, (png_uint_32)(d->dpiX / 0.0254 + 0.5), (png_uint_32)(d->dpiY / 0.0254 + 0.5), PNG_RESOLUTION_METER);
     png_write_info(png, info);
     if (d->bpp > 8)
         png_set_bgr(png);
-    if (d->bpp == 32)
-        png_set_filler(png, 0, PNG_FILLER_AFTER);
     for (int y = 0; y < d->height; y++)
     {
         memcpy(line, dib_row(d, y), d->stride);
-        for (int i = 0; d->gray < 0 && i < d->stride; i++)
-            line[i] = (uint8_t)~line[i];
         png_write_row(png, line);
     }
     png_write_end(png, info);
@@ -264,24 +194,10 @@ static int write_png(const Dib *d, FILE *f)
     return 1;
 }
 
-/* BMP: a file header in front of the packed DIB. */
-static int write_bmp(const Dib *d, const uint8_t *dib, FILE *f)
-{
-    uint32_t offset = (uint32_t)(14 + (d->bits - dib));
-    uint32_t size = offset + (uint32_t)d->stride * (uint32_t)d->height, zero = 0;
-    return fwrite("BM", 1, 2, f) == 2 && fwrite(&size, 4, 1, f) == 1 && fwrite(&zero, 4, 1, f) == 1
-        && fwrite(&offset, 4, 1, f) == 1 && fwrite(dib, 1, size - 14, f) == size - 14;
-}
-
-static int known_format(int format)
-{
-    return format == FMT_TIF || format == FMT_BMP || format == FMT_JPG || format == FMT_IPP_JPG || format == FMT_IPP_PNG;
-}
-
 void *FIOCreate(int format, void *reserved)
 {
     (void)reserved;
-    if (!known_format(format))
+    if (format != FMT_TIF && format != FMT_JPG && format != FMT_IPP_PNG)
         return NULL;
     Writer *w = calloc(1, sizeof(Writer));
     if (w != NULL)
@@ -309,33 +225,20 @@ int FIOBeginWriteW(Writer *w, const uint16_t *path)
     return 1;
 }
 
-int FIOBeginWrite(Writer *w, const uint16_t *path)
-{
-    return FIOBeginWriteW(w, path);
-}
-
-/* Values: the file format (FIO_FMT), the JPEG quality 0-100, the TIFF compression
-   (FIO_COMPRESSION 0-12; schemes a page cannot take fall back to LZW), JPEG progressive. */
+/* Values: the JPEG quality 0-100, the TIFF compression (FIO_COMPRESSION 0-12; 0 writes
+   uncompressed, the others LZW, which is the only other one the program passes). */
 int FIOSetValueInt32(Writer *w, int attr, int value)
 {
     if (w == NULL)
         return 0;
     switch (attr)
     {
-        case ATTR_FILE_FMT:
-            if (w->path != NULL || !known_format(value))
-                return 0;
-            w->format = value;
-            return 1;
         case ATTR_JPEG_QUANT:
             w->quality = value < 1 ? 1 : (value > 100 ? 100 : value);
             return value >= 0 && value <= 100;
         case ATTR_TIFF_COMPRESS:
             w->compression = value;
             return value >= 0 && value <= 12;
-        case ATTR_JPEG_MODE:
-            w->progressive = value != 0;
-            return 1;
         default:
             return 0;
     }
@@ -349,12 +252,11 @@ int FIODoWrite(Writer *w, const uint8_t *dib)
     if (w->format == FMT_TIF)
         return write_tiff_page(w, &d) && ++w->pages;
     if (w->pages > 0)
-        return 0; /* JPEG, PNG and BMP hold one page */
+        return 0; /* JPEG and PNG hold one page */
     FILE *f = fopen(w->path, "wb");
     if (f == NULL)
         return 0;
-    int ok = w->format == FMT_IPP_PNG ? write_png(&d, f)
-        : (w->format == FMT_BMP ? write_bmp(&d, dib, f) : write_jpeg(w, &d, f));
+    int ok = w->format == FMT_IPP_PNG ? write_png(&d, f) : write_jpeg(w, &d, f);
     ok = (fclose(f) == 0) && ok;
     if (!ok)
         remove(w->path);

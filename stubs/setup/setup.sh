@@ -1,12 +1,12 @@
 #!/bin/bash
 # Stand-in for the installers of the scanner driver, the OCR engine and .NET Framework 4:
 # writes the records they would leave in the registry (Mono's registry on disk) and the
-# driver's install folder. Safe to run again. Folders can be chosen with GARTAVAN_DRIVER_DIR
-# and GARTAVAN_OCR_DIR; the registry is MONO_REGISTRY_PATH if set, else /etc/mono/registry.
+# driver's install folder. Safe to run again. The registry is MONO_REGISTRY_PATH if set, else
+# /etc/mono/registry.
 set -euo pipefail
 
-driverDir="${GARTAVAN_DRIVER_DIR:-$HOME/.local/share/GartaVanScanner}"
-ocrDir="${GARTAVAN_OCR_DIR:-$HOME/.local/share/GartaVanOCR}"
+driverDir="$HOME/.local/share/GartaVanScanner"
+ocrDir="$HOME/.local/share/GartaVanOCR"
 machineStore="${MONO_REGISTRY_PATH:-/etc/mono/registry}/LocalMachine"
 
 mkdir -p "$driverDir/Feeder" "$ocrDir"
@@ -27,7 +27,7 @@ xmlEscape()
 }
 
 # writeKey 'Software\A\B' [name type value]... ; Mono keeps a key as a lower-case folder
-# holding values.xml, with type "string" or "int".
+# holding values.xml (type "string"); a key without values is the folder alone.
 writeKey()
 {
     local key="$1"
@@ -51,9 +51,7 @@ writeKey()
 writeKey 'Software\Torviza\ScanWizard .Doc' InstallPath string "$driverDir"
 writeKey 'Software\Torviza\ABBYY FineReader Engine V11 for Torviza' \
     InstallPath string "$ocrDir" Version string "11.10.00"
-for profile in Full Client; do
-    writeKey "Software\\Microsoft\\Net Framework Setup\\NDP\\v4\\$profile" \
-        Install int 1 Version string "4.8.04084"
-done
+# The program checks only that the Full or the Client key exists.
+writeKey 'Software\Microsoft\Net Framework Setup\NDP\v4\Full'
 
 echo "Registry records written under $machineStore; driver folder $driverDir"
