@@ -156,8 +156,6 @@ namespace FREngine
     {
         public PDFExportParams()
         {
-            ResolutionType = PDFResolutionTypeEnum.PRT_Source;
-            TextExportMode = PDFExportModeEnum.PEM_ImageOnText;
             PictureCompressionParams = new PDFPictureCompressionParams();
             PDFFeatures = new PDFFeatures();
         }
