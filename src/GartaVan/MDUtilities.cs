@@ -827,15 +827,17 @@ namespace GartaVan
         }
 
         /// <summary>
-        /// Opening the per-user config forces it to be parsed. If parsing fails, the user is told,
-        /// the file is deleted, and Upgrade pulls settings from a previous version's config if one
-        /// exists.
+        /// Loading the settings parses the user's settings file. If parsing fails, the user is told,
+        /// the file is deleted, and the settings load again, with their defaults. The settings
+        /// themselves load here because under Mono OpenExeConfiguration(PerUserRoamingAndLocal)
+        /// opens another file than the one the settings are kept in.
         /// </summary>
         public static void HandleUserConfigCorrupt()
         {
             try
             {
-                Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal);
+                GartaVan.Properties.Settings.Default.Reload();
+                int scanModeIndex = GartaVan.Properties.Settings.Default.MAIN_ScanModeIndex;
             }
             catch (ConfigurationErrorsException ex)
             {
@@ -846,7 +848,7 @@ namespace GartaVan
                     string msg = string.Format(MDLocalize.GetString("Msg_DeleteUserConfig"), twainAPName, twainAPName);
                     System.Windows.Forms.MessageBox.Show(msg, twainAPName);
                     File.Delete(ConfigFilePath);
-                    GartaVan.Properties.Settings.Default.Upgrade();
+                    GartaVan.Properties.Settings.Default.Reload();
                 }
                 else
                 {

@@ -151,7 +151,9 @@ namespace GartaVan
 
         /// <summary>
         /// Keeps the user's folders (the combo entries between the default folder and Browse/Clear)
-        /// and writes every setting to the user's settings file.
+        /// and writes every setting to the user's settings file. Each setting is set to its own
+        /// value first: Mono writes a setting never set since the start as an empty value, which
+        /// the next start would read instead of the default.
         /// </summary>
         private void SaveMainSettings()
         {
@@ -159,6 +161,8 @@ namespace GartaVan
             for (int i = 1; i < locationComboBox.Items.Count - 2; i++)
                 locations.Add(locationComboBox.Items[i].ToString());
             Settings.Default.MAIN_ImageLocations = locations;
+            foreach (System.Configuration.SettingsPropertyValue value in Settings.Default.PropertyValues)
+                value.PropertyValue = value.PropertyValue;
             Settings.Default.Save();
         }
         #endregion

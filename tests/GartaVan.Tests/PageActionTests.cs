@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Configuration;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -211,18 +213,82 @@ namespace GartaVan.Tests
             return (T)form.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form);
         }
 
-        [Fact]
-        public void ClosingSavesTheFoldersAndTheViewForTheNextStart()
+        // Under Mono the settings take their defaults from the .config beside the process's exe
+        // (Assembly.GetEntryAssembly().Location + ".config"): in the program's process the program's
+        // own, in the tests' the runner's. The settings are pointed at the program's, as when it runs;
+        // the user.config they keep stays the runner's (under the tests' home). Returns that file.
+        static string AsInTheProgram(ApplicationSettingsBase settings)
         {
-            string dir = Scan("jpegMenuItem", 1);
+            var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            object provider = settings.Providers.Cast<SettingsProvider>().Single();
+            object impl = provider.GetType().GetField("impl", flags).GetValue(provider);
+            impl.GetType().GetMethod("CreateExeMap", flags).Invoke(impl, null);
+            var map = (ExeConfigurationFileMap)impl.GetType().GetField("exeMapCurrent", flags).GetValue(impl);
+            map.ExeConfigFilename = typeof(mainForm).Assembly.Location + ".config";
+            return map.LocalUserConfigFilename;
+        }
+
+        static string Text(object value)
+        {
+            return value is StringCollection ? string.Join("|", ((StringCollection)value).Cast<string>()) : Convert.ToString(value);
+        }
+
+        [Fact]
+        public void ClosingKeepsTheUsersChoicesForTheNextStart()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "GartaVanTests", "Kept" + Guid.NewGuid().ToString("N").Substring(0, 6));
+            Directory.CreateDirectory(dir);
+            AsInTheProgram(Settings.Default);
+            App.Ui(f =>
+            {
+                App.Field<ToolStripMenuItem>("tiffMenuItem").PerformClick();
+                App.Field<ToolStripMenuItem>("textSuffixMenuItem").PerformClick();
+                var location = App.Field<ToolStripComboBox>("locationComboBox");
+                location.Items.Insert(location.Items.Count - 2, dir);
+                location.SelectedIndex = location.Items.Count - 3;
+            });
             Click("smallImageViewButton");
-            Assert.Equal(View.SmallIcon, App.Ui(f => f.jThumbnailView.View));
+            // What the window's closing (FormClosing) saves; the closing itself would end the shared window.
             App.Ui(f => typeof(mainForm).GetMethod("SaveMainSettings", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(f, null));
+
+            // What the next start reads: the settings loaded anew from the file.
+            var next = new Settings();
+            AsInTheProgram(next);
+            Assert.Equal((int)FILE_FORMAT.TIFF, next.MAIN_FileFormatIndex);
+            Assert.Equal((int)FILENAMINGMETHOD.TEXTSUFFIX, next.MAIN_FileNamingMethodIndex);
+            Assert.Equal(dir, next.MAIN_ImageLocations[next.MAIN_ImageLocationIndex - 1]);
+            Assert.Equal(1, next.MAIN_ImageIconSizeIndex);
+            foreach (SettingsProperty p in Settings.Default.Properties)
+                Assert.True(Text(Settings.Default[p.Name]) == Text(next[p.Name]), p.Name + ": " + Text(Settings.Default[p.Name]) + " saved, " + Text(next[p.Name]) + " read");
             Click("largeImageViewButton");
-            Settings.Default.Reload();
-            Assert.Contains(dir, Settings.Default.MAIN_ImageLocations.Cast<string>());
-            Assert.Equal(1, Settings.Default.MAIN_ImageIconSizeIndex);
-            Click("largeImageViewButton");
+            App.Ui(f => App.Field<ToolStripMenuItem>("sequentialMenuItem").PerformClick());
+        }
+
+        [Fact]
+        public void ADamagedSettingsFileIsDeletedWithTheProgramsMessageAndTheDefaultsLoad()
+        {
+            string file = AsInTheProgram(Settings.Default);
+            var kept = Settings.Default.Properties.Cast<SettingsProperty>().ToDictionary(p => p.Name, p => Settings.Default[p.Name]);
+            Settings.Default.MAIN_FileFormatIndex = (int)FILE_FORMAT.TIFF;
+            Settings.Default.Save();
+            File.WriteAllText(file, "damaged");
+            string message = string.Format(MDLocalize.GetString("Msg_DeleteUserConfig"), MDUtilities.twainAPName, MDUtilities.twainAPName);
+            Func<Form> box = () => Application.OpenForms.Cast<Form>().FirstOrDefault(m => m.GetType().Name == "MessageBoxForm"
+                && (string)m.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(m) == message);
+            try
+            {
+                App.Post(f => MDUtilities.HandleUserConfigCorrupt());
+                App.WaitFor(f => box() != null, 20);
+                App.Ui(f => box().Close());
+                App.WaitFor(f => !File.Exists(file));
+                Assert.Equal((int)FILE_FORMAT.JPEG, App.Ui(f => Settings.Default.MAIN_FileFormatIndex));
+            }
+            finally
+            {
+                // The shared window goes on with the settings it had.
+                File.Delete(file);
+                App.Ui(f => { foreach (var setting in kept) Settings.Default[setting.Key] = setting.Value; });
+            }
         }
     }
 }
