@@ -188,6 +188,18 @@ namespace GartaVan.Tests
             }
         }
 
+        /// <summary>Normal Scan with no advanced item (auto, repeat, sensors), chosen through the menus.</summary>
+        public static void NormalMode()
+        {
+            Ui(w =>
+            {
+                Field<ToolStripMenuItem>("normalScanMenuItem").PerformClick();
+                foreach (string name in new[] { "autoScanMenuItem", "repeatScanMenuItem", "HallSensorMenuItem", "AutoCoverSensorMenuItem" })
+                    if (Field<ToolStripMenuItem>(name).Checked)
+                        Field<ToolStripMenuItem>(name).PerformClick();
+            });
+        }
+
         /// <summary>A control or other private field of the main window (the designer's fields are private).</summary>
         public static T Field<T>(string name)
         {

@@ -112,9 +112,6 @@ namespace GartaVan.Tests
                 location.SelectedIndex = location.Items.Count - 3;
                 App.Field<ToolStripMenuItem>("jpegMenuItem").PerformClick();
                 App.Field<ToolStripMenuItem>("normalScanMenuItem").PerformClick();
-                foreach (string name in new[] { "autoScanMenuItem", "repeatScanMenuItem", "HallSensorMenuItem", "AutoCoverSensorMenuItem" })
-                    if (App.Field<ToolStripMenuItem>(name).Checked)
-                        App.Field<ToolStripMenuItem>(name).PerformClick();
                 App.Field<ToolStripMenuItem>("sequentialMenuItem").PerformClick();
             });
 

@@ -43,12 +43,6 @@ namespace GartaVan.Tests
                 settings();
             App.Ui(f =>
             {
-                // Through the menus too: the end of a pass reads the advanced items' checks, which
-                // a scan-mode test run before may have left on.
-                App.Field<ToolStripMenuItem>("normalScanMenuItem").PerformClick();
-                foreach (string name in new[] { "autoScanMenuItem", "repeatScanMenuItem", "HallSensorMenuItem", "AutoCoverSensorMenuItem" })
-                    if (App.Field<ToolStripMenuItem>(name).Checked)
-                        App.Field<ToolStripMenuItem>(name).PerformClick();
                 Settings.Default.MAIN_ScanModeIndex = (int)SCAN_MODE.NORMAL_SCAN;
                 Settings.Default.MAIN_ScanAdvanced = (int)SCANADVANCED.NONE;
                 App.Field<ToolStripMenuItem>("sequentialMenuItem").PerformClick();

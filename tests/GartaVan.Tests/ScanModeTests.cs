@@ -10,7 +10,7 @@ using Xunit;
 
 namespace GartaVan.Tests
 {
-    public class ScanModeTests
+    public class ScanModeTests : IDisposable
     {
         static readonly string SaveDir = Path.Combine(Path.GetTempPath(), "GartaVanTests", "ScanModes");
 
@@ -45,12 +45,10 @@ namespace GartaVan.Tests
             if (Directory.Exists(SaveDir))
                 Directory.Delete(SaveDir, true);
             Directory.CreateDirectory(SaveDir);
+            App.NormalMode();
             App.Ui(w =>
             {
                 Item(mode).PerformClick();
-                foreach (string name in new[] { "autoScanMenuItem", "repeatScanMenuItem", "HallSensorMenuItem", "AutoCoverSensorMenuItem" })
-                    if (Item(name).Checked)
-                        Item(name).PerformClick();
                 if (advanced != null)
                     Item(advanced).PerformClick();
                 Item(format).PerformClick();
@@ -60,6 +58,12 @@ namespace GartaVan.Tests
                     location.Items.Insert(location.Items.Count - 2, SaveDir);
                 location.SelectedItem = SaveDir;
             });
+        }
+
+        /// <summary>The window is shared: each test leaves it in Normal Scan with no advanced item.</summary>
+        public void Dispose()
+        {
+            App.NormalMode();
         }
 
         static void Scan()
