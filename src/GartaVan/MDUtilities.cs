@@ -837,6 +837,7 @@ namespace GartaVan
             try
             {
                 GartaVan.Properties.Settings.Default.Reload();
+                // Mono parses the file only when a setting is first read.
                 int scanModeIndex = GartaVan.Properties.Settings.Default.MAIN_ScanModeIndex;
             }
             catch (ConfigurationErrorsException ex)
