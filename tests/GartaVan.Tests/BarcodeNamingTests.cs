@@ -80,15 +80,16 @@ namespace GartaVan.Tests
         public void AHeadingAboveTheBarcodeIsNotReadAsABarcode()
         {
             // Read with "try harder", this heading gave a UPC-E code 15394774, which named the page.
-            var page = new Bitmap(700, 600);
+            // The scanner takes a page file without a resolution as 8.5 inches wide: at 1700 px and 200 dpi it is not resized.
+            var page = new Bitmap(1700, 1100);
             page.SetResolution(200, 200);
             using (Graphics g = Graphics.FromImage(page))
-            using (var font = new Font("DejaVu Sans", 32))
+            using (var font = new Font("DejaVu Sans", 50, GraphicsUnit.Pixel))
             {
                 g.Clear(Color.White);
-                g.DrawString("Delivery note", font, Brushes.Black, 60, 40);
-                var writer = new ZXing.BarcodeWriter { Format = ZXing.BarcodeFormat.CODE_128, Options = new ZXing.Common.EncodingOptions { Width = 500, Height = 120 } };
-                g.DrawImage(writer.Write("INV-2001"), 100, 350);
+                g.DrawString("Delivery note", font, Brushes.Black, 150, 50);
+                var writer = new ZXing.BarcodeWriter { Format = ZXing.BarcodeFormat.CODE_128, Options = new ZXing.Common.EncodingOptions { Width = 800, Height = 200, Margin = 10, PureBarcode = true } };
+                g.DrawImage(writer.Write("INV-2001"), 150, 400);
             }
             Assert.Equal(new[] { "INV-2001.jpg" }, Scan(BARCODE_FUNCTION_TYPE.SaveAsFileName, false, false, page));
         }
