@@ -145,7 +145,6 @@ namespace GartaVan.Tests
             switch (key)
             {
                 case Keys.Escape: keysym = 0xff1b; break;
-                case Keys.Return: keysym = 0xff0d; break;
                 case Keys.Space: keysym = 0x20; break;
                 default: throw new ArgumentException("no keysym for " + key);
             }
