@@ -132,10 +132,10 @@ namespace GartaVan
 
 
         /// <summary>
-        /// Order matters here. The per-mode fields are filled from the settings before
-        /// SelectedValue is set, because that assignment rebuilds the compression list and
-        /// preselects from the fields. TrackBar.Value throws when the stored number lies outside
-        /// the slider's Minimum..Maximum.
+        /// Order matters here. The per-mode fields are filled from the settings before the mode is
+        /// selected and the compression list rebuilt, which preselects from the fields; the list
+        /// is rebuilt also when the mode was already selected and the assignment raised no event.
+        /// TrackBar.Value throws when the stored number lies outside the slider's Minimum..Maximum.
         /// </summary>
         private void MDFormFileFormat_Shown(object sender, EventArgs e)
         {
@@ -146,11 +146,13 @@ namespace GartaVan
             pdfCompressionValueForGray = (FREngine.GrayPictureFormatsEnum) Properties.Settings.Default.FILEFORMAT_PDF_GrayEncodingValue;
             pdfCompressionValueForRGB = (FREngine.ColorPictureFormatsEnum) Properties.Settings.Default.FILEFORMAT_PDF_RGBEncodingValue;
 			pdfColorModeComboBox.SelectedValue = pixelType;
+			colorModeComboBox_SelectedValueChanged(pdfColorModeComboBox, e);
 
             tiffCompressionValueForBW = (TiffCompressOption) Properties.Settings.Default.FILEFORMAT_TIFF_BWEncodingValue;
             tiffCompressionValueForGray = (TiffCompressOption) Properties.Settings.Default.FILEFORMAT_TIFF_GrayEncodingValue;
             tiffCompressionValueForRGB = (TiffCompressOption) Properties.Settings.Default.FILEFORMAT_TIFF_RGBEncodingValue;
 			tiffColorModeComboBox.SelectedValue = pixelType;
+			colorModeComboBox_SelectedValueChanged(tiffColorModeComboBox, e);
         }
 
 

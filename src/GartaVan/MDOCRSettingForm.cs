@@ -529,9 +529,11 @@ namespace GartaVan {
 			pdfCompressionValueForGray = (GrayPictureFormatsEnum)Properties.Settings.Default.OCR_PDF_GrayEncodingValue;
 			pdfCompressionValueForRGB = (ColorPictureFormatsEnum)Properties.Settings.Default.OCR_PDF_RGBEncodingValue;
 			// This runs after the three compression fields are loaded from settings. The
-			// compression list rebuilt by a colour mode change therefore selects the stored choice
-			// for that mode, not the Auto values set in InitControls.
+			// compression list, rebuilt here also when the mode was already selected and so raised
+			// no change, therefore selects the stored choice for that mode, not the Auto values set
+			// in InitControls.
 			pdfColorModeComboBox.SelectedValue = pixelType;
+			pdfColorModeComboBox_SelectedValueChanged(pdfColorModeComboBox, e);
 			try {
 				pdfExportModeComboBox.SelectedIndex = Properties.Settings.Default.OCR_PDF_ExportModeIndex;
 			} catch {
@@ -620,8 +622,9 @@ namespace GartaVan {
 					// selects OCR_LocationIndex, and an old index could point past the shrunk
 					// list.
 					Properties.Settings.Default.OCR_LocationIndex = 0;
-					// Clearing drops every saved path from the list. The OCR_Locations setting is
-					// not replaced here.
+					// Clearing drops every saved path from the list and from the OCR_Locations
+					// setting.
+					Properties.Settings.Default.OCR_Locations = new System.Collections.Specialized.StringCollection();
 					resetLocationComboboxItems(null);
 				} else {
 					Properties.Settings.Default.OCR_LocationIndex = index;

@@ -752,9 +752,11 @@ namespace GartaVan
                 if (sqliteDbPath == null)
                     throw new FileNotFoundException("Cannot find Google Drive sync database", sqliteFilename);
 
-                // The path is quoted in single quotes so that spaces and semicolons in it don't
+                // The builder quotes the path, so that spaces, semicolons and quotes in it don't
                 // break the connection string.
-                string cs = @"Data Source='" + sqliteDbPath + @"';Version=3;New=False;Compress=True;";
+                SQLiteConnectionStringBuilder builder = new SQLiteConnectionStringBuilder(@"Version=3;New=False;Compress=True;");
+                builder.DataSource = sqliteDbPath;
+                string cs = builder.ConnectionString;
 
                 using (var dbconn = new SQLiteConnection(cs))
                 using (var cmd = new SQLiteCommand(@"select * from data where entry_key='local_sync_root_path'", dbconn))
@@ -810,7 +812,7 @@ namespace GartaVan
             DriveInfo[] drives = DriveInfo.GetDrives();
             foreach (DriveInfo drive in drives)
             {
-                if (drive.Name.Equals(Path.GetPathRoot(filePath)))
+                if (drive.Name.Equals(Path.GetPathRoot(filePath), StringComparison.OrdinalIgnoreCase))
                 {
                     //Check if the free space is larger than the preset value of 100MB + one image file size
                     if (drive.AvailableFreeSpace > (fileSizeToCheck + 100 * 1024 * 1024))

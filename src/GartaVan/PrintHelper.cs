@@ -31,7 +31,7 @@ namespace GartaVan
         public bool Landscape
         {
             get { return landscape; }
-            set { landscape = value; }
+            set { landscape = value; printer.DefaultPageSettings.Landscape = value; }
         }
 
         public PrintDocument printer;
@@ -82,9 +82,7 @@ namespace GartaVan
             // With no file set, the page is sent blank.
             if (imageFile != "")
             {
-                // The comparison is case-sensitive, so ".PDF" is not skipped and goes to
-                // Bitmap.FromFile.
-                if (!Path.GetExtension(imageFile).Equals(".pdf"))
+                if (!Path.GetExtension(imageFile).Equals(".pdf", StringComparison.OrdinalIgnoreCase))
                 {
                     Bitmap bmp = (Bitmap)Bitmap.FromFile(imageFile);
                     // Stretches the image to the whole page, ignoring margins and aspect ratio.

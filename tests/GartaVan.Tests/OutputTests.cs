@@ -146,6 +146,35 @@ namespace GartaVan.Tests
         }
 
         [Fact]
+        public void OcrSettingsShowTheStoredCompressionAndClearForgetsTheSavedFolders()
+        {
+            string folder = Path.GetDirectoryName(ScannedPage("ocrsettings"));
+            MDOCRSettingForm form = App.Ui(w =>
+            {
+                // The engine's colour LZW (4); Auto (0x20) is the default.
+                Settings.Default.OCR_PDF_RGBEncodingValue = 4;
+                Settings.Default.OCR_Locations = new System.Collections.Specialized.StringCollection { folder };
+                Settings.Default.OCR_LocationIndex = 1;
+                var fresh = new MDOCRSettingForm { pixelType = NTwain.Data.PixelType.RGB };
+                typeof(mainForm).GetField("OCRSettingsForm", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(w, fresh);
+                return fresh;
+            });
+            Call("ocrButton_Click");
+            App.WaitFor(w => form.Visible);
+            App.Ui(w =>
+            {
+                var compression = (ComboBox)typeof(MDOCRSettingForm).GetField("pdfCompressionComboBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                Assert.Equal(4, Convert.ToInt32(compression.SelectedValue));
+                Assert.Equal(folder, form.locationComboBox.Text);
+                form.locationComboBox.SelectedIndex = form.locationComboBox.Items.Count - 1;
+                Assert.Equal(3, form.locationComboBox.Items.Count);
+                Assert.Empty(Settings.Default.OCR_Locations);
+                Settings.Default.OCR_PDF_RGBEncodingValue = 0x20;
+            });
+            Answer<MDOCRSettingForm>("cancelButton");
+        }
+
+        [Fact]
         public void ReadAloudSpeaksTheCheckedPagesText()
         {
             string page = ScannedPage("tts");
@@ -176,7 +205,21 @@ namespace GartaVan.Tests
                 var files = typeof(mainForm).GetMethod("GetCheckedFiles", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(w, null);
                 typeof(mainForm).GetMethod("printFiles", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(w, new[] { files });
                 helper.printer.PrintPage -= record;
+
+                // The button launch's Copy prints in portrait on a printer that defaults to landscape,
+                // and a PDF, whatever the case of its extension, is sent as a blank page.
+                string pdf = Path.ChangeExtension(page, ".PDF");
+                File.WriteAllText(pdf, "%PDF-1.4\n");
+                var landscape = new List<bool>();
+                PrintPageEventHandler orientation = (s, e) => landscape.Add(e.PageSettings.Landscape);
+                helper.printer.PrintPage += orientation;
+                helper.printer.DefaultPageSettings.Landscape = true;
+                helper.ImageFile = pdf;
+                helper.Landscape = false;
+                helper.printing();
+                helper.printer.PrintPage -= orientation;
                 helper.printer.PrintController = controller;
+                Assert.Equal(new[] { false }, landscape);
             });
             Assert.Equal(new[] { page }, printed);
         }
@@ -206,15 +249,22 @@ namespace GartaVan.Tests
             File.WriteAllLines(Path.Combine(config, "Dropbox", "host.db"), new[] { "0", Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(dropbox)) });
             string oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
+            // The upload's worker thread must leave the thumbnail view to the UI thread.
+            Control.CheckForIllegalCrossThreadCalls = true;
             try
             {
                 App.Ui(w => typeof(mainForm).GetField("CloudForm", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(w, new MDCloudForm()));
                 Call("cloudButton_Click");
                 Answer<MDCloudForm>("OKButton");
                 App.WaitFor(w => File.Exists(Path.Combine(dropbox, "page.jpg")));
+                // The cloud mark is drawn over the thumbnail's top left corner, and no error is shown.
+                App.WaitFor(w => ((Bitmap)w.jThumbnailView.LargeImageList.Images[1]).GetPixel(5, 5).ToArgb() != Color.White.ToArgb());
+                System.Threading.Thread.Sleep(500);
+                Assert.Equal(1, App.Ui(w => Application.OpenForms.Count));
             }
             finally
             {
+                Control.CheckForIllegalCrossThreadCalls = false;
                 Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldConfig);
             }
             Assert.Equal(File.ReadAllBytes(page), File.ReadAllBytes(Path.Combine(dropbox, "page.jpg")));

@@ -127,16 +127,25 @@ namespace GartaVan.Tests
         [InlineData("bmpMenuItem")]
         [InlineData("pdfMenuItem")]
         [InlineData("jpeg2KMenuItem")]
-        public void RotateTurnsTheSelectedPageOnDiskAndInThePreview(string formatItem)
+        [InlineData("tiffMenuItem", true)]
+        public void RotateTurnsTheSelectedPageOnDiskAndInThePreview(string formatItem, bool scannerNowBlackAndWhite = false)
         {
             Scan(formatItem, 1);
             string path = App.Ui(f =>
             {
+                // A colour page turned once the scanner is set to BW, whose TIFF compression is CCITT4.
+                if (scannerNowBlackAndWhite)
+                {
+                    App.Field<MDFileFormatForm>("FileFormatForm").pixelType = NTwain.Data.PixelType.BlackWhite;
+                    Settings.Default.FILEFORMAT_TIFF_BWEncodingValue = (int)System.Windows.Media.Imaging.TiffCompressOption.Ccitt4;
+                }
                 ListViewItem last = f.jThumbnailView.Items[f.jThumbnailView.Items.Count - 1];
                 f.jThumbnailView.SelectedItems.Clear();
                 last.Selected = true;
                 Assert.True(f.imageViewPictureBox.Image.Width > f.imageViewPictureBox.Image.Height);
                 App.Field<ToolStripButton>("rotateButton").PerformClick();
+                App.Field<MDFileFormatForm>("FileFormatForm").pixelType = NTwain.Data.PixelType.RGB;
+                Settings.Default.FILEFORMAT_TIFF_BWEncodingValue = (int)System.Windows.Media.Imaging.TiffCompressOption.None;
                 Assert.True(f.imageViewPictureBox.Image.Width < f.imageViewPictureBox.Image.Height);
                 return last.Tag.ToString();
             });
@@ -206,6 +215,29 @@ namespace GartaVan.Tests
             // 3 is qpdf's "succeeded with warnings"; a wrong password gives 2.
             Assert.Matches("^[03] ", Run("qpdf", "--password=secret1 --check \"" + pdf + "\""));
             Assert.False(App.Ui(f => App.Field<MDFileFormatForm>("FileFormatForm").PDF_ImageEncryptionState));
+        }
+
+        [Fact]
+        public void FormatSettingsShowTheStoredCompressionsOfTheScansColourMode()
+        {
+            App.Ui(f =>
+            {
+                // The engine's colour LZW (4); Auto (0x20) is the default.
+                Settings.Default.FILEFORMAT_PDF_RGBEncodingValue = 4;
+                Settings.Default.FILEFORMAT_TIFF_RGBEncodingValue = (int)System.Windows.Media.Imaging.TiffCompressOption.Lzw;
+                App.Field<MDFileFormatForm>("FileFormatForm").pixelType = NTwain.Data.PixelType.RGB;
+            });
+            FormatSettings(form =>
+            {
+                Assert.Equal(4, Convert.ToInt32(Get<ComboBox>(form, "pdfCompressionComboBox").SelectedValue));
+                Assert.False(Get<TrackBar>(form, "pdfJPEGQualityTrackBar").Enabled);
+                Assert.Equal(System.Windows.Media.Imaging.TiffCompressOption.Lzw, Get<ComboBox>(form, "tiffCompressionComboBox").SelectedValue);
+            });
+            App.Ui(f =>
+            {
+                Settings.Default.FILEFORMAT_PDF_RGBEncodingValue = 0x20;
+                Settings.Default.FILEFORMAT_TIFF_RGBEncodingValue = (int)System.Windows.Media.Imaging.TiffCompressOption.None;
+            });
         }
 
         static T Get<T>(object form, string name)
