@@ -356,9 +356,6 @@ namespace GartaVan
                 Settings.Default.MAIN_ScanAdvanced = 0;
 
                 int prevScanType = (int)scanType;
-                // prevScanType is forced to 0, so after the preview scanType becomes (SCAN_TYPE)0,
-                // not the type in use before.
-                prevScanType = 0;
 
                 // Writes the zeroed scan modes to scanarg.dat for the preview. They are written
                 // again after the restore below.
@@ -401,7 +398,7 @@ namespace GartaVan
                 TWOneValue autoScanVal = new TWOneValue();
                 // One page is transferred for the preview.
                 autoScanVal.Item = 1;
-                autoScanVal.ItemType = NTwain.Data.ItemType.Fix32;
+                autoScanVal.ItemType = NTwain.Data.ItemType.Int16;
                 using (TWCapability autoScan = new TWCapability(CapabilityId.CapXferCount, autoScanVal))
                     result = ntwain.CurrentSource.DGControl.Capability.Set(autoScan);
 

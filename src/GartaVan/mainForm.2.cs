@@ -484,10 +484,12 @@ namespace GartaVan
 								MemoryStream memoryStream = new MemoryStream();
 								param.image.Save(memoryStream, imageCodecInfo, ep);
 
-								FileStream fileStream = new FileStream(param.saveFilePath, FileMode.Create);
-								memoryStream.WriteTo(fileStream);
-								memoryStream.Close();
-								fileStream.Close();
+								using (FileStream fileStream = new FileStream(param.saveFilePath, FileMode.Create))
+								{
+									memoryStream.WriteTo(fileStream);
+									memoryStream.Close();
+									fileStream.Close();
+								}
 							}
 						}
 						else
@@ -508,14 +510,16 @@ namespace GartaVan
 								param.image.HorizontalResolution, param.image.VerticalResolution,
 								PixelFormats.Gray8, System.Windows.Media.Imaging.BitmapPalettes.Gray256, Data, bmpData.Stride);
 
-							FileStream fileStream = new FileStream(param.saveFilePath, FileMode.Create);
-							TiffBitmapEncoder tiff_bitmap = new TiffBitmapEncoder();
-							// WPF takes the same TiffCompressOption value that the GDI+ parameter
-							// was built from.
-							tiff_bitmap.Compression = FileFormatForm.GetTIFF_Compression();
-							tiff_bitmap.Frames.Add(BitmapFrame.Create(bmpSrc));
-							tiff_bitmap.Save(fileStream);
-							fileStream.Close();
+							using (FileStream fileStream = new FileStream(param.saveFilePath, FileMode.Create))
+							{
+								TiffBitmapEncoder tiff_bitmap = new TiffBitmapEncoder();
+								// WPF takes the same TiffCompressOption value that the GDI+ parameter
+								// was built from.
+								tiff_bitmap.Compression = FileFormatForm.GetTIFF_Compression();
+								tiff_bitmap.Frames.Add(BitmapFrame.Create(bmpSrc));
+								tiff_bitmap.Save(fileStream);
+								fileStream.Close();
+							}
 
 						}
 					}
@@ -543,12 +547,14 @@ namespace GartaVan
 							param.image.HorizontalResolution, param.image.VerticalResolution,
 							PixelFormats.BlackWhite, System.Windows.Media.Imaging.BitmapPalettes.BlackAndWhite, Data, bmpData.Stride);
 
-						FileStream fileStream = new FileStream(param.saveFilePath, FileMode.Create);
-						TiffBitmapEncoder tiff_bitmap = new TiffBitmapEncoder();
-						tiff_bitmap.Compression = FileFormatForm.GetTIFF_Compression();
-						tiff_bitmap.Frames.Add(BitmapFrame.Create(bmpSrc));
-						tiff_bitmap.Save(fileStream);
-						fileStream.Close();
+						using (FileStream fileStream = new FileStream(param.saveFilePath, FileMode.Create))
+						{
+							TiffBitmapEncoder tiff_bitmap = new TiffBitmapEncoder();
+							tiff_bitmap.Compression = FileFormatForm.GetTIFF_Compression();
+							tiff_bitmap.Frames.Add(BitmapFrame.Create(bmpSrc));
+							tiff_bitmap.Save(fileStream);
+							fileStream.Close();
+						}
 
 					}
 				}
@@ -589,14 +595,16 @@ namespace GartaVan
 
 						}
 
-						FileStream fileStream = new FileStream(param.saveFilePath, FileMode.Create);
-						JpegBitmapEncoder jpg_bitmap = new JpegBitmapEncoder();
-						// JpegBitmapEncoder.QualityLevel accepts only 1 to 100, so a stored
-						// quality of 0 is raised to 1 instead of throwing.
-						jpg_bitmap.QualityLevel = (int)FileFormatForm.GetJPEG_Quality() == 0 ? 1 : (int)FileFormatForm.GetJPEG_Quality();
-						jpg_bitmap.Frames.Add(BitmapFrame.Create(bmpSrc));
-						jpg_bitmap.Save(fileStream);
-						fileStream.Close();
+						using (FileStream fileStream = new FileStream(param.saveFilePath, FileMode.Create))
+						{
+							JpegBitmapEncoder jpg_bitmap = new JpegBitmapEncoder();
+							// JpegBitmapEncoder.QualityLevel accepts only 1 to 100, so a stored
+							// quality of 0 is raised to 1 instead of throwing.
+							jpg_bitmap.QualityLevel = (int)FileFormatForm.GetJPEG_Quality() == 0 ? 1 : (int)FileFormatForm.GetJPEG_Quality();
+							jpg_bitmap.Frames.Add(BitmapFrame.Create(bmpSrc));
+							jpg_bitmap.Save(fileStream);
+							fileStream.Close();
+						}
 					}
 				}
 				else if (!isLargePaper

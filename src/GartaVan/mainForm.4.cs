@@ -263,23 +263,25 @@ namespace GartaVan
 
             if (File.Exists(settingFilePath))
             {
-                BinaryReader settingBR = new BinaryReader(File.Open(settingFilePath, FileMode.Open));
-                // The header is read only to move the stream past it.
-                byte[] unicodeHeader = settingBR.ReadBytes(MDUtilities.SettingHeaderSize);
-                gButtonSetting.wButton = settingBR.ReadUInt16();
-                // 128 bytes holds 64 UTF-16 characters.
-                gButtonSetting.szLabel = settingBR.ReadBytes(128);
-                string getStr = Encoding.Unicode.GetString(gButtonSetting.szLabel);
-                gButtonSetting.wFunction = settingBR.ReadUInt16();
-                gButtonSetting.stScantoSetting = (SD_ScanToSetting)MDUtilities.GetButtonScanFunctionStrcut(settingBR, MDUtilities.ScanToSettingSize, FunctionTypes.ScanTo);
-                gButtonSetting.stCopySetting = (SD_CopySetting)MDUtilities.GetButtonScanFunctionStrcut(settingBR, MDUtilities.CopySettingSize, FunctionTypes.Copy);
-                gButtonSetting.stEmailSetting = (SD_EmailSetting)MDUtilities.GetButtonScanFunctionStrcut(settingBR, MDUtilities.EmailSettingSize, FunctionTypes.Email);
-                gButtonSetting.stOCRSetting = (SD_OCRSetting)MDUtilities.GetButtonScanFunctionStrcut(settingBR, MDUtilities.OCRSettingSize, FunctionTypes.OCR);
-                gButtonSetting.stIDCardIdentifySetting = (SD_IDCardIdentifySetting)MDUtilities.GetButtonScanFunctionStrcut(settingBR, MDUtilities.IDCardIdentifySettingSize, FunctionTypes.IDCardIdentify);
-                gButtonSetting.stCardScanSetting = (SD_CardScanSetting)MDUtilities.GetButtonScanFunctionStrcut(settingBR, MDUtilities.CardScanSettingSize, FunctionTypes.CardScan);
-                gButtonSetting.dwModeCode = settingBR.ReadUInt32();
-                gButtonSetting.stMultiDataStream = (SD_MultiDataStream)MDUtilities.GetButtonScanFunctionStrcut(settingBR, MDUtilities.MultiDataStreamSize, FunctionTypes.MultiDataStream);
-                settingBR.Close();
+                using (BinaryReader settingBR = new BinaryReader(File.Open(settingFilePath, FileMode.Open)))
+                {
+                    // The header is read only to move the stream past it.
+                    byte[] unicodeHeader = settingBR.ReadBytes(MDUtilities.SettingHeaderSize);
+                    gButtonSetting.wButton = settingBR.ReadUInt16();
+                    // 128 bytes holds 64 UTF-16 characters.
+                    gButtonSetting.szLabel = settingBR.ReadBytes(128);
+                    string getStr = Encoding.Unicode.GetString(gButtonSetting.szLabel);
+                    gButtonSetting.wFunction = settingBR.ReadUInt16();
+                    gButtonSetting.stScantoSetting = (SD_ScanToSetting)MDUtilities.GetButtonScanFunctionStrcut(settingBR, MDUtilities.ScanToSettingSize, FunctionTypes.ScanTo);
+                    gButtonSetting.stCopySetting = (SD_CopySetting)MDUtilities.GetButtonScanFunctionStrcut(settingBR, MDUtilities.CopySettingSize, FunctionTypes.Copy);
+                    gButtonSetting.stEmailSetting = (SD_EmailSetting)MDUtilities.GetButtonScanFunctionStrcut(settingBR, MDUtilities.EmailSettingSize, FunctionTypes.Email);
+                    gButtonSetting.stOCRSetting = (SD_OCRSetting)MDUtilities.GetButtonScanFunctionStrcut(settingBR, MDUtilities.OCRSettingSize, FunctionTypes.OCR);
+                    gButtonSetting.stIDCardIdentifySetting = (SD_IDCardIdentifySetting)MDUtilities.GetButtonScanFunctionStrcut(settingBR, MDUtilities.IDCardIdentifySettingSize, FunctionTypes.IDCardIdentify);
+                    gButtonSetting.stCardScanSetting = (SD_CardScanSetting)MDUtilities.GetButtonScanFunctionStrcut(settingBR, MDUtilities.CardScanSettingSize, FunctionTypes.CardScan);
+                    gButtonSetting.dwModeCode = settingBR.ReadUInt32();
+                    gButtonSetting.stMultiDataStream = (SD_MultiDataStream)MDUtilities.GetButtonScanFunctionStrcut(settingBR, MDUtilities.MultiDataStreamSize, FunctionTypes.MultiDataStream);
+                    settingBR.Close();
+                }
                 return true;
             }
             else

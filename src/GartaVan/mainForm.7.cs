@@ -145,10 +145,11 @@ namespace GartaVan
                 }
                 else
                 {
-                    if (args.Length > 0)
+                    if (args.Length > 2)
                     {
                         // Launch options are read from args[1] (the action) and args[2] (the
-                        // settings file name). args[0] is not used.
+                        // settings file name). args[0] is not used; a start with fewer
+                        // arguments is a manual one.
                         Log.Write(string.Format("MainForm : args[1] = {0}, args[2] = {1}", args[1], args[2]));
                         if (args[1].Equals("Scan"))
                         {

@@ -50,17 +50,16 @@ namespace GartaVan
                         System.Drawing.Imaging.EncoderParameters encoderParameters = new System.Drawing.Imaging.EncoderParameters(1);
                         System.Drawing.Imaging.Encoder myEncoder = System.Drawing.Imaging.Encoder.Compression;
                         System.Drawing.Imaging.EncoderParameter myEncoderParameter = null;
-                        // Only None and Lzw map to a GDI+ compression value; any other option
-                        // leaves the parameter null and the encoder uses its default compression.
+                        // Only Lzw is kept for a colour page; any other option (a black-and-white
+                        // one, when the scanner is set to BW) writes it uncompressed, as a scan does.
                         switch (FileFormatForm.GetTIFF_Compression())
                         {
                             case System.Windows.Media.Imaging.TiffCompressOption.None:
+                            default:
                                 myEncoderParameter = new System.Drawing.Imaging.EncoderParameter(myEncoder, (long)EncoderValue.CompressionNone);
                                 break;
                             case System.Windows.Media.Imaging.TiffCompressOption.Lzw:
                                 myEncoderParameter = new System.Drawing.Imaging.EncoderParameter(myEncoder, (long)EncoderValue.CompressionLZW);
-                                break;
-                            default:
                                 break;
                         }
                         encoderParameters.Param[0] = myEncoderParameter;
@@ -275,8 +274,8 @@ namespace GartaVan
         }
 
         /// <summary>
-        /// Runs on a background thread, yet it draws into the thumbnail image lists and calls
-        /// Refresh on the list view directly.
+        /// Runs on a background thread: the files are copied there, and the thumbnail image lists
+        /// and the list view are changed on the UI thread.
         /// </summary>
         private void cloudTask(System.Collections.ArrayList cloudItemsArray)
         {
@@ -292,23 +291,28 @@ namespace GartaVan
                     // item.
                     System.IO.File.Copy(sourcePath, destPath, false);
 
-                    System.Drawing.Image overlayImage = Properties.Resources.Cloud;
+                    Invoke(new MethodInvoker(() =>
+                    {
+                        System.Drawing.Image overlayImage = Properties.Resources.Cloud;
 
-                    // Thumbnail images are indexed at item.Index + 1, so image slot i + 1 belongs
-                    // to list item i. Example: item 0 uses image 1.
-                    System.Drawing.Image largeThumbnail = jThumbnailView.LargeImageList.Images[item.Index + 1];
-                    System.Drawing.Graphics largeGraphicsObject = System.Drawing.Graphics.FromImage(largeThumbnail);
-                    // Stamps the cloud icon onto the thumbnail at 22x22 for the large view and
-                    // 16x16 for the small one, then writes the image back into the list.
-                    largeGraphicsObject.DrawImage(overlayImage, 1, 1, 22, 22);
-                    jThumbnailView.LargeImageList.Images[item.Index + 1] = largeThumbnail;
+                        // Thumbnail images are indexed at item.Index + 1, so image slot i + 1 belongs
+                        // to list item i. Example: item 0 uses image 1.
+                        System.Drawing.Image largeThumbnail = jThumbnailView.LargeImageList.Images[item.Index + 1];
+                        System.Drawing.Graphics largeGraphicsObject = System.Drawing.Graphics.FromImage(largeThumbnail);
+                        // Stamps the cloud icon onto the thumbnail at 22x22 for the large view and
+                        // 16x16 for the small one, then writes the image back into the list.
+                        largeGraphicsObject.DrawImage(overlayImage, 1, 1, 22, 22);
+                        largeGraphicsObject.Dispose();
+                        jThumbnailView.LargeImageList.Images[item.Index + 1] = largeThumbnail;
 
-                    System.Drawing.Image smallThumbnail = jThumbnailView.SmallImageList.Images[item.Index + 1];
-                    System.Drawing.Graphics smallGraphicsObject = System.Drawing.Graphics.FromImage(smallThumbnail);
-                    smallGraphicsObject.DrawImage(overlayImage, 1, 1, 16, 16);
-                    jThumbnailView.SmallImageList.Images[item.Index + 1] = smallThumbnail;
+                        System.Drawing.Image smallThumbnail = jThumbnailView.SmallImageList.Images[item.Index + 1];
+                        System.Drawing.Graphics smallGraphicsObject = System.Drawing.Graphics.FromImage(smallThumbnail);
+                        smallGraphicsObject.DrawImage(overlayImage, 1, 1, 16, 16);
+                        smallGraphicsObject.Dispose();
+                        jThumbnailView.SmallImageList.Images[item.Index + 1] = smallThumbnail;
 
-                    jThumbnailView.Refresh();
+                        jThumbnailView.Refresh();
+                    }));
                 }
                 catch (Exception ex)
                 {
@@ -424,7 +428,7 @@ namespace GartaVan
             }
             catch (Exception exp)
             {
-                Console.WriteLine(exp.Message);
+                MessageBox.Show(this, exp.Message, MDUtilities.twainAPName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             #endregion
 

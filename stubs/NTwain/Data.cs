@@ -15,6 +15,7 @@ namespace NTwain.Data
     public enum ItemType : ushort
     {
         Int8 = 0,
+        Int16 = 1,
         UInt8 = 3,
         Bool = 6,
         Fix32 = 7
