@@ -184,6 +184,7 @@ namespace GartaVan
                                 else if (imageBitmap.PixelFormat == PixelFormat.Format1bppIndexed)
                                     pdfExportParams.PictureCompressionParams.BwPictureFormats
                                 = Properties.Settings.Default.OCR_PDF_BWEncodingValue;
+                                imageBitmap.Dispose();
                             }
                         }
                     }
@@ -290,6 +291,7 @@ namespace GartaVan
                                 else if (imageBitmap.PixelFormat == PixelFormat.Format1bppIndexed)
                                     pdfExportParams.PictureCompressionParams.BwPictureFormats
                                 = Properties.Settings.Default.OCR_PDF_BWEncodingValue;
+                                imageBitmap.Dispose();
                             }
                         }
                     }
@@ -646,6 +648,7 @@ namespace GartaVan
                         form.Close();
                     }
                 }
+                form.Dispose();
             }
             else //just need to check first page barcode value, it can judgment of return rule.
             {
