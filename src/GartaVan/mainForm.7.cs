@@ -148,8 +148,8 @@ namespace GartaVan
                     if (args.Length > 2)
                     {
                         // Launch options are read from args[1] (the action) and args[2] (the
-                        // settings file name). args[0] is not used; a start with fewer
-                        // arguments is a manual one.
+                        // settings file name). args[0] is not used; with fewer than three
+                        // arguments no launch option is read.
                         Log.Write(string.Format("MainForm : args[1] = {0}, args[2] = {1}", args[1], args[2]));
                         if (args[1].Equals("Scan"))
                         {
