@@ -467,9 +467,9 @@ namespace GartaVan
             else if (parentForm.btn_Status == BTNSTATUS.BTNSTATUS_SCAN)
             {
                 // When the window was opened with SCAN_TYPE.NONE in scan-button mode, it rescans
-                // only when wFunction is 3 and results are saved as one file. Otherwise pressing
+                // only for an OCR button whose results are saved as one file. Otherwise pressing
                 // Continue only hides the window.
-                if (parentForm.gButtonSetting.wFunction == 3 && parentForm.gButtonSetting.stOCRSetting.bSaveasOneFile)
+                if ((FunctionTypes)parentForm.gButtonSetting.wFunction == FunctionTypes.OCR && parentForm.gButtonSetting.stOCRSetting.bSaveasOneFile)
                     parentForm.normalScanHandle();
             }
         }
@@ -552,11 +552,11 @@ namespace GartaVan
                 this.DialogResult = DialogResult.OK;
 
             #region postProcessMPTO and multipage processing for TIFF or PDF output
-            // Runs when MAIN_FileFormatIndex is 6 and there are pages to finish: a
-            // multipagesBitmap or a non-empty sortFileList. Index 4 is handled by the next branch.
+            // Runs for multi-page TIFF when there are pages to finish: a multipagesBitmap or a
+            // non-empty sortFileList. Multi-page PDF is handled by the next branch.
             // The same index values must be kept wherever MAIN_FileFormatIndex is set, or closing
             // this window will skip finishing the output file.
-            if (Properties.Settings.Default.MAIN_FileFormatIndex == 6 && (parentForm.multipagesBitmap != null || parentForm.sortFileList.Count > 0))
+            if (Properties.Settings.Default.MAIN_FileFormatIndex == (int)FILE_FORMAT.TIFFMP && (parentForm.multipagesBitmap != null || parentForm.sortFileList.Count > 0))
             {
                 parentForm.isRepeatOrAutoScanCompleted = true;
 
@@ -577,7 +577,7 @@ namespace GartaVan
                 MDUtilities.barcodeString = string.Empty;
 
             }
-            else if (Properties.Settings.Default.MAIN_FileFormatIndex == 4 && (parentForm.imagesQueue.Count > 0 || parentForm.sortFileList.Count > 0))
+            else if (Properties.Settings.Default.MAIN_FileFormatIndex == (int)FILE_FORMAT.PDFMP && (parentForm.imagesQueue.Count > 0 || parentForm.sortFileList.Count > 0))
             {
                 parentForm.isRepeatOrAutoScanCompleted = true;
                 parentForm.pdfMultipagesProcessing();
@@ -588,7 +588,7 @@ namespace GartaVan
             #endregion
             else if (parentForm.btn_Status == BTNSTATUS.BTNSTATUS_SCAN)
             {
-                if (parentForm.gButtonSetting.wFunction == 3 && parentForm.gButtonSetting.stOCRSetting.bSaveasOneFile)
+                if ((FunctionTypes)parentForm.gButtonSetting.wFunction == FunctionTypes.OCR && parentForm.gButtonSetting.stOCRSetting.bSaveasOneFile)
                 {
                     parentForm.postProcessMPTO();
                 }

@@ -196,11 +196,11 @@ namespace GartaVan
         /// </summary>
         private void SetFileNamingSuffixStep()
         {
-            // Format indexes 4 and 6 are the multi-page formats; with scan mode 3 the suffix
-            // advances by 2 per scan instead of 1.
-            bool isMultiPage = (Properties.Settings.Default.MAIN_FileFormatIndex == 4) || (Properties.Settings.Default.MAIN_FileFormatIndex == 6);
-            bool isARial = Properties.Settings.Default.MAIN_ScanModeIndex == 3;
-            if (isMultiPage && isARial)
+            // With a multi-page format in software duplex mode the suffix advances by 2 per scan
+            // instead of 1.
+            bool isMultiPage = (Properties.Settings.Default.MAIN_FileFormatIndex == (int)FILE_FORMAT.PDFMP) || (Properties.Settings.Default.MAIN_FileFormatIndex == (int)FILE_FORMAT.TIFFMP);
+            bool isSoftDuplex = Properties.Settings.Default.MAIN_ScanModeIndex == (int)SCAN_MODE.SOFT_DUPLEX_SCAN;
+            if (isMultiPage && isSoftDuplex)
                 FileNamingForm.SuffixStep = 2;
             else
                 FileNamingForm.SuffixStep = 1;

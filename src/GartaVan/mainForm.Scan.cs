@@ -149,7 +149,7 @@ namespace GartaVan
             {
                 scanType = SCAN_TYPE.NORMAL;
                 // A button OCR job saved as one file asks Continue/Done after each pass.
-                if (btn_Status == BTNSTATUS.BTNSTATUS_SCAN && gButtonSetting.wFunction == 0x03 && gButtonSetting.stOCRSetting.bSaveasOneFile)
+                if (btn_Status == BTNSTATUS.BTNSTATUS_SCAN && (FunctionTypes)gButtonSetting.wFunction == FunctionTypes.OCR && gButtonSetting.stOCRSetting.bSaveasOneFile)
                     utilitySettingForm = new UtilityForm(this, SCAN_TYPE.NONE);
                 startScanPass(mode);
             }

@@ -66,10 +66,10 @@ namespace GartaVan
                 if (scanType == SCAN_TYPE.BOOK_AUTO || scanType == SCAN_TYPE.BOOK_REPEAT)
                     isRepeatOrAutoScanCompleted = true;
 
-                // Formats 4 and 6 write one multi-page file per session, so the next session needs
+                // Multi-page formats write one file per session, so the next session needs
                 // the next suffix. For example, suffix 5 becomes 6.
-                if (Settings.Default.MAIN_FileFormatIndex == 6 ||
-                        Settings.Default.MAIN_FileFormatIndex == 4)
+                if (Settings.Default.MAIN_FileFormatIndex == (int)FILE_FORMAT.TIFFMP ||
+                        Settings.Default.MAIN_FileFormatIndex == (int)FILE_FORMAT.PDFMP)
                 {
                     FileNamingForm.SetMethodCurrentSuffix((FILENAMINGMETHOD)Settings.Default.MAIN_FileNamingMethodIndex, suffix + 1);
                     //update counting num
@@ -355,7 +355,7 @@ namespace GartaVan
                 int nScanAutoMode = Settings.Default.MAIN_ScanAdvanced;
                 Settings.Default.MAIN_ScanAdvanced = 0;
 
-                int prevScanType = (int)scanType;
+                SCAN_TYPE prevScanType = scanType;
 
                 // Writes the zeroed scan modes to scanarg.dat for the preview. They are written
                 // again after the restore below.
@@ -427,7 +427,7 @@ namespace GartaVan
                 #region 盤點後回復原本使用者設定的 Scan Mode
                 Settings.Default.MAIN_ScanModeIndex = nScanMode;
                 Settings.Default.MAIN_ScanAdvanced = nScanAutoMode;
-                scanType = (SCAN_TYPE)prevScanType;
+                scanType = prevScanType;
                 SaveUISettingsToFile(btnArgs2);
                 #endregion
 
@@ -495,13 +495,12 @@ namespace GartaVan
                 Args.nSuffix = 0;
             }
 
-            // Formats 4 and 6 are the ones this code treats as multi-page. BookScan uses the same
-            // pair when it advances the suffix.
-            if (Settings.Default.MAIN_FileFormatIndex == 4 ||
-                    Settings.Default.MAIN_FileFormatIndex == 6)
-                Args.bScanIsMultiPage = (Int16)1;
+            // BookScan uses the same pair of multi-page formats when it advances the suffix.
+            if (Settings.Default.MAIN_FileFormatIndex == (int)FILE_FORMAT.PDFMP ||
+                    Settings.Default.MAIN_FileFormatIndex == (int)FILE_FORMAT.TIFFMP)
+                Args.bScanIsMultiPage = 1;
             else
-                Args.bScanIsMultiPage = (Int16)0;
+                Args.bScanIsMultiPage = 0;
 
             ASCIIEncoding enc = new ASCIIEncoding();
             Args.sBtnScanSetting = new byte[256];
@@ -513,9 +512,9 @@ namespace GartaVan
             // When FileNamingForm is null, bGetBarCodeFrame keeps its default of 0.
             if (FileNamingForm != null)
             {
-                // Method index 3 is also the index that shows the barcode frame button in the file
-                // naming settings. A barcode sub-folder needs the frame as well.
-                if (Settings.Default.MAIN_FileNamingMethodIndex == 3 || FileNamingForm.subFolderCheckBox.Checked)
+                // The barcode method also shows the barcode frame button in the file naming
+                // settings. A barcode sub-folder needs the frame as well.
+                if (Settings.Default.MAIN_FileNamingMethodIndex == (int)FILENAMINGMETHOD.BARCODE || FileNamingForm.subFolderCheckBox.Checked)
                     Args.bGetBarCodeFrame = 1;
                 else
                     Args.bGetBarCodeFrame = 0;
@@ -838,7 +837,7 @@ namespace GartaVan
             // Tab indexes must match the FILENAMINGMETHOD values, because the selected tab index
             // is stored and cast straight to the enum.
             FileNamingForm.namingMethodTabControl.SelectTab(Settings.Default.MAIN_FileNamingMethodIndex);
-            if (Settings.Default.MAIN_FileNamingMethodIndex == 3)
+            if (Settings.Default.MAIN_FileNamingMethodIndex == (int)FILENAMINGMETHOD.BARCODE)
                 FileNamingForm.barcodeFrameButton.Show();
             else
                 FileNamingForm.barcodeFrameButton.Hide();

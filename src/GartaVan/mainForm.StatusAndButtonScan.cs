@@ -368,8 +368,8 @@ namespace GartaVan
                     }
 
                     OCRSettingsForm.SetFileFormat((OCR_FILEFORMAT)gButtonSetting.stOCRSetting.wFileFormat);
-                    // The export mode is applied only when wFileFormat is 1.
-                    if (gButtonSetting.stOCRSetting.wFileFormat == 1)
+                    // The export mode is applied only when the OCR file format is PDF.
+                    if ((OCR_FILEFORMAT)gButtonSetting.stOCRSetting.wFileFormat == OCR_FILEFORMAT.PDF)
                     {
                         OCRSettingsForm.SetPDF_ExportMode(gButtonSetting.stOCRSetting.wPDFExportMode);
                     }
@@ -470,12 +470,12 @@ namespace GartaVan
             value.ItemType = ItemType.UInt8;
 
             ReturnCode rc = ReturnCode.Failure;
-            using (var cap = new TWCapability((CapabilityId)0x83FE, value))
+            using (var cap = new TWCapability(MICapability.CAP_AUTOSNAP, value))
                 rc = ntwain.CurrentSource.DGControl.Capability.MiiSetCurrent(cap);
 
             // Each of these checks only clears appendAB and never sets it, so any one of them is
             // enough to turn it off, whatever their order.
-            if (gButtonSetting.wFunction == 5)
+            if ((FunctionTypes)gButtonSetting.wFunction == FunctionTypes.CardScan)
                 FileNamingForm.appendABCheckBox.CheckState = CheckState.Unchecked;
 
             if (!gButtonSetting.stMultiDataStream.bIsMultiDataStream)
@@ -488,7 +488,7 @@ namespace GartaVan
                 FileNamingForm.appendABCheckBox.CheckState = CheckState.Unchecked;
 
             FileNamingForm.seq_NumberLengthUpDown.Value = 5;
-            Settings.Default.MAIN_FileNamingMethodIndex = 0;
+            Settings.Default.MAIN_FileNamingMethodIndex = (int)FILENAMINGMETHOD.SEQUENTIAL;
             sequentialMenuItem.PerformClick();
             
         }
@@ -726,12 +726,10 @@ namespace GartaVan
                 IntPtr buttonId = m.WParam;
                 switch (buttonId.ToInt32())
                 {
-                    // 1000 and 1001 must equal HelpSysMenuID and AboutSysMenuID as used in
-                    // OnHandleCreated.
-                    case 1000:
+                    case HelpSysMenuID:
                         buttonHelp_Click();
                         break;
-                    case 1001:
+                    case AboutSysMenuID:
                         buttonAbout_Click();
                         break;
                 }

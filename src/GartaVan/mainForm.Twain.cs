@@ -49,7 +49,7 @@ namespace GartaVan
                     bookScanMenuItem.Enabled = !bFeederEnabled;
                     // For a business card button scan, duplex is turned off unless even pages are
                     // kept.
-                    if (btn_Status == BTNSTATUS.BTNSTATUS_SCAN && gButtonSetting.wFunction == 5 && !gButtonSetting.stCardScanSetting.bRetainEvenPages)            //Business card scanning
+                    if (btn_Status == BTNSTATUS.BTNSTATUS_SCAN && (FunctionTypes)gButtonSetting.wFunction == FunctionTypes.CardScan && !gButtonSetting.stCardScanSetting.bRetainEvenPages)
                         Properties.Settings.Default.SCANNER_bDuplex = false;
 
                     // bScanSetup separates the end of a setup session from the end of a real scan.
@@ -57,13 +57,13 @@ namespace GartaVan
                     // removed blank pages.
                     if (bScanSetup)
                     {
-                        Properties.Settings.Default.SCANNER_bCombineImage = Convert.ToBoolean(MiiGetCapabilityOneValue((CapabilityId)0x83FA));   //Image Stitch
-                        Properties.Settings.Default.SCANNER_nDataStreamTypes = Convert.ToInt32(MiiGetCapabilityOneValue((CapabilityId)0x8428));    //Separarate Front & Back Pages
+                        Properties.Settings.Default.SCANNER_bCombineImage = Convert.ToBoolean(MiiGetCapabilityOneValue(MICapability.DEVICE_COMBINE_IMAGE));
+                        Properties.Settings.Default.SCANNER_nDataStreamTypes = Convert.ToInt32(MiiGetCapabilityOneValue(MICapability.DEVICE_DATA_STREAM_TYPES));
                         FileNamingForm.StreamTypesChanged();
                         // Soft duplex needs both auto-feed mode and the feeder. If the saved mode
                         // is soft duplex but the device no longer allows it, the mode drops to
                         // normal.
-                        softDuplexScanMenuItem.Enabled = (bAutoFeedMode && bFeederEnabled) ? true : false;
+                        softDuplexScanMenuItem.Enabled = bAutoFeedMode && bFeederEnabled;
                         if (Properties.Settings.Default.MAIN_ScanModeIndex == (int)SCAN_MODE.SOFT_DUPLEX_SCAN && !softDuplexScanMenuItem.Enabled)
                         {
                             Properties.Settings.Default.MAIN_ScanModeIndex = (int)SCAN_MODE.NORMAL_SCAN;
@@ -86,9 +86,9 @@ namespace GartaVan
                                     break;
                             }
                         }
-                        autoScanMenuItem.Enabled = autoScanMenuItem.Visible = Convert.ToBoolean(MiiGetCapabilityOneValue((CapabilityId)0x8429));
-                        HallSensorMenuItem.Enabled = HallSensorMenuItem.Visible = Convert.ToBoolean(MiiGetCapabilityOneValue((CapabilityId)0x845C));
-                        AutoCoverSensorMenuItem.Enabled = AutoCoverSensorMenuItem.Visible = Convert.ToBoolean(MiiGetCapabilityOneValue((CapabilityId)0x845F));
+                        autoScanMenuItem.Enabled = autoScanMenuItem.Visible = Convert.ToBoolean(MiiGetCapabilityOneValue(MICapability.DEVICE_HAVE_ASSL));
+                        HallSensorMenuItem.Enabled = HallSensorMenuItem.Visible = Convert.ToBoolean(MiiGetCapabilityOneValue(MICapability.DEVICE_HAVE_HALL_SENSOR));
+                        AutoCoverSensorMenuItem.Enabled = AutoCoverSensorMenuItem.Visible = Convert.ToBoolean(MiiGetCapabilityOneValue(MICapability.DEVICE_HAVE_AUTO_COVER_SENSOR));
                         // Only the first checked-but-now-unavailable option is cleared here. Each
                         // branch resets MAIN_ScanAdvanced to None and refreshes the scan-mode
                         // status block.
@@ -215,8 +215,7 @@ namespace GartaVan
                     // cover sensor, and MAIN_ScanAdvanced is kept matching the checked item.
                     if (autoScanMenuItem.Enabled && bScanSetup)
                     {
-                        Int16 value = Convert.ToInt16(MiiGetCapabilityOneValue((CapabilityId)0x83FE));  //Scan Mode
-                        autoScanMenuItem.Checked = value == 1 ? true : false;
+                        autoScanMenuItem.Checked = MiiGetCapabilityOneValue(MICapability.CAP_AUTOSNAP) == 1;
 
                         if (autoScanMenuItem.Checked)
                         {
@@ -233,8 +232,7 @@ namespace GartaVan
                     }
                     else if (HallSensorMenuItem.Enabled && bScanSetup)
                     {
-                        int value = MiiGetCapabilityOneValue((CapabilityId)0x83FE);  //Scan Mode
-                        HallSensorMenuItem.Checked = value == 2 ? true : false;
+                        HallSensorMenuItem.Checked = MiiGetCapabilityOneValue(MICapability.CAP_AUTOSNAP) == 2;
 
                         if (HallSensorMenuItem.Checked)
                         {
@@ -251,8 +249,7 @@ namespace GartaVan
                     }
                     else if (AutoCoverSensorMenuItem.Enabled && bScanSetup)
                     {
-                        int value = MiiGetCapabilityOneValue((CapabilityId)0x83FE);  //Scan Mode
-                        AutoCoverSensorMenuItem.Checked = value == 3 ? true : false;
+                        AutoCoverSensorMenuItem.Checked = MiiGetCapabilityOneValue(MICapability.CAP_AUTOSNAP) == 3;
 
                         if (AutoCoverSensorMenuItem.Checked)
                         {
@@ -277,7 +274,7 @@ namespace GartaVan
                             if (Properties.Settings.Default.MAIN_FileFormatIndex != (int)FILE_FORMAT.PDFMP &&
                                 Properties.Settings.Default.MAIN_FileFormatIndex != (int)FILE_FORMAT.TIFFMP)
                             {
-                                if (gButtonSetting.wFunction == 0x03 && gButtonSetting.stOCRSetting.bSaveasOneFile)
+                                if ((FunctionTypes)gButtonSetting.wFunction == FunctionTypes.OCR && gButtonSetting.stOCRSetting.bSaveasOneFile)
                                 {
                                     if (utilitySettingForm != null)
                                         utilitySettingForm.Show();
@@ -440,8 +437,8 @@ namespace GartaVan
                     // Automatic suffix reset applies to one pass only and is cleared at its end.
                     FileNamingForm.IsAutoResetSuffix = false;
 
-                    // One-pass scanning does not bring the main window to the front.
-                    if (Properties.Settings.Default.MAIN_ScanModeIndex != 1)
+                    // Book scanning does not bring the main window to the front.
+                    if (Properties.Settings.Default.MAIN_ScanModeIndex != (int)SCAN_MODE.BOOK_SCAN)
                     {
                         Activate();
                     }
@@ -488,7 +485,7 @@ namespace GartaVan
                             if (Properties.Settings.Default.MAIN_FileFormatIndex != (int)FILE_FORMAT.PDFMP &&
                                 Properties.Settings.Default.MAIN_FileFormatIndex != (int)FILE_FORMAT.TIFFMP)
                             {
-                                if (gButtonSetting.wFunction == 0x03 && gButtonSetting.stOCRSetting.bSaveasOneFile)
+                                if ((FunctionTypes)gButtonSetting.wFunction == FunctionTypes.OCR && gButtonSetting.stOCRSetting.bSaveasOneFile)
                                 {
                                     if (utilitySettingForm != null)
                                         utilitySettingForm.Show();
