@@ -50,12 +50,12 @@ namespace GartaVan
             barcodeComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
             // Calculate the text size that will be display in combo box.
             // Hard Code the text size to see whether the buttons will fit into the form.
-            SizeF fileProtectStringSize = this.CreateGraphics().MeasureString("123456789012345", barcodeComboBox.Font);
+            SizeF sampleBarcodeSize = this.CreateGraphics().MeasureString("123456789012345", barcodeComboBox.Font);
             // Make the combo box large enough to display text.
-            barcodeComboBox.Width = (int)fileProtectStringSize.Width + EXTEND_BUTTON_WIDTH;
+            barcodeComboBox.Width = (int)sampleBarcodeSize.Width + EXTEND_BUTTON_WIDTH;
             // A DropDownList combo box ignores most height values and sizes itself to its font, so
             // this line may have no visible effect.
-            barcodeComboBox.Height = (int)fileProtectStringSize.Height + EXTEND_BUTTON_HEIGHT;
+            barcodeComboBox.Height = (int)sampleBarcodeSize.Height + EXTEND_BUTTON_HEIGHT;
             // Place combo box centered below the description
             barcodeComboBox.Location = new Point(Width / 2 - barcodeComboBox.Width / 2,
                                                  descriptionLabel.Height + CONTROL_SPACING);

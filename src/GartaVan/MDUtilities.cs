@@ -417,7 +417,7 @@ namespace GartaVan
         /// the SD_* struct for type. Any other FunctionTypes value returns null. If the stream
         /// holds fewer bytes, ReadBytes returns a shorter array.
         /// </summary>
-        public static object GetButtonScanFunctionStrcut(System.IO.BinaryReader br, int sizeOfBytes, FunctionTypes type)
+        public static object GetButtonScanFunctionStruct(System.IO.BinaryReader br, int sizeOfBytes, FunctionTypes type)
         {
             byte[] bytes = br.ReadBytes(sizeOfBytes);
             IntPtr buf = Marshal.AllocHGlobal(bytes.Length);

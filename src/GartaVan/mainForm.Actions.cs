@@ -103,7 +103,7 @@ namespace GartaVan
                 paths.Add(item.Tag.ToString());
             foreach (string path in paths)
             {
-                checkExistFileInThumbnailViewOrNot(path);
+                removeFileFromThumbnailView(path);
                 try
                 {
                     if (removeFile)

@@ -377,14 +377,14 @@ namespace GartaVan
             progressbar.ShowMessage(MDLocalize.GetString("Msg_OCRProgress_Preparing"));
             ProcessingSettings pSettings = new ProcessingSettings();
             pSettings.FileFormat = FREngine.FileExportFormatEnum.FEF_TextUnicodeDefaults;
-            FREngine.TextExportParams tep = myOCR.engineLoader.Engine.CreateTextExportParams();
-            tep.EncodingType = FREngine.TextEncodingTypeEnum.TET_UTF16;
-            pSettings.ExportParams = tep;
+            FREngine.TextExportParams textExportParams = myOCR.engineLoader.Engine.CreateTextExportParams();
+            textExportParams.EncodingType = FREngine.TextEncodingTypeEnum.TET_UTF16;
+            pSettings.ExportParams = textExportParams;
 
             //OCR Language Setting
-            FREngine.LanguageDatabase textlang = myOCR.engineLoader.Engine.CreateLanguageDatabase();
+            FREngine.LanguageDatabase languageDatabase = myOCR.engineLoader.Engine.CreateLanguageDatabase();
             string ocr_lang = GetOCRLanguageName(TTSForm.GetLanguage());
-            pSettings.textLanguage = textlang.CreateCompoundTextLanguage(ocr_lang);
+            pSettings.textLanguage = languageDatabase.CreateCompoundTextLanguage(ocr_lang);
 
 
             // The text export goes into the image's own folder; the TTS step expects it at the

@@ -265,10 +265,10 @@ namespace GartaVan
 
 			softDuplexScanMenuItem.Visible = Convert.ToBoolean(MiiGetCapabilityOneValue(MICapability.DEVICE_HAVE_SOFTDUPLEX));
 			bool deviceHaveSoftDuplex = Convert.ToBoolean(MiiGetCapabilityOneValue(MICapability.DEVICE_HAVE_SOFTDUPLEX));
-			bool ADFHaveCapDup = Convert.ToBoolean(GetCapabilityOneValue(CapabilityId.CapFeederEnabled));
+			bool feederEnabled = Convert.ToBoolean(GetCapabilityOneValue(CapabilityId.CapFeederEnabled));
 			// Soft duplex is shown whenever the device has it, but it can be chosen only while
 			// CapFeederEnabled is also reported.
-			softDuplexScanMenuItem.Enabled = deviceHaveSoftDuplex && ADFHaveCapDup;
+			softDuplexScanMenuItem.Enabled = deviceHaveSoftDuplex && feederEnabled;
 			cardScanMenuItem.Enabled = cardScanMenuItem.Visible = Convert.ToBoolean(MiiGetCapabilityOneValue(MICapability.DEVICE_HAVE_CARDSCAN));
 			// This runs after the book, soft-duplex and card items are enabled. A saved mode the
 			// device cannot use therefore becomes normal scan before it is replayed.

@@ -187,13 +187,13 @@ namespace GartaVan
         {
             Log.Write("printButton_Click Start");
             List<string> files = GetCheckedFiles();
-            if (PD == null)
+            if (printDialog == null)
             {
-                PD = new PrintDialog();
-                PD.UseEXDialog = true;
+                printDialog = new PrintDialog();
+                printDialog.UseEXDialog = true;
             }
-            PD.Document = printHelper.printer;
-            if (files.Count > 0 && PD.ShowDialog(this) == DialogResult.OK)
+            printDialog.Document = printHelper.printer;
+            if (files.Count > 0 && printDialog.ShowDialog(this) == DialogResult.OK)
                 printFiles(files);
             Log.Write("printButton_Click End");
         }

@@ -189,15 +189,15 @@ namespace GartaVan
         /// post-processing and listed with its thumbnail. NativeData is freed when this returns,
         /// so everything that reads the DIB (the FIO writer) happens here.
         /// </summary>
-        private void NTwainDataTransfered(object sender, DataTransferredEventArgs e)
+        private void NTwainDataTransferred(object sender, DataTransferredEventArgs e)
         {
-            Log.Write("NTwainDataTransfered Start");
+            Log.Write("NTwainDataTransferred Start");
             // Escape only sets a flag; TransferReady then cancels the rest of the batch.
             if (isEscapePress)
                 _stopScan = true;
             if (e.NativeData == IntPtr.Zero)
             {
-                Log.Write("NTwainDataTransfered End (no data)");
+                Log.Write("NTwainDataTransferred End (no data)");
                 return;
             }
             // Blank pages of the earlier passes have been counted into the names by now.
@@ -278,7 +278,7 @@ namespace GartaVan
             if (thumbnail != null)
             {
                 // A file saved again under the same name replaces its old item.
-                checkExistFileInThumbnailViewOrNot(param.saveFilePath);
+                removeFileFromThumbnailView(param.saveFilePath);
                 List<bool> checkedItems = new List<bool>();
                 foreach (ListViewItem item in jThumbnailView.Items)
                     checkedItems.Add(item.Checked);
@@ -309,7 +309,7 @@ namespace GartaVan
                 _stopScan = true;
                 MessageBox.Show(MDLocalize.GetString("Msg_DiskSpaceNotEnough"), MDUtilities.twainAPName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
-            Log.Write("NTwainDataTransfered End");
+            Log.Write("NTwainDataTransferred End");
         }
 
         /// <summary>

@@ -221,7 +221,7 @@ namespace GartaVan
         /// This removes only the first item whose Tag matches filePath. The match is a
         /// case-sensitive ordinal comparison, and the page counters are kept in step.
         /// </summary>
-        private void checkExistFileInThumbnailViewOrNot(string filePath)
+        private void removeFileFromThumbnailView(string filePath)
         {
             for (int i = 0; i < jThumbnailView.Items.Count; i++)
             {
@@ -272,14 +272,14 @@ namespace GartaVan
                     gButtonSetting.szLabel = settingBR.ReadBytes(128);
                     string getStr = Encoding.Unicode.GetString(gButtonSetting.szLabel);
                     gButtonSetting.wFunction = settingBR.ReadUInt16();
-                    gButtonSetting.stScantoSetting = (SD_ScanToSetting)MDUtilities.GetButtonScanFunctionStrcut(settingBR, MDUtilities.ScanToSettingSize, FunctionTypes.ScanTo);
-                    gButtonSetting.stCopySetting = (SD_CopySetting)MDUtilities.GetButtonScanFunctionStrcut(settingBR, MDUtilities.CopySettingSize, FunctionTypes.Copy);
-                    gButtonSetting.stEmailSetting = (SD_EmailSetting)MDUtilities.GetButtonScanFunctionStrcut(settingBR, MDUtilities.EmailSettingSize, FunctionTypes.Email);
-                    gButtonSetting.stOCRSetting = (SD_OCRSetting)MDUtilities.GetButtonScanFunctionStrcut(settingBR, MDUtilities.OCRSettingSize, FunctionTypes.OCR);
-                    gButtonSetting.stIDCardIdentifySetting = (SD_IDCardIdentifySetting)MDUtilities.GetButtonScanFunctionStrcut(settingBR, MDUtilities.IDCardIdentifySettingSize, FunctionTypes.IDCardIdentify);
-                    gButtonSetting.stCardScanSetting = (SD_CardScanSetting)MDUtilities.GetButtonScanFunctionStrcut(settingBR, MDUtilities.CardScanSettingSize, FunctionTypes.CardScan);
+                    gButtonSetting.stScantoSetting = (SD_ScanToSetting)MDUtilities.GetButtonScanFunctionStruct(settingBR, MDUtilities.ScanToSettingSize, FunctionTypes.ScanTo);
+                    gButtonSetting.stCopySetting = (SD_CopySetting)MDUtilities.GetButtonScanFunctionStruct(settingBR, MDUtilities.CopySettingSize, FunctionTypes.Copy);
+                    gButtonSetting.stEmailSetting = (SD_EmailSetting)MDUtilities.GetButtonScanFunctionStruct(settingBR, MDUtilities.EmailSettingSize, FunctionTypes.Email);
+                    gButtonSetting.stOCRSetting = (SD_OCRSetting)MDUtilities.GetButtonScanFunctionStruct(settingBR, MDUtilities.OCRSettingSize, FunctionTypes.OCR);
+                    gButtonSetting.stIDCardIdentifySetting = (SD_IDCardIdentifySetting)MDUtilities.GetButtonScanFunctionStruct(settingBR, MDUtilities.IDCardIdentifySettingSize, FunctionTypes.IDCardIdentify);
+                    gButtonSetting.stCardScanSetting = (SD_CardScanSetting)MDUtilities.GetButtonScanFunctionStruct(settingBR, MDUtilities.CardScanSettingSize, FunctionTypes.CardScan);
                     gButtonSetting.dwModeCode = settingBR.ReadUInt32();
-                    gButtonSetting.stMultiDataStream = (SD_MultiDataStream)MDUtilities.GetButtonScanFunctionStrcut(settingBR, MDUtilities.MultiDataStreamSize, FunctionTypes.MultiDataStream);
+                    gButtonSetting.stMultiDataStream = (SD_MultiDataStream)MDUtilities.GetButtonScanFunctionStruct(settingBR, MDUtilities.MultiDataStreamSize, FunctionTypes.MultiDataStream);
                     settingBR.Close();
                 }
                 return true;
@@ -711,8 +711,8 @@ namespace GartaVan
             IntPtr systemMenu = GetSystemMenu(this.Handle,false);
             // MF_BYPOSITION | MF_SEPARATOR
             InsertMenu(systemMenu, 5, 0xC00, 0, string.Empty);
-            InsertMenu(systemMenu, 6, BYPOSITION, HelpSysMenuID, MDLocalize.GetString("Main_Menu_Help"));
-            InsertMenu(systemMenu, 7, BYPOSITION, AboutSysMenuID, MDLocalize.GetString("Main_Menu_About"));
+            InsertMenu(systemMenu, 6, MF_BYPOSITION, HelpSysMenuID, MDLocalize.GetString("Main_Menu_Help"));
+            InsertMenu(systemMenu, 7, MF_BYPOSITION, AboutSysMenuID, MDLocalize.GetString("Main_Menu_About"));
         }
 
         protected override void WndProc(ref Message m)
@@ -721,7 +721,7 @@ namespace GartaVan
             // handled below.
             base.WndProc(ref m);
 
-            if (m.Msg == SYSCOMMAND)
+            if (m.Msg == WM_SYSCOMMAND)
             {
                 IntPtr buttonId = m.WParam;
                 switch (buttonId.ToInt32())
@@ -842,19 +842,19 @@ namespace GartaVan
 
                 Image fileImage = null;
                 string backupFilePath = Path.Combine(MDUtilities.DefaultBackupDirectory, Path.GetFileNameWithoutExtension(imagePath)) + ".jpg";
-                bool isJ2kAndPDF = false;
+                bool isJp2OrPdf = false;
 
                 // The extension check is case-sensitive. For .jp2 and .pdf the OCR processor
                 // rotates the file itself, and the backup JPEG is then loaded as the image to
                 // show.
                 if (Path.GetExtension(imagePath).Equals(".jp2") || Path.GetExtension(imagePath).Equals(".pdf"))
                 {
-                    isJ2kAndPDF = true;
+                    isJp2OrPdf = true;
 
                     OCRProcessor ocrPro = new OCRProcessor(OCR_PROFILE_TYPE.DOCUMENT);
-                    bool retS = ocrPro.jp2AndPDFRotateProcessing(imagePath);
+                    bool rotated = ocrPro.jp2AndPDFRotateProcessing(imagePath);
                     ocrPro.unloadEngine();
-                    if (!retS)
+                    if (!rotated)
                     {
                         MessageBox.Show(MDLocalize.GetString("Msg_MultiplePageFileNotSupportRotate"), MDUtilities.twainAPName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         return;
@@ -902,17 +902,17 @@ namespace GartaVan
                 // The checked states are saved because ReLoadItems rebuilds the items. They are
                 // restored by position, which relies on the same count and order afterwards.
                 int iCounter = 0;
-                bool[] iCheacked = new bool[jThumbnailView.Items.Count];
+                bool[] checkedStates = new bool[jThumbnailView.Items.Count];
                 foreach (var item in jThumbnailView.Items)
                 {
                     ListViewItem lv = (ListViewItem)item;
-                    iCheacked[iCounter] = lv.Checked;
+                    checkedStates[iCounter] = lv.Checked;
                     iCounter++;
                 }
 
                 fileImage.RotateFlip(RotateFlipType.Rotate90FlipNone);
 
-                if (isJ2kAndPDF)
+                if (isJp2OrPdf)
                     System.IO.File.Delete(backupFilePath);
                 else
                     System.IO.File.Delete(lName.Tag.ToString());
@@ -936,16 +936,16 @@ namespace GartaVan
                 foreach (var item in jThumbnailView.Items)
                 {
                     ListViewItem lv = (ListViewItem)item;
-                    lv.Checked = iCheacked[iCounter];
+                    lv.Checked = checkedStates[iCounter];
                     iCounter++;
                 }
 
                 // ImageIndex 0 would give index -1, so the preview reload is skipped then.
                 if (lName.ImageIndex > 0)
                 {
-                    Image unfinImage = System.Drawing.Image.FromFile(previewFileList[lName.ImageIndex - 1]);
-                    if(unfinImage != null){
-                        imageViewPictureBox.Image = unfinImage;
+                    Image previewImage = System.Drawing.Image.FromFile(previewFileList[lName.ImageIndex - 1]);
+                    if(previewImage != null){
+                        imageViewPictureBox.Image = previewImage;
                     }
                     else
                         imageViewPictureBox.Image = null;
@@ -955,7 +955,7 @@ namespace GartaVan
                 jThumbnailView.FocusedItem = jThumbnailView.Items[lName.ImageIndex - 1];
 
                 // A jp2 or pdf file was already rewritten by jp2AndPDFRotateProcessing.
-                if (!isJ2kAndPDF)
+                if (!isJp2OrPdf)
                     saveRotateImage((Bitmap)fileImage, imagePath);
 
                 fileImage.Dispose();

@@ -33,7 +33,7 @@ namespace GartaVan
             // create the session
             ntwain = new TwainSession(appid);
             ntwain.StateChanged += (s, e) => { };
-            ntwain.DataTransferred += NTwainDataTransfered;
+            ntwain.DataTransferred += NTwainDataTransferred;
             ntwain.SourceDisabled += (s, e) =>
             {
                 // BeginInvoke queues the body on the form's UI thread and returns at once, so the

@@ -27,7 +27,7 @@ namespace GartaVan
         public BTNSTATUS btn_Status = BTNSTATUS.BTNSTATUS_NONE;
         string btnArgs2 = "BtnSettingF1_602B_0002.dat";
         PrintHelper printHelper = null;
-        PrintDialog PD = null;
+        PrintDialog printDialog = null;
 
         private IContainer components = null;
 
@@ -58,8 +58,8 @@ namespace GartaVan
         private uint WM_CALLTIMER = RegisterWindowMessage("CallTimer");
         private uint SCANNER_BUTTON_PRESSED = RegisterWindowMessage("ScannerButtonPressed");
 
-        private const int SYSCOMMAND = 0x0112;
-        private const int BYPOSITION = 0x0400;
+        private const int WM_SYSCOMMAND = 0x0112;
+        private const int MF_BYPOSITION = 0x0400;
         private const int HelpSysMenuID = 1000;
         private const int AboutSysMenuID = 1001;
 
