@@ -324,7 +324,7 @@ namespace GartaVan
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "MDFileFormatForm";
-            this.Shown += new System.EventHandler(this.MDFormFileFormat_Shown);
+            this.Shown += new System.EventHandler(this.MDFileFormatForm_Shown);
             this.fileFormatTabControl.ResumeLayout(false);
             this.jpegTabPage.ResumeLayout(false);
             this.jpegQualityGroupBox.ResumeLayout(false);

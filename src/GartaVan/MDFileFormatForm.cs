@@ -137,7 +137,7 @@ namespace GartaVan
         /// is rebuilt also when the mode was already selected and the assignment raised no event.
         /// TrackBar.Value throws when the stored number lies outside the slider's Minimum..Maximum.
         /// </summary>
-        private void MDFormFileFormat_Shown(object sender, EventArgs e)
+        private void MDFileFormatForm_Shown(object sender, EventArgs e)
         {
         	jpegQualityTrackBar.Value = Properties.Settings.Default.FILEFORMAT_JPEG_Quality;
         	

@@ -512,12 +512,12 @@ namespace GartaVan
 
 							using (FileStream fileStream = new FileStream(param.saveFilePath, FileMode.Create))
 							{
-								TiffBitmapEncoder tiff_bitmap = new TiffBitmapEncoder();
+								TiffBitmapEncoder tiffEncoder = new TiffBitmapEncoder();
 								// WPF takes the same TiffCompressOption value that the GDI+ parameter
 								// was built from.
-								tiff_bitmap.Compression = FileFormatForm.GetTIFF_Compression();
-								tiff_bitmap.Frames.Add(BitmapFrame.Create(bmpSrc));
-								tiff_bitmap.Save(fileStream);
+								tiffEncoder.Compression = FileFormatForm.GetTIFF_Compression();
+								tiffEncoder.Frames.Add(BitmapFrame.Create(bmpSrc));
+								tiffEncoder.Save(fileStream);
 								fileStream.Close();
 							}
 
@@ -549,10 +549,10 @@ namespace GartaVan
 
 						using (FileStream fileStream = new FileStream(param.saveFilePath, FileMode.Create))
 						{
-							TiffBitmapEncoder tiff_bitmap = new TiffBitmapEncoder();
-							tiff_bitmap.Compression = FileFormatForm.GetTIFF_Compression();
-							tiff_bitmap.Frames.Add(BitmapFrame.Create(bmpSrc));
-							tiff_bitmap.Save(fileStream);
+							TiffBitmapEncoder tiffEncoder = new TiffBitmapEncoder();
+							tiffEncoder.Compression = FileFormatForm.GetTIFF_Compression();
+							tiffEncoder.Frames.Add(BitmapFrame.Create(bmpSrc));
+							tiffEncoder.Save(fileStream);
 							fileStream.Close();
 						}
 
@@ -597,12 +597,12 @@ namespace GartaVan
 
 						using (FileStream fileStream = new FileStream(param.saveFilePath, FileMode.Create))
 						{
-							JpegBitmapEncoder jpg_bitmap = new JpegBitmapEncoder();
+							JpegBitmapEncoder jpegEncoder = new JpegBitmapEncoder();
 							// JpegBitmapEncoder.QualityLevel accepts only 1 to 100, so a stored
 							// quality of 0 is raised to 1 instead of throwing.
-							jpg_bitmap.QualityLevel = (int)FileFormatForm.GetJPEG_Quality() == 0 ? 1 : (int)FileFormatForm.GetJPEG_Quality();
-							jpg_bitmap.Frames.Add(BitmapFrame.Create(bmpSrc));
-							jpg_bitmap.Save(fileStream);
+							jpegEncoder.QualityLevel = (int)FileFormatForm.GetJPEG_Quality() == 0 ? 1 : (int)FileFormatForm.GetJPEG_Quality();
+							jpegEncoder.Frames.Add(BitmapFrame.Create(bmpSrc));
+							jpegEncoder.Save(fileStream);
 							fileStream.Close();
 						}
 					}

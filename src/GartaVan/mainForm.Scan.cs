@@ -222,7 +222,7 @@ namespace GartaVan
             // system's separator (the same path on Windows).
             string fileName = GetCurrentFileName(true, true);
             GetNextFileName(true, true);
-            param.saveFilePath = (locationComboBox.Text + Path.DirectorySeparatorChar + fileName + formatStr).Replace('\\', Path.DirectorySeparatorChar);
+            param.saveFilePath = (locationComboBox.Text + Path.DirectorySeparatorChar + fileName + fileExtension).Replace('\\', Path.DirectorySeparatorChar);
             MDUtilities.CheckAndCreateDirectory(Path.GetDirectoryName(param.saveFilePath));
 
             // Only the first page of a multi-page file gets an item; its path becomes the file's.
@@ -351,7 +351,7 @@ namespace GartaVan
             foreach (ToolStripMenuItem item in items)
                 item.Checked = item == sender;
             Settings.Default.MAIN_FileFormatIndex = index;
-            formatStr = extensions[index];
+            fileExtension = extensions[index];
             // PDF pages are saved as TIFF and JPEG 2000 pages as JPEG before they are converted.
             switch ((FILE_FORMAT)index)
             {

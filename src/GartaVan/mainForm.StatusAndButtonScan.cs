@@ -150,7 +150,7 @@ namespace GartaVan
                     break;
                 case STATUSBLOCK.FILENAME:
                     string name = GetCurrentFileName(true, true);
-                    fileNameStatusLabel.Text = name == null ? locationComboBox.Text : Path.Combine(locationComboBox.Text, name + formatStr);
+                    fileNameStatusLabel.Text = name == null ? locationComboBox.Text : Path.Combine(locationComboBox.Text, name + fileExtension);
                     break;
                 case STATUSBLOCK.FILEFORMAT:
                     ToolStripMenuItem[] formatItems = { bmpMenuItem, jpegMenuItem, jpeg2KMenuItem, pdfMenuItem, pdfMultiplePagesMenuItem, tiffMenuItem, tiffMultiplePagesMenuItem, fastjpegMenuItem };

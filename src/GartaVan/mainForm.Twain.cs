@@ -425,7 +425,7 @@ namespace GartaVan
                     if (Properties.Settings.Default.MAIN_FileFormatIndex == (int)FILE_FORMAT.FASTJPEG && Properties.Settings.Default.MAIN_FileNamingMethodIndex == (int)FILENAMINGMETHOD.BARCODE
                         && MDUtilities.barcodeFuncType == BARCODE_FUNCTION_TYPE.SaveAsDirectory && GetCurrentFileName(true, true).Equals("[BARCODE]" + Path.DirectorySeparatorChar + "[BARCODE]"))
                     {
-                        string path = locationComboBox.Text + Path.DirectorySeparatorChar + GetCurrentFileName(true, true) + formatStr;
+                        string path = locationComboBox.Text + Path.DirectorySeparatorChar + GetCurrentFileName(true, true) + fileExtension;
                         MDUtilities.CheckAndDeleteDirectory(Path.GetDirectoryName(path));
                     }
 

@@ -80,7 +80,7 @@ namespace GartaVan
         private List<string> previewFileList = new List<string>();
         private List<Bitmap> thumbnailList = new List<Bitmap>();
         private ImageCodecInfo imageCodecInfo = null;
-        private string formatStr = ".jpg";
+        private string fileExtension = ".jpg";
 
         [DllImport("kernel32", CharSet = CharSet.Unicode)]
         public static extern int GetPrivateProfileInt(string lpAppName, string lpKeyName, int nDefault, string lpFileName);
