@@ -114,17 +114,17 @@ namespace GartaVan
         /// <summary>
         /// MPTO file recognition.
         /// </summary>
-        /// <param name="prcessingSettings">include: import and export setting's.</param>
+        /// <param name="processingSettings">include: import and export setting's.</param>
         /// <param name="progress">ProgressBar control form</param>
-        public void MPTOprocessing(ProcessingSettings prcessingSettings, ProgressBarForm progress)
+        public void MPTOprocessing(ProcessingSettings processingSettings, ProgressBarForm progress)
         {
             DocumentProcessingParams processingParams = engineLoader.Engine.CreateDocumentProcessingParams();
             PageProcessingParams pageParams = processingParams.PageProcessingParams;
-            pageParams.RecognizerParams.TextLanguage = prcessingSettings.textLanguage;
+            pageParams.RecognizerParams.TextLanguage = processingSettings.textLanguage;
             FRDocument globalDocument = engineLoader.Engine.CreateFRDocument();
             // With an empty list, the division gives Infinity rather than throwing. The [0] lookup
             // after the loop then throws, and the catch below shows that error.
-            int sumCountTemp = prcessingSettings.OCRImagePathList.Count;
+            int sumCountTemp = processingSettings.OCRImagePathList.Count;
             // Per-page share of the 85 points left after the fixed 15. For example, 4 files add
             // 21.25 each, giving 36, 57, 78, 100.
             float addPercent = 85.0F / (float)sumCountTemp;
@@ -136,14 +136,14 @@ namespace GartaVan
                 PrepareImageMode imageMode;
                 ImageDocument imageDoc;
                 //get single all page in batch file. 
-                foreach (string file in prcessingSettings.OCRImagePathList)
+                foreach (string file in processingSettings.OCRImagePathList)
                 {
-                    if (prcessingSettings.FileFormat == FileExportFormatEnum.FEF_PDF)
+                    if (processingSettings.FileFormat == FileExportFormatEnum.FEF_PDF)
                     {
                         // The cast requires ExportParams to be a PDFExportParams whenever
                         // FileFormat is PDF. The formats set below change that shared object, so a
                         // value set for one file stays for every later file.
-                        pdfExportParams = (PDFExportParams)prcessingSettings.ExportParams;
+                        pdfExportParams = (PDFExportParams)processingSettings.ExportParams;
                         //set color format encoding, because the pdf library can't load color format JPEG. So use auto detection to set the mapping color format.
                         if (file.Contains(MDUtilities.colorTypePattern))
                         {
@@ -205,11 +205,11 @@ namespace GartaVan
                 progress.ShowMessage(MDLocalize.GetString("Msg_Combine"));
                 // The merged output is named after the first input file, with the extension of the
                 // export format.
-                string filePathTemp = prcessingSettings.OCRImagePathList[0];
-                string toPath1 = Path.Combine(prcessingSettings.ExportDirectory, combineSaveFilenameAndFileExtension(Path.GetFileNameWithoutExtension(filePathTemp), prcessingSettings.FileFormat));
+                string filePathTemp = processingSettings.OCRImagePathList[0];
+                string toPath1 = Path.Combine(processingSettings.ExportDirectory, combineSaveFilenameAndFileExtension(Path.GetFileNameWithoutExtension(filePathTemp), processingSettings.FileFormat));
                 toPath1 = MDUtilities.AutoAddIndexToFileName(toPath1);
                 StringsCollection stringsCollection = engineLoader.Engine.CreateStringsCollection();
-                globalDocument.ExportPages(toPath1, prcessingSettings.FileFormat, prcessingSettings.ExportParams, null, out stringsCollection, out stringsCollection);
+                globalDocument.ExportPages(toPath1, processingSettings.FileFormat, processingSettings.ExportParams, null, out stringsCollection, out stringsCollection);
             }
             catch (Exception ex)
             {
@@ -226,9 +226,9 @@ namespace GartaVan
         /// <summary>
         /// OCR Batch processing, fragment different files to export.
         /// </summary>
-        /// <param name="prcessingSettings">import and export setting's.</param>
+        /// <param name="processingSettings">import and export setting's.</param>
         /// <param name="progress">ProgressBar control form</param>
-        public void batchProcessing(ProcessingSettings prcessingSettings, ProgressBarForm progress)
+        public void batchProcessing(ProcessingSettings processingSettings, ProgressBarForm progress)
         {
             // One exception ends the whole batch: files after the failing one are not processed,
             // and the error is only shown.
@@ -237,22 +237,22 @@ namespace GartaVan
                 // 設定參數
                 DocumentProcessingParams processingParams = engineLoader.Engine.CreateDocumentProcessingParams();
                 PageProcessingParams pageParams = processingParams.PageProcessingParams;
-                pageParams.RecognizerParams.TextLanguage = prcessingSettings.textLanguage;
+                pageParams.RecognizerParams.TextLanguage = processingSettings.textLanguage;
 
-                int sumCountTemp = prcessingSettings.OCRImagePathList.Count;
+                int sumCountTemp = processingSettings.OCRImagePathList.Count;
                 float addPercent = 85.0F / (float)sumCountTemp;
                 int i = 1;
 
                 PDFExportParams pdfExportParams;
                 PrepareImageMode imageMode;
                 ImageDocument imageDoc;
-                foreach (String file in prcessingSettings.OCRImagePathList)
+                foreach (String file in processingSettings.OCRImagePathList)
                 {
-                    if (prcessingSettings.FileFormat == FileExportFormatEnum.FEF_PDF)
+                    if (processingSettings.FileFormat == FileExportFormatEnum.FEF_PDF)
                     {
                         // The same shared-object rule as in MPTOprocessing applies: formats set
                         // for one file carry over to the following files.
-                        pdfExportParams = (PDFExportParams)prcessingSettings.ExportParams;
+                        pdfExportParams = (PDFExportParams)processingSettings.ExportParams;
                         //set color format encoding, because the pdf library can't load color format JPEG. So use auto detection to set the mapping color format.
                         if (file.Contains(MDUtilities.colorTypePattern))
                         {
@@ -303,11 +303,11 @@ namespace GartaVan
                     globalDocument.Process(processingParams);
 
                     //compiler file full path
-                    string filePathTemp = prcessingSettings.OCRImagePathList[i - 1];
-                    string toPath1 = Path.Combine(prcessingSettings.ExportDirectory, combineSaveFilenameAndFileExtension(Path.GetFileNameWithoutExtension(filePathTemp), prcessingSettings.FileFormat));
+                    string filePathTemp = processingSettings.OCRImagePathList[i - 1];
+                    string toPath1 = Path.Combine(processingSettings.ExportDirectory, combineSaveFilenameAndFileExtension(Path.GetFileNameWithoutExtension(filePathTemp), processingSettings.FileFormat));
                     toPath1 = MDUtilities.AutoAddIndexToFileName(toPath1);
                     //export file
-                    globalDocument.Export(toPath1, prcessingSettings.FileFormat, prcessingSettings.ExportParams);
+                    globalDocument.Export(toPath1, processingSettings.FileFormat, processingSettings.ExportParams);
                     // Closed before the next file is opened, so only one document is open at a
                     // time.
                     globalDocument.Close();
