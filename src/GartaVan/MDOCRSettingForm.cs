@@ -42,12 +42,11 @@ namespace GartaVan {
 		/// <returns>location</returns>
 		public string GetLocation() {
 			// Entry 0 is the default directory. Saved paths follow it.
-			string location = ((string)(locationComboBox.SelectedItem)).ToString();
+			string location = (string)locationComboBox.SelectedItem;
 			if (location.Equals(MDLocalize.GetString("SaveLocation_Browse"))) {
-				location = locationComboBox.Items[locationComboBox.SelectedIndex + 1].ToString();
-				return location;
+				return locationComboBox.Items[locationComboBox.SelectedIndex + 1].ToString();
 			}
-			return ((string)(locationComboBox.SelectedItem)).ToString();
+			return location;
 		}
 		#endregion
 		#region OCR Options
@@ -683,7 +682,7 @@ namespace GartaVan {
 						pdfCompressionComboBox.ValueMember = "Value";
 						pdfCompressionComboBox.DataSource = bwComboboxDataList;
 						try {
-							pdfCompressionComboBox.SelectedValue = (BwPictureFormatsEnum)pdfCompressionValueForBW;
+							pdfCompressionComboBox.SelectedValue = pdfCompressionValueForBW;
 						} catch {
 							// If the stored value cannot be selected, CCITT4 is used and written
 							// back into the field, so OK or Recognize stores the fallback.
@@ -702,7 +701,7 @@ namespace GartaVan {
 						pdfCompressionComboBox.ValueMember = "Value";
 						pdfCompressionComboBox.DataSource = grayComboboxDataList;
 						try {
-							pdfCompressionComboBox.SelectedValue = (GrayPictureFormatsEnum)pdfCompressionValueForGray;
+							pdfCompressionComboBox.SelectedValue = pdfCompressionValueForGray;
 						} catch {
 							// The Zip fallback is also written back into the field for Gray mode.
 							pdfCompressionComboBox.SelectedValue = pdfCompressionValueForGray = GrayPictureFormatsEnum.GPF_Zip;
@@ -720,7 +719,7 @@ namespace GartaVan {
 						pdfCompressionComboBox.ValueMember = "Value";
 						pdfCompressionComboBox.DataSource = rgbComboboxDataList;
 						try {
-							pdfCompressionComboBox.SelectedValue = (ColorPictureFormatsEnum)pdfCompressionValueForRGB;
+							pdfCompressionComboBox.SelectedValue = pdfCompressionValueForRGB;
 						} catch {
 							// The Zip fallback is also written back into the field for colour
 							// mode.

@@ -113,7 +113,7 @@ namespace GartaVan
                     {
                         System.Drawing.Imaging.Encoder myEncoder = System.Drawing.Imaging.Encoder.Quality;
                         System.Drawing.Imaging.EncoderParameters encoderParameters = new System.Drawing.Imaging.EncoderParameters(1);
-                        System.Drawing.Imaging.EncoderParameter myEncoderParameter = new System.Drawing.Imaging.EncoderParameter(myEncoder, (long)FileFormatForm.GetJPEG_Quality());
+                        System.Drawing.Imaging.EncoderParameter myEncoderParameter = new System.Drawing.Imaging.EncoderParameter(myEncoder, FileFormatForm.GetJPEG_Quality());
                         encoderParameters.Param[0] = myEncoderParameter;
                         rotateImage.Save(savePath, imageCodecInfo, encoderParameters);
                     }
@@ -424,7 +424,7 @@ namespace GartaVan
             string path = System.IO.Path.ChangeExtension(filePath, "txt");
             try
             {
-                IntPtr ptr = OpenTTSUI(key, Properties.Settings.Default.TTS_IsAutoSpeech, path);
+                OpenTTSUI(key, Properties.Settings.Default.TTS_IsAutoSpeech, path);
             }
             catch (Exception exp)
             {

@@ -266,11 +266,10 @@ namespace GartaVan
                 using (BinaryReader settingBR = new BinaryReader(File.Open(settingFilePath, FileMode.Open)))
                 {
                     // The header is read only to move the stream past it.
-                    byte[] unicodeHeader = settingBR.ReadBytes(MDUtilities.SettingHeaderSize);
+                    settingBR.ReadBytes(MDUtilities.SettingHeaderSize);
                     gButtonSetting.wButton = settingBR.ReadUInt16();
                     // 128 bytes holds 64 UTF-16 characters.
                     gButtonSetting.szLabel = settingBR.ReadBytes(128);
-                    string getStr = Encoding.Unicode.GetString(gButtonSetting.szLabel);
                     gButtonSetting.wFunction = settingBR.ReadUInt16();
                     gButtonSetting.stScantoSetting = (SD_ScanToSetting)MDUtilities.GetButtonScanFunctionStruct(settingBR, MDUtilities.ScanToSettingSize, FunctionTypes.ScanTo);
                     gButtonSetting.stCopySetting = (SD_CopySetting)MDUtilities.GetButtonScanFunctionStruct(settingBR, MDUtilities.CopySettingSize, FunctionTypes.Copy);
@@ -639,7 +638,6 @@ namespace GartaVan
                             string fileName1 = MDUtilities.combineSaveFilenameAndFileExtension(Path.GetFileNameWithoutExtension(file), 
                                                                                                (OCR_FILEFORMAT)gButtonSetting.stOCRSetting.wFileFormat);
 
-                            string fileName = Path.GetFileName(file);
                             string fileNameOCRed = Path.Combine(fileLocation, fileName1);
                             if (File.Exists(fileNameOCRed))
                             {
@@ -723,8 +721,7 @@ namespace GartaVan
 
             if (m.Msg == WM_SYSCOMMAND)
             {
-                IntPtr buttonId = m.WParam;
-                switch (buttonId.ToInt32())
+                switch (m.WParam.ToInt32())
                 {
                     case HelpSysMenuID:
                         buttonHelp_Click();

@@ -118,8 +118,7 @@ namespace GartaVan
 
                 if (!MDLocalize.InitUICulture())
                 {
-                    string complain_string = "File Lost! please reinstall your application!";
-                    MessageBox.Show(complain_string);
+                    MessageBox.Show("File Lost! please reinstall your application!");
                     Log.Write("MainForm End (!MDLocalize.InitUICulture())"); Log.EscapeChar("\n");
                     Environment.Exit(0);
                 }
