@@ -364,7 +364,7 @@ namespace GartaVan
                 #endregion
 
                 #region Step03 : 暫存原本使用者設定的 Auto Scan，盤點前關掉，盤點後回復
-                byte prevScanDBPValue = 0;
+                byte prevAutoScanValue = 0;
                 // The same three sensor capabilities checked in enableAutoPaperSensor decide
                 // whether AUTOSCAN is saved and switched off.
                 if (Convert.ToBoolean(MiiGetCapabilityOneValue((CapabilityId)TWSS_EX.GETAUTOMATEDSENSING)) ||
@@ -372,12 +372,12 @@ namespace GartaVan
                         Convert.ToBoolean(MiiGetCapabilityOneValue((CapabilityId)TWSS_EX.GETPREFEEDSENSING))
                     )
                 {
-                    prevScanDBPValue = Convert.ToByte(MiiGetCapabilityOneValue((CapabilityId)TWSS_EX.AUTOSCAN));
-                    TWOneValue offDBP = new TWOneValue();
-                    offDBP.Item = Convert.ToUInt32(false);
-                    offDBP.ItemType = NTwain.Data.ItemType.Int8;
-                    using (TWCapability detectBlankPage = new TWCapability((CapabilityId)TWSS_EX.AUTOSCAN, offDBP))
-                        result = ntwain.CurrentSource.DGControl.Capability.MiiSetCurrent(detectBlankPage);
+                    prevAutoScanValue = Convert.ToByte(MiiGetCapabilityOneValue((CapabilityId)TWSS_EX.AUTOSCAN));
+                    TWOneValue autoScanOff = new TWOneValue();
+                    autoScanOff.Item = Convert.ToUInt32(false);
+                    autoScanOff.ItemType = NTwain.Data.ItemType.Int8;
+                    using (TWCapability autoScanCap = new TWCapability((CapabilityId)TWSS_EX.AUTOSCAN, autoScanOff))
+                        result = ntwain.CurrentSource.DGControl.Capability.MiiSetCurrent(autoScanCap);
                 }
                 #endregion
 
@@ -395,12 +395,12 @@ namespace GartaVan
                 #endregion
 
                 #region Preview Barcode
-                TWOneValue autoScanVal = new TWOneValue();
+                TWOneValue xferCountVal = new TWOneValue();
                 // One page is transferred for the preview.
-                autoScanVal.Item = 1;
-                autoScanVal.ItemType = NTwain.Data.ItemType.Int16;
-                using (TWCapability autoScan = new TWCapability(CapabilityId.CapXferCount, autoScanVal))
-                    result = ntwain.CurrentSource.DGControl.Capability.Set(autoScan);
+                xferCountVal.Item = 1;
+                xferCountVal.ItemType = NTwain.Data.ItemType.Int16;
+                using (TWCapability xferCount = new TWCapability(CapabilityId.CapXferCount, xferCountVal))
+                    result = ntwain.CurrentSource.DGControl.Capability.Set(xferCount);
 
                 if (ntwain.State == 4)
                 {
@@ -436,11 +436,11 @@ namespace GartaVan
                     Convert.ToBoolean(MiiGetCapabilityOneValue((CapabilityId)TWSSE_EX.SCANNERSEPARATE_ENABLE)) ||
                     Convert.ToBoolean(MiiGetCapabilityOneValue((CapabilityId)TWSS_EX.GETPREFEEDSENSING)))
                 {
-                    TWOneValue restoreDBP = new TWOneValue();
-                    restoreDBP.Item = Convert.ToUInt32(prevScanDBPValue);
-                    restoreDBP.ItemType = NTwain.Data.ItemType.UInt8;
-                    using (TWCapability detectBlankPage = new TWCapability((CapabilityId)TWSS_EX.AUTOSCAN, restoreDBP))
-                        result = ntwain.CurrentSource.DGControl.Capability.MiiSetCurrent(detectBlankPage);
+                    TWOneValue autoScanRestore = new TWOneValue();
+                    autoScanRestore.Item = Convert.ToUInt32(prevAutoScanValue);
+                    autoScanRestore.ItemType = NTwain.Data.ItemType.UInt8;
+                    using (TWCapability autoScanCap = new TWCapability((CapabilityId)TWSS_EX.AUTOSCAN, autoScanRestore))
+                        result = ntwain.CurrentSource.DGControl.Capability.MiiSetCurrent(autoScanCap);
                 }
                 #endregion
 
